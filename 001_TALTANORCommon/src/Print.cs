@@ -1,0 +1,70 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace TALTANOR.Common
+{
+	/// <summary>
+	/// One PrintDialog is kept per instance, so the printer chosen is remembered between prints.
+	/// </summary>
+	public class Print
+	{
+		#region Private Member Variables
+		/*------------------------------ Member Variables ---------------------*/
+		private PrintDocument    _doc;
+		private PrintDialog      _printDlgSettings;
+		private Image                   _image;
+		#endregion
+		
+		#region Functions
+		public Print()
+		{
+			_printDlgSettings = new PrintDialog();
+		}
+		
+		public void PrintImage (Image image)
+		{
+			_doc = new PrintDocument();
+			_doc.PrintPage += new PrintPageEventHandler(doc_PrintImage);
+			_image = image;
+			// Set before the dialog opens, so the user can still change the orientation.
+			if(image.Width > image.Height)
+			{
+				_doc.DefaultPageSettings.Landscape = true;
+			}
+			_printDlgSettings.Document = _doc;
+			if(_printDlgSettings.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			{
+				_doc.Print();
+			}
+		}
+		#endregion
+		#region Printing Delegate Methods
+		// Print the image w.r.t. Page Orientation
+		private void doc_PrintImage ( Object sender, PrintPageEventArgs e)
+		{
+			Image contents = _image;
+			// Each side is clamped to the margins separately, so the aspect ratio is not kept. A
+			// 2000×1000 image on 650×900 margins is drawn at 650×900 from the page corner. Smaller
+			// images are drawn at their own pixel size.
+			int fitWidth = contents.Size.Width > e.MarginBounds.Width ? e.MarginBounds.Width : _image.Size.Width;
+			int fitHeight = contents.Size.Height > e.MarginBounds.Height ? e.MarginBounds.Height : _image.Size.Height;      
+			Size scaledSize = new Size(fitWidth, fitHeight);
+			Rectangle imageBound = new Rectangle(Point.Empty, scaledSize);
+			if(fitWidth != contents.Size.Width || fitHeight != contents.Size.Height)
+			{
+				if(e.PageSettings.Landscape)
+				{
+					contents = contents.GetThumbnailImage(fitHeight, fitWidth, null, System.IntPtr.Zero);
+				}
+				else
+				{
+					contents = contents.GetThumbnailImage(fitWidth, fitHeight, null, System.IntPtr.Zero);
+				}
+			}
+			e.Graphics.DrawImage (contents, imageBound);
+		}
+		#endregion	
+	}
+}

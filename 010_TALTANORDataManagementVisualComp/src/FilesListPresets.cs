@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace TALTANOR.DataManagement.VisualComponents
+{
+    /// <summary>
+    /// Lists only Preset and ApplicationPresets files. FilesListDortatroFiles takes every other
+    /// type.
+    /// </summary>
+    public class FilesListPresets : FilesListBase
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private System.Windows.Forms.ColumnHeader columnHeader2;
+        private System.Windows.Forms.ColumnHeader columnHeader3;
+        private System.Windows.Forms.ColumnHeader columnHeader4;
+        private System.Windows.Forms.ColumnHeader columnHeader5;
+        private System.Windows.Forms.ColumnHeader columnHeader6;
+        private System.Windows.Forms.ColumnHeader columnHeader7;
+        private System.Windows.Forms.ImageList m_FileImages;
+
+        #region CONSTRUCTOR
+
+        public FilesListPresets()
+        {
+            InitializeComponent();
+            // The column is set but the order is None, so the rows start unsorted until a header
+            // is clicked.
+            this.m_listViewColumnSorter.SortColumn = 0;
+            this.m_listViewColumnSorter.Order = SortOrder.None;
+
+            this.UpdateUIText();
+
+            // Caches again now that the seven designer columns exist. Their designer widths become
+            // the minimums, and the handler is hooked only after that.
+            this.CacheMinimumColumnWidths();
+            this.ucFilesListView.ColumnWidthChanged += new ColumnWidthChangedEventHandler(FilesListView_ColumnWidthChanged);
+        }
+
+        /// <summary>
+        /// Applies localized text to the column headers.
+        /// </summary>
+        private void UpdateUIText()
+        {
+            // These indices must follow the header order in InitializeComponent. The designer
+            // texts are replaced here.
+            this.ucFilesListView.Columns[0].Text = TALTANOR.Common.CommonStrings.Text_PresetFileName;
+            this.ucFilesListView.Columns[1].Text = TALTANOR.Common.CommonStrings.Text_Modified;
+            this.ucFilesListView.Columns[2].Text = TALTANOR.Common.CommonStrings.Text_FileSize;
+            this.ucFilesListView.Columns[3].Text = TALTANOR.Common.CommonStrings.Text_Year;
+            this.ucFilesListView.Columns[4].Text = TALTANOR.Common.CommonStrings.Text_Make;
+            this.ucFilesListView.Columns[5].Text = TALTANOR.Common.CommonStrings.Text_Component;
+            this.ucFilesListView.Columns[6].Text = TALTANOR.Common.CommonStrings.Text_Condition;
+        }
+
+        #endregion
+
+        #region OVERRIDES
+
+        /// <summary>
+        /// Creates ListViewItem with all applicable sub items.
+        /// </summary>
+        /// <param name="file"></param>
+        /// <returns></returns>
+        protected override ListViewItem CreateListViewItem(TALTANOR.Common.DortatroFile file)
+        {
+            if (file.Type != TALTANOR.Common.DortatroFileType.Preset && file.Type != TALTANOR.Common.DortatroFileType.ApplicationPresets)
+                return null;
+
+            ListViewItem item = base.CreateListViewItem(file);
+
+            string extension = file.FileExtension.ToLower(System.Globalization.CultureInfo.CurrentCulture);
+
+            // Sub items must be added in column order: modified, size, year, make, component,
+            // condition.
+            item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FileInfo.LastWriteTime.ToString()));
+            long fileSize = file.FileInfo.Length;
+            // Integer division truncates. For example, 1500 bytes shows as 1, and any file under
+            // 1024 bytes shows as 0.
+            fileSize /= 1024;
+            item.SubItems.Add(new ListViewItem.ListViewSubItem(item, fileSize.ToString()));
+
+            // The four header columns are always added, left empty when there is no header info,
+            // so later columns keep their positions.
+            ListViewItem.ListViewSubItem yearsubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem makeSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem senserSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem conditionSubItem = new ListViewItem.ListViewSubItem(item, string.Empty);
+
+            if (file.ContainsHeaderInfo)
+            {
+                string notAvailStr = string.Empty;
+                string noSelectionStr = TALTANOR.Common.MODISFileInfo.NOTATION_FILED_NO_SELECTION.ToString();
+
+                TALTANOR.Common.IHeaderInfo headerInfo = file.GetHeaderInfo();
+                // A year of zero or less leaves the cell empty.
+                if (headerInfo.Year > 0)
+                    yearsubitem.Text = headerInfo.Year.ToString();
+                makeSubitem.Text = headerInfo.Make;
+                senserSubitem.Text = headerInfo.TestSensor;
+                conditionSubItem.Text = headerInfo.TestConditionResult;
+            }
+
+            item.SubItems.Add(yearsubitem);
+            item.SubItems.Add(makeSubitem);
+            item.SubItems.Add(senserSubitem);
+            item.SubItems.Add(conditionSubItem);
+            // This eighth sub item has no column, so the list view does not display it.
+            item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FullPathName));
+
+            // Index 0 is the only image in m_FileImages, keyed type_presets.png.
+            item.ImageIndex = 0;
+
+            return item;
+        }
+
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FilesListPresets));
+            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader6 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader7 = new System.Windows.Forms.ColumnHeader();
+            this.m_FileImages = new System.Windows.Forms.ImageList(this.components);
+            this.SuspendLayout();
+            // 
+            // ucFilesListView
+            // 
+            this.ucFilesListView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.columnHeader1,
+            this.columnHeader2,
+            this.columnHeader3,
+            this.columnHeader4,
+            this.columnHeader5,
+            this.columnHeader6,
+            this.columnHeader7});
+            this.ucFilesListView.SmallImageList = this.m_FileImages;
+            // 
+            // columnHeader1
+            // 
+            this.columnHeader1.Text = "xPreset File Name";
+            this.columnHeader1.Width = 130;
+            // 
+            // columnHeader2
+            // 
+            this.columnHeader2.Text = "xModified";
+            this.columnHeader2.Width = 140;
+            // 
+            // columnHeader3
+            // 
+            this.columnHeader3.Text = "xFile Size (KB)";
+            this.columnHeader3.Width = 90;
+            // 
+            // columnHeader4
+            // 
+            this.columnHeader4.Text = "xYear";
+            // 
+            // columnHeader5
+            // 
+            this.columnHeader5.Text = "xMake";
+            // 
+            // columnHeader6
+            // 
+            this.columnHeader6.Text = "xComponent";
+            this.columnHeader6.Width = 120;
+            // 
+            // columnHeader7
+            // 
+            this.columnHeader7.Text = "xCondition";
+            this.columnHeader7.Width = 70;
+            // 
+            // m_FileImages
+            // 
+            this.m_FileImages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("m_FileImages.ImageStream")));
+            this.m_FileImages.TransparentColor = System.Drawing.Color.Transparent;
+            this.m_FileImages.Images.SetKeyName(0, "type_presets.png");
+            // 
+            // FilesListPresets
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.Name = "FilesListPresets";
+            this.SelectedIndices = new int[0];
+            this.ResumeLayout(false);
+        }
+    }
+}
