@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using TALTANOR.PrintService.Interface;
 using TALTANOR.Common;
-using TALTANOR.Common.ApplicationPreferences;
+using static TALTANOR.Common.ApplicationPreferences;
 
 namespace TALTANOR.PrintService
 {
@@ -299,8 +299,8 @@ namespace TALTANOR.PrintService
 
             // Each renderer is expected to match the page size exactly; this is checked only in
             // debug builds.
-            System.Diagnostics.Debug.Assert((e.PageBounds.Width == page.RequiredSize.Width)
-                && (e.PageBounds.Height == page.RequiredSize.Height), "Print Size Mismatch.");
+            System.Diagnostics.Debug.Assert((e.PageBounds.Width == page.ImageSize.Width)
+                && (e.PageBounds.Height == page.ImageSize.Height), "Print Size Mismatch.");
 
             page.Draw(e.Graphics, rect);
 

@@ -217,4 +217,12 @@ public class EnableLicenseCompletedEventArgs : System.ComponentModel.AsyncComple
     }
 }
 
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
+public delegate void GetLicenseCompletedEventHandler(object sender, GetLicenseCompletedEventArgs e);
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
+public delegate void EnableLicenseCompletedEventHandler(object sender, EnableLicenseCompletedEventArgs e);
+
 #pragma warning restore 1591

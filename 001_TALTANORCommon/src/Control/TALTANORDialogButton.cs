@@ -8,19 +8,6 @@ using System.Resources;
 namespace TALTANOR.Common.Control
 {
     /// <summary>
-    /// Represents the general button types in the applications wherein corresponding text for the button is set
-    /// by default with the button type.
-    /// </summary>
-    public enum ButtonType
-    {
-        Ok,
-        Apply,
-        Cancel,
-        None
-    }/*end enum ButtonType*/
-
-
-    /// <summary>
     /// Dialog button with a standard size and margins. Its ButtonType sets text, icon and
     /// DialogResult together.
     /// </summary>

@@ -17,13 +17,13 @@ namespace UpdateMechanism
         /// </summary>
         static UpdateMechanismMap()
         {
-            s_MechanismNames.Add(UpdateMechanismTypes.InHouse, SR.LB_UPDATEMECHANISM_INHOUSE);
-            s_MechanismNames.Add(UpdateMechanismTypes.RD, SR.LB_UPDATEMECHANISM_RD);
-            s_MechanismNames.Add(UpdateMechanismTypes.BETA, SR.LB_UPDATEMECHANISM_BETA);
+            s_MechanismNames.Add(UpdateMechanismTypes.Customer, SR.LB_UPDATEMECHANISM_INHOUSE);
+            s_MechanismNames.Add(UpdateMechanismTypes.Engineering, SR.LB_UPDATEMECHANISM_RD);
+            s_MechanismNames.Add(UpdateMechanismTypes.Development, SR.LB_UPDATEMECHANISM_BETA);
 
-            s_ConfigLocations.Add(UpdateMechanismTypes.InHouse, string.Empty);
-            s_ConfigLocations.Add(UpdateMechanismTypes.RD, CommonResources.RDConfigurationFileLocation);
-            s_ConfigLocations.Add(UpdateMechanismTypes.BETA, CommonResources.BetaConfigFileLocation);
+            s_ConfigLocations.Add(UpdateMechanismTypes.Customer, string.Empty);
+            s_ConfigLocations.Add(UpdateMechanismTypes.Engineering, CommonResources.RDConfigurationFileLocation);
+            s_ConfigLocations.Add(UpdateMechanismTypes.Development, CommonResources.BetaConfigFileLocation);
 
             s_CurrentMechanism = DetermineMechanism();
         }
@@ -35,12 +35,12 @@ namespace UpdateMechanism
         static private UpdateMechanismTypes DetermineMechanism()
         {
             if (CommonResources.Application_Configuration == CommonResources.BetaConfigFileLocation)
-                return UpdateMechanismTypes.BETA;
+                return UpdateMechanismTypes.Development;
 
             if (CommonResources.Application_Configuration == CommonResources.RDConfigurationFileLocation)
-                return UpdateMechanismTypes.RD;
+                return UpdateMechanismTypes.Engineering;
 
-            return UpdateMechanismTypes.InHouse;
+            return UpdateMechanismTypes.Customer;
         }
 
         static public string GetCurrentMechanismName()
