@@ -21,13 +21,13 @@ namespace ComponentAce.Compression.ZipForge
         /// <summary>FileMode.Create starts an empty archive; any other mode opens the existing one.</summary>
         public void OpenArchive(FileMode mode)
         {
-            archive = mode == FileMode.Create || mode == FileMode.CreateNew ? ZipFile.Create(FileName) : new ZipFile(FileName);
+            archive = mode == FileMode.Create ? ZipFile.Create(FileName) : new ZipFile(FileName);
         }
 
         /// <summary>Adds the files that the mask (a path whose file name may hold * and ?) names.</summary>
         public void AddFiles(string fileMask)
         {
-            string mask = Path.Combine(BaseDir ?? string.Empty, fileMask);
+            string mask = Path.Combine(BaseDir, fileMask);
             archive.Password = Password;
             archive.BeginUpdate();
             foreach (string file in Directory.GetFiles(Path.GetDirectoryName(mask), Path.GetFileName(mask)))
@@ -74,7 +74,7 @@ namespace ComponentAce.Compression.ZipForge
 
         private string EntryName(string file)
         {
-            string baseDir = Path.GetFullPath(BaseDir ?? string.Empty).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string baseDir = Path.GetFullPath(BaseDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string fullName = Path.GetFullPath(file);
             return fullName.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase) ? fullName.Substring(baseDir.Length) : Path.GetFileName(fullName);
         }
