@@ -21,7 +21,7 @@ public class DiagnosticsLicense : System.Web.Services.Protocols.SoapHttpClientPr
     
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public DiagnosticsLicense() {
-        this.Url = "http://buy.vendor.example/DiagnosticsLicense.asmx";
+        this.Url = TALTANOR.Properties.Settings.Default.DiagnosticsLicenseUrl;
     }
     
     /// <remarks/>

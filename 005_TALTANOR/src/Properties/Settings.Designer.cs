@@ -20,5 +20,15 @@ namespace TALTANOR.Properties {
                 return ((string)(this["DortatroUpdateServer"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://buy.vendor.example/DiagnosticsLicense.asmx")]
+        public string DiagnosticsLicenseUrl {
+            get {
+                return ((string)(this["DiagnosticsLicenseUrl"]));
+            }
+        }
     }
 }

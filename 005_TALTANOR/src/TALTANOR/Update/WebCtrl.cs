@@ -35,6 +35,10 @@ namespace TALTANOR.Update
 
         public WebCtrl()
         {
+            // On an address change, re-probe and cancel a running download. Cancellation happens
+            // only when the check returns false, which needs a first prompt answered No on a
+            // foreground thread.
+            NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(network_AddressChanged);
             InitClient();
         }
 
@@ -52,10 +56,6 @@ namespace TALTANOR.Update
             // Same user agent as the probe requests in WebConnectionCheck.
             m_Client.Headers.Add(HttpRequestHeader.UserAgent, assemblyConf.Name);
 
-            // On an address change, re-probe and cancel a running download. Cancellation happens
-            // only when the check returns false, which needs a first prompt answered No on a
-            // foreground thread.
-            NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(network_AddressChanged);
             m_Client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(m_Client_DownloadStringCompleted);
             m_Client.DownloadFileCompleted += new AsyncCompletedEventHandler(m_Client_DownloadFileCompleted);
             m_Client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(m_Client_DownloadProgressChanged);
