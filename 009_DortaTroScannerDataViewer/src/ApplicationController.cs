@@ -6,7 +6,7 @@ namespace DortaTro.ScannerDataViewer
     using global::ScannerDataViewer;
     using global::ScannerDataViewer.Properties;
     using global::DortaTro.Scanner.DataDisplay;
-    using global::DortaTro.Scanner.DataDisplay.UIBase;
+    using static global::DortaTro.Scanner.DataDisplay.UIBase;
     using global::AlmeVel.Converter;
     using global::DortaTro.Scanner.Graphs;
     using global::DortaTro.Scanner.Graphs.SimpleClient;
