@@ -202,6 +202,15 @@ namespace DortaTro.Scanner.DataDisplay.Controls
             }
         }
 
+        /// <summary>
+        /// Redraws the graphs too, so changed graph properties show.
+        /// </summary>
+        public override void Refresh()
+        {
+            ShowPosition();
+            base.Refresh();
+        }
+
         private void SetPlaying(bool playing)
         {
             playbackTimer.Enabled = playing;

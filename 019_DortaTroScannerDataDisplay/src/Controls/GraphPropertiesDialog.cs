@@ -71,10 +71,8 @@ namespace DortaTro.Scanner.DataDisplay.Controls
             Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
             Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             okButton.Click += delegate { Apply(shared); };
-            AddRow(string.Empty, okButton);
-            layout.Controls.Add(cancelButton, 1, layout.RowCount - 1);
-            okButton.Dock = DockStyle.Left;
-            cancelButton.Dock = DockStyle.Right;
+            layout.Controls.Add(okButton, 0, layout.RowCount);
+            layout.Controls.Add(cancelButton, 1, layout.RowCount);
             AcceptButton = okButton;
             CancelButton = cancelButton;
             Controls.Add(layout);
