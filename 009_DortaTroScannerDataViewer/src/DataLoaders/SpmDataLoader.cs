@@ -11,20 +11,22 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 		/// </summary>
 		protected override void ParseBinaryFile()
 		{
-			ReadFileHeader();
-			ReadDataFrame();
+			if (ReadFileHeader())
+			{
+				ReadDataFrame();
+			}
 
 			NotifyLoadingComplete();
 		}
 
-		private void ReadFileHeader()
+		private bool ReadFileHeader()
 		{
 			byte version = ReadByte();
 			if (version != 1)
 			{
 				string message = global::ScannerDataViewer.Properties.Resources.ErrorOpeningFile + '\n' + global::ScannerDataViewer.Properties.Resources.OnlyVersionOneSpmFiles;
 				DortaTro.Scanner.DataDisplay.UIBase.MessageBoxProvider.ShowMessageBox(message, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
+				return false;
 			}
 
 			// A second byte of 1 means multi-byte fields are big-endian. Any other value means
@@ -76,6 +78,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 
 			// Data Attribute
 			ReadInt16();
+			return true;
 		}
 
 		private void ReadDataFrame()
