@@ -83,9 +83,8 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                 // text is skipped rather than failing the load.
                 int[] breakingSampleIndexes = Array.ConvertAll(sampleIndexesAsStrings, delegate(string breakText)
                 {
-                    int returnValue = -1;
-                    int.TryParse(breakText.Trim(), out returnValue);
-                    return returnValue;
+                    int returnValue;
+                    return int.TryParse(breakText.Trim(), out returnValue) ? returnValue : -1;
                 } );
 
                 breakingSampleIndexes = Array.FindAll(breakingSampleIndexes, delegate(int sample)
