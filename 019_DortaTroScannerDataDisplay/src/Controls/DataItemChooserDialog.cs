@@ -21,8 +21,8 @@ namespace DortaTro.Scanner.DataDisplay
             ShowInTaskbar = false;
             Panel options = new Panel { Dock = DockStyle.Bottom, Height = 28 };
             options.Controls.Add(useDisplayColors);
-            options.Controls.Add(graphsPerPage);
             options.Controls.Add(new Label { Text = "Graphs per page", Dock = DockStyle.Right, TextAlign = System.Drawing.ContentAlignment.MiddleRight });
+            options.Controls.Add(graphsPerPage);
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
             Button okButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
             Button cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
