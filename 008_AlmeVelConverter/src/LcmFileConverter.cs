@@ -242,14 +242,19 @@ namespace AlmeVel.Converter
 
             if (!string.IsNullOrEmpty(this.errorMessage.ToString()))
             {
-                StreamWriter writer = new StreamWriter(Application.StartupPath + "\\" + "ErrorMessage.txt", false);
+                StreamWriter writer = new StreamWriter(Path.Combine(Application.StartupPath, "ErrorMessage.txt"), false);
                 writer.WriteLine(this.errorMessage.ToString());
                 writer.Close();
 
                 ProcessStartInfo startinfo = new ProcessStartInfo("notepad.exe", Application.StartupPath + "\\" + "ErrorMessage.txt");
                 startinfo.WindowStyle = ProcessWindowStyle.Normal;
                 startinfo.CreateNoWindow = true;
-                Process.Start(startinfo);
+
+                // Notepad is there on Windows only; elsewhere the message stays in ErrorMessage.txt.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Process.Start(startinfo);
+                }
             }
 
             return memoryStream;
