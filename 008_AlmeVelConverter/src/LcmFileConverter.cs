@@ -326,7 +326,7 @@ namespace AlmeVel.Converter
         {
             try
             {
-                byte[] vehicleDescription = new byte[240];
+                byte[] vehicleDescription = new byte[2 * 240];
                 byte[] annotation = new byte[3000];
                 int PIDHeaderIndex = 0, ECUCount = 0, i = 0, count = 0;
                 ushort totalPIDLength = 0;
@@ -347,7 +347,7 @@ namespace AlmeVel.Converter
                 scannerMovieHeaderFormatStructure.TriggeredPID = 0xffff;
                 scannerMovieHeaderFormatStructure.TopPIDIndex = 0;
                 scannerMovieHeaderFormatStructure.FileVersion = 5;
-                scannerMovieHeaderFormatStructure.VehicleDescription = this.VehicleDescriptionOrAnnotation(vehicleDescription);
+                scannerMovieHeaderFormatStructure.VehicleDescription = Encoding.Convert(Encoding.Unicode, Encoding.ASCII, this.VehicleDescriptionOrAnnotation(vehicleDescription));
                 scannerMovieHeaderFormatStructure.Annotation = this.VehicleDescriptionOrAnnotation(annotation);
                 scannerMovieHeaderFormatStructure.Magnification = 1;
                 scannerMovieHeaderFormatStructure.UnitsConfiguration = 0;
@@ -1326,7 +1326,7 @@ namespace AlmeVel.Converter
 
                     case 0x51:
                         PIDCountLength = 1;
-                        primaryUnitsValue = 52;
+                        primaryUnitsValue = 47;
                         break;
 
                     case 0x1C:
@@ -1460,8 +1460,6 @@ namespace AlmeVel.Converter
                             isSupported = false;
                             break;
                     }
-
-                    isSupported = false;
                 }
                 else
                 {

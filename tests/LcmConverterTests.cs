@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using AlmeVel.Converter;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The .lcm converter (008) on small .lcm files of one ECU written here, its SCM image read back
+    /// field by field as the SCM loader reads a version 5 file.
+    /// </summary>
+    public class LcmConverterTests
+    {
+        private static readonly string LcmPath = Path.Combine(Path.GetTempPath(), "converter-test.lcm");
+
+        public LcmConverterTests()
+        {
+            // The converter reads PIDLIST.xml from the program's folder, here the test runner's.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIDLIST.xml"),
+                Path.Combine(Application.StartupPath, "PIDLIST.xml"), true);
+        }
+
+        [Fact]
+        public void ConvertsAnLcmFileIntoAnScmImageOfScaledSamples()
+        {
+            WriteLcm(new byte[] { 0x0C, 0x0D, 0x05 }, 2, new byte[] { 0x00, 0x40, 0x10, 0x5A }, new byte[] { 0x01, 0x00, 0x11, 0x00 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal("OBDIIMICROSCAN", Encoding.ASCII.GetString(scm, 3024, 240).Split('\0')[0]);
+            Assert.Equal(new[] { "Engine RPM[E8]", "Vehicle Speed[E8]", "Engine Coolant Temperature[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 16, 64 }, pids[0].Item2);
+            Assert.Equal(new[] { 16, 17 }, pids[1].Item2);
+            Assert.Equal(new[] { 50, -40 }, pids[2].Item2);
+        }
+
+        [Fact]
+        public void BitMappedPIDsGiveOneStateGraphPerBitGroup()
+        {
+            // PID 01: MIL on, 5 codes; PID 03: closed loop, open loop; PID 51: diesel; then speed.
+            WriteLcm(new byte[] { 0x01, 0x03, 0x51, 0x0D }, 1, new byte[] { 0x85, 0, 0, 0, 0x02, 0x01, 0x04, 0x30 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal(new[] { "MIL Status[E8]", "DTC Count[E8]", "Fuel System 1 Status[E8]", "Fuel System 2 Status[E8]", "Fuel Type[E8]", "Vehicle Speed[E8]" },
+                pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 1, 5, 1, 0, 4, 48 }, pids.Select(p => p.Item2.Single()));
+        }
+
+        [Fact]
+        public void OxygenSensorPIDsFollowTheSensorsThatPID1DReports()
+        {
+            // PID 1D: bank 3 sensor 1 present; PID 14: 1 V, +12.5 %; PID 55: bank 1 0 %, bank 3 +25 %.
+            WriteLcm(new byte[] { 0x1D, 0x14, 0x55, 0x0C }, 1, new byte[] { 0x10, 0xC8, 0x90, 0x80, 0xA0, 0x01, 0x00 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal(new[] { "O2 Sensor Voltage Bank 1 Sensor 1[E8]", "O2 Sensor Fuel Trim Bank 1 Sensor 1[E8]",
+                "Short Term Secondary O2 Trim Bank 1[E8]", "Short Term Secondary O2 Trim Bank 3[E8]", "Engine RPM[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 1, 12, 0, 25, 64 }, pids.Select(p => p.Item2.Single()));
+        }
+
+        [Fact]
+        public void AnLcmFileShortOfItsSamplesGivesTheConvertersErrorMessage()
+        {
+            string errorFile = Path.Combine(Application.StartupPath, "ErrorMessage.txt");
+            File.Delete(errorFile);
+            WriteLcm(new byte[] { 0x0D }, 3, new byte[] { 0x10 }, new byte[] { 0x11 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal(new[] { 16, 17, 0 }, pids.Single().Item2);
+            Assert.Contains("SetPIDDataValue() PID ID : 13 Error Message : Index was outside the bounds of the array.LCM Movie Data is less than Sample Count",
+                File.ReadAllText(errorFile));
+        }
+
+        /// <summary>
+        /// The 16-byte header (date, time, version, endianness, platform, protocol, compression,
+        /// trigger, sample count, ECU count), ECU 0xE8 with its PID list and data offsets, the PID
+        /// list, then each sample's bytes.
+        /// </summary>
+        private static void WriteLcm(byte[] pids, uint sampleCount, params byte[][] samples)
+        {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(LcmPath)))
+            {
+                writer.Write(new byte[11]);
+                writer.Write(sampleCount);
+                writer.Write(new byte[] { 1, 0xE8 });
+                writer.Write(25u);
+                writer.Write((uint)(25 + pids.Length));
+                writer.Write(pids);
+                foreach (byte[] sample in samples)
+                {
+                    writer.Write(sample);
+                }
+            }
+        }
+
+        /// <summary>Each PID's name and samples, in file order.</summary>
+        private static List<Tuple<string, int[]>> Convert(out byte[] scm)
+        {
+            scm = new LcmFileConverter().ConvertLcmFileToScmMemoryStream(LcmPath).ToArray();
+            BinaryReader reader = new BinaryReader(new MemoryStream(scm));
+            reader.BaseStream.Position = 3266;
+            int count = reader.ReadInt16();
+            reader.BaseStream.Position = 3284;
+            string[] names = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                reader.ReadBytes(2);
+                names[i] = Encoding.Unicode.GetString(reader.ReadBytes(80)).Split('\0')[0];
+                reader.ReadBytes(2);
+                reader.ReadBytes(reader.ReadInt16());
+                reader.ReadBytes(reader.ReadInt16());
+                reader.ReadBytes(2);
+                reader.ReadBytes(reader.ReadInt16());
+                reader.ReadBytes(1000);
+                Assert.Equal(0, reader.ReadByte());
+                reader.ReadBytes(10);
+            }
+            var result = new List<Tuple<string, int[]>>();
+            foreach (string name in names)
+            {
+                reader.ReadInt32();
+                int[] samples = new int[reader.ReadInt32()];
+                for (int i = 0; i < samples.Length; i++)
+                {
+                    samples[i] = reader.ReadInt32();
+                }
+                result.Add(Tuple.Create(name, samples));
+            }
+            Assert.Equal(scm.Length, reader.BaseStream.Position);
+            return result;
+        }
+    }
+}
