@@ -42,15 +42,16 @@ namespace Tests
         [Fact]
         public void BitMappedPIDsGiveOneStateGraphPerBitGroup()
         {
-            // PID 01: MIL on, 5 codes; PID 03: closed loop, open loop; PID 51: diesel; then speed.
-            WriteLcm(new byte[] { 0x01, 0x03, 0x51, 0x0D }, 1, new byte[] { 0x85, 0, 0, 0, 0x02, 0x01, 0x04, 0x30 });
+            // PID 01: MIL on, 5 codes; PID 03: closed loop, open loop; PID 51: diesel; PID 65: all but
+            // the manual gearbox supported, PTO on, glow plug lamp on; then speed.
+            WriteLcm(new byte[] { 0x01, 0x03, 0x51, 0x65, 0x0D }, 1, new byte[] { 0x85, 0, 0, 0, 0x02, 0x01, 0x04, 0x0B, 0x0D, 0x30 });
 
             byte[] scm;
             var pids = Convert(out scm);
 
-            Assert.Equal(new[] { "MIL Status[E8]", "DTC Count[E8]", "Fuel System 1 Status[E8]", "Fuel System 2 Status[E8]", "Fuel Type[E8]", "Vehicle Speed[E8]" },
-                pids.Select(p => p.Item1));
-            Assert.Equal(new[] { 1, 5, 1, 0, 4, 48 }, pids.Select(p => p.Item2.Single()));
+            Assert.Equal(new[] { "MIL Status[E8]", "DTC Count[E8]", "Fuel System 1 Status[E8]", "Fuel System 2 Status[E8]", "Fuel Type[E8]",
+                "PTO Status[E8]", "Automatic Transmission[E8]", "Glow Plug Lamp[E8]", "Vehicle Speed[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 1, 5, 1, 0, 4, 1, 0, 1, 48 }, pids.Select(p => p.Item2.Single()));
         }
 
         [Fact]
@@ -65,6 +66,19 @@ namespace Tests
             Assert.Equal(new[] { "O2 Sensor Voltage Bank 1 Sensor 1[E8]", "O2 Sensor Fuel Trim Bank 1 Sensor 1[E8]",
                 "Short Term Secondary O2 Trim Bank 1[E8]", "Short Term Secondary O2 Trim Bank 3[E8]", "Engine RPM[E8]" }, pids.Select(p => p.Item1));
             Assert.Equal(new[] { 1, 12, 0, 25, 64 }, pids.Select(p => p.Item2.Single()));
+        }
+
+        [Fact]
+        public void MaximaReportedByPID4FRescaleTheOxygenSensorPIDsAlone()
+        {
+            // PID 4F: a maximum for the equivalence ratio only; PID 24: ratio FFFF, voltage 8000; speed.
+            WriteLcm(new byte[] { 0x4F, 0x24, 0x0D }, 1, new byte[] { 0x80, 0, 0, 0, 0xFF, 0xFF, 0x80, 0x00, 0x20 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal(new[] { "O2 Sensor Lambda Bank 1 Sensor 1[E8]", "O2 Sensor Voltage Bank 1 Sensor 1[E8]", "Vehicle Speed[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 1, 4, 32 }, pids.Select(p => p.Item2.Single()));
         }
 
         [Fact]

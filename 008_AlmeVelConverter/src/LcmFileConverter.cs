@@ -612,10 +612,7 @@ namespace AlmeVel.Converter
                         PIDName = colName1 + nameCount;
                         PIDDataNoOfBytes = colName3 + nameCount;
 
-                        if (!this.isPID4FSupported[PIDGraphCount])
-                        {
-                            this.PIDBytesStructure.ScalingData[PIDHeaderIndex] = dataRows[0][PIDScaling].ToString();
-                        }
+                        this.PIDBytesStructure.ScalingData[PIDHeaderIndex] = dataRows[0][PIDScaling].ToString();
                     }
                     else
                     {
@@ -2114,6 +2111,7 @@ namespace AlmeVel.Converter
                         break;
 
                     case 0x01:
+                    case 0x65:
                         break;
 
                     case 0x1C:
@@ -2201,6 +2199,7 @@ namespace AlmeVel.Converter
                     if (!this.isPIDGraphSupported[i])
                     {
                         indexPIDHeader = indexPIDHeader - 1;
+                        this.m_PIDHeaderCount1--;
                     }
                 }
             }
