@@ -82,6 +82,19 @@ namespace Tests
         }
 
         [Fact]
+        public void GraphsThatTheSupportByteLeavesOutAreSkippedWithTheirScaling()
+        {
+            // PID 69: EGR A commanded and error supported (bits 0 and 2), then six values; speed.
+            WriteLcm(new byte[] { 0x69, 0x0D }, 1, new byte[] { 0x05, 0x10, 0x11, 0x12, 0x13, 0x14, 0x15, 0x20 });
+
+            byte[] scm;
+            var pids = Convert(out scm);
+
+            Assert.Equal(new[] { "Commanded EGR A Duty Cycle[E8]", "EGR A Error[E8]", "Vehicle Speed[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 6, -85, 32 }, pids.Select(p => p.Item2.Single()));
+        }
+
+        [Fact]
         public void AnLcmFileShortOfItsSamplesGivesTheConvertersErrorMessage()
         {
             string errorFile = Path.Combine(Application.StartupPath, "ErrorMessage.txt");

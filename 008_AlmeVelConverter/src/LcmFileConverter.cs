@@ -1005,7 +1005,7 @@ namespace AlmeVel.Converter
                 }
                 else
                 {
-                    scaling = PIDBytesStructure.ScalingData[m_PIDScalingCount];
+                    scaling = PIDBytesStructure.ScalingData[m_PIDHeaderCount1];
                 }
 
                 scaling = scaling.Replace("X", value1.ToString());
