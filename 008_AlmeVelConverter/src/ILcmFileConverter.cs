@@ -1,9 +1,9 @@
+using System.IO;
+
 namespace AlmeVel.Converter
 {
-    using System.IO;
-
     /// <summary>
-    /// Converts an .LCM recording into an SCM image in memory.
+    /// Converts an .LCM recording into the SCM form that ScannerDataViewer's SCM loader reads.
     /// </summary>
     public interface ILcmFileConverter
     {

@@ -242,14 +242,19 @@ namespace AlmeVel.Converter
 
             if (!string.IsNullOrEmpty(this.errorMessage.ToString()))
             {
-                StreamWriter writer = new StreamWriter(Application.StartupPath + "\\" + "ErrorMessage.txt", false);
+                StreamWriter writer = new StreamWriter(Path.Combine(Application.StartupPath, "ErrorMessage.txt"), false);
                 writer.WriteLine(this.errorMessage.ToString());
                 writer.Close();
 
                 ProcessStartInfo startinfo = new ProcessStartInfo("notepad.exe", Application.StartupPath + "\\" + "ErrorMessage.txt");
                 startinfo.WindowStyle = ProcessWindowStyle.Normal;
                 startinfo.CreateNoWindow = true;
-                Process.Start(startinfo);
+
+                // Notepad is there on Windows only; elsewhere the message stays in ErrorMessage.txt.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Process.Start(startinfo);
+                }
             }
 
             return memoryStream;
@@ -321,7 +326,7 @@ namespace AlmeVel.Converter
         {
             try
             {
-                byte[] vehicleDescription = new byte[240];
+                byte[] vehicleDescription = new byte[2 * 240];
                 byte[] annotation = new byte[3000];
                 int PIDHeaderIndex = 0, ECUCount = 0, i = 0, count = 0;
                 ushort totalPIDLength = 0;
@@ -342,7 +347,7 @@ namespace AlmeVel.Converter
                 scannerMovieHeaderFormatStructure.TriggeredPID = 0xffff;
                 scannerMovieHeaderFormatStructure.TopPIDIndex = 0;
                 scannerMovieHeaderFormatStructure.FileVersion = 5;
-                scannerMovieHeaderFormatStructure.VehicleDescription = this.VehicleDescriptionOrAnnotation(vehicleDescription);
+                scannerMovieHeaderFormatStructure.VehicleDescription = Encoding.Convert(Encoding.Unicode, Encoding.ASCII, this.VehicleDescriptionOrAnnotation(vehicleDescription));
                 scannerMovieHeaderFormatStructure.Annotation = this.VehicleDescriptionOrAnnotation(annotation);
                 scannerMovieHeaderFormatStructure.Magnification = 1;
                 scannerMovieHeaderFormatStructure.UnitsConfiguration = 0;
@@ -607,10 +612,7 @@ namespace AlmeVel.Converter
                         PIDName = colName1 + nameCount;
                         PIDDataNoOfBytes = colName3 + nameCount;
 
-                        if (!this.isPID4FSupported[PIDGraphCount])
-                        {
-                            this.PIDBytesStructure.ScalingData[PIDHeaderIndex] = dataRows[0][PIDScaling].ToString();
-                        }
+                        this.PIDBytesStructure.ScalingData[PIDHeaderIndex] = dataRows[0][PIDScaling].ToString();
                     }
                     else
                     {
@@ -1003,7 +1005,7 @@ namespace AlmeVel.Converter
                 }
                 else
                 {
-                    scaling = PIDBytesStructure.ScalingData[m_PIDScalingCount];
+                    scaling = PIDBytesStructure.ScalingData[m_PIDHeaderCount1];
                 }
 
                 scaling = scaling.Replace("X", value1.ToString());
@@ -1321,7 +1323,7 @@ namespace AlmeVel.Converter
 
                     case 0x51:
                         PIDCountLength = 1;
-                        primaryUnitsValue = 52;
+                        primaryUnitsValue = 47;
                         break;
 
                     case 0x1C:
@@ -1455,8 +1457,6 @@ namespace AlmeVel.Converter
                             isSupported = false;
                             break;
                     }
-
-                    isSupported = false;
                 }
                 else
                 {
@@ -2111,6 +2111,7 @@ namespace AlmeVel.Converter
                         break;
 
                     case 0x01:
+                    case 0x65:
                         break;
 
                     case 0x1C:
@@ -2198,6 +2199,7 @@ namespace AlmeVel.Converter
                     if (!this.isPIDGraphSupported[i])
                     {
                         indexPIDHeader = indexPIDHeader - 1;
+                        this.m_PIDHeaderCount1--;
                     }
                 }
             }

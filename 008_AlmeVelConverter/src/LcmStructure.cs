@@ -1,16 +1,19 @@
+using System.Runtime.InteropServices;
+
 namespace AlmeVel.Converter
 {
-    using System.Runtime.InteropServices;
-
     /// <summary>
-    /// The records LcmFileConverter reads from an .LCM file and writes as an SCM image. Written
-    /// so far only from how the converter uses them, so that the program compiles: the byte
-    /// layouts are not yet checked against .LCM files and ScmDataLoader's header reader.
+    /// The record layouts that LcmFileConverter reads from an .LCM file and writes into the SCM
+    /// image. Fields rather than properties, since the converter resizes the arrays by ref.
     /// </summary>
     public class LcmStructure
     {
+        /// <summary>
+        /// The 16-byte header at the start of an .LCM file, read as it lies in the file. The PID
+        /// lists and data offsets of NumberOfECUs ECUs follow it.
+        /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public struct ReadLcmMovieFormat
+        public class ReadLcmMovieFormat
         {
             public ushort DateOfFileCreation;
             public ushort TimeOfFileCreation;
@@ -24,23 +27,20 @@ namespace AlmeVel.Converter
             public byte NumberOfECUs;
         }
 
-        public struct LcmMovieFormat
+        /// <summary>
+        /// The .LCM header with each ECU's ID and the file offsets of its PID list and its data.
+        /// </summary>
+        public class LcmMovieFormat : ReadLcmMovieFormat
         {
-            public ushort DateOfFileCreation;
-            public ushort TimeOfFileCreation;
-            public byte FileVersion;
-            public byte Endianness;
-            public byte Platform;
-            public byte ProtocolSelected;
-            public byte CompressionType;
-            public ushort TriggerPosition;
-            public uint SampleCount;
-            public byte NumberOfECUs;
             public byte[] ECUID;
             public uint[] PIDListOffsetECU;
             public uint[] PIDDataOffsetECU;
         }
 
+        /// <summary>
+        /// The header of a version 5 SCM file ("MDLS" stamp), 3284 bytes, laid out as the SCM loader
+        /// reads it.
+        /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public struct ScannerMovieHeaderFormat
         {
@@ -57,16 +57,19 @@ namespace AlmeVel.Converter
             public byte CompressionType;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 240)]
             public byte[] VehicleDescription;
-            public ushort ViewType;
+            public ushort TriggeredPID;
             public ushort PIDCount;
             public uint BufferPosition;
             public uint TriggerPosition;
-            public uint Magnification;
-            public ushort TriggeredPID;
-            public byte TopPIDIndex;
+            public uint TopPIDIndex;
+            public ushort ViewType;
+            public byte Magnification;
             public byte UnitsConfiguration;
         }
 
+        /// <summary>
+        /// Each SCM PID header's parts, one array per PID header.
+        /// </summary>
         public struct ScannerPIDHeaderFormat
         {
             public ushort[][] HeaderLength;
@@ -87,12 +90,18 @@ namespace AlmeVel.Converter
             public byte[][] GenericData;
         }
 
+        /// <summary>
+        /// The head of each PID's SCM data block, followed by SampleCount four-byte values.
+        /// </summary>
         public struct ScannnerPIDDataFormat
         {
             public uint DataLength;
             public uint SampleCount;
         }
 
+        /// <summary>
+        /// Each PID header's byte count in an .LCM sample and its scaling expression in X.
+        /// </summary>
         public struct PIDBytes
         {
             public ushort[][] PIDDataNoOfBytes;
