@@ -17,6 +17,7 @@ using Settings = ScannerDataViewer.Properties.Settings;
 
 namespace Tests
 {
+    [Collection("ScannerDataViewer")] // one viewer at a time: the tests share its settings and dialogs
     public class ScannerDataViewerTests
     {
         private const string Pids =
@@ -246,7 +247,7 @@ namespace Tests
             Assert.Contains("Unexpected node limit", error.InnerException.Message);
         }
 
-        private static ApplicationController Controller()
+        internal static ApplicationController Controller()
         {
             ApplicationController controller = new ApplicationController();
             controller.Initialise();
@@ -258,7 +259,7 @@ namespace Tests
             return (ApplicationController)typeof(MainForm).GetField("controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static void Load(ApplicationController controller, string file)
+        internal static void Load(ApplicationController controller, string file)
         {
             typeof(ApplicationController).GetMethod("LoadDataFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controller, new object[] { file });
         }
@@ -286,7 +287,7 @@ namespace Tests
         /// Runs the action; each modal dialog it opens is handed to answer (or closed) and its
         /// message, or its title, is returned.
         /// </summary>
-        private static List<string> WhileClosingDialogs(Action action, Action<Form> answer = null)
+        internal static List<string> WhileClosingDialogs(Action action, Action<Form> answer = null)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 100 })
@@ -325,7 +326,7 @@ namespace Tests
             }
         }
 
-        private static string WriteFile(string name, byte[] content)
+        internal static string WriteFile(string name, byte[] content)
         {
             string file = Path.Combine(Path.GetTempPath(), name);
             File.WriteAllBytes(file, content);
@@ -358,7 +359,7 @@ namespace Tests
             return stream.ToArray();
         }
 
-        private static byte[] Field(string text, int length)
+        internal static byte[] Field(string text, int length)
         {
             byte[] field = new byte[length];
             Encoding.ASCII.GetBytes(text, 0, text.Length, field, 0);

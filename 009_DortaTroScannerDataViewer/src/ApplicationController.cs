@@ -137,6 +137,13 @@ namespace DortaTro.ScannerDataViewer
                     OnDataFileLoaded();
 
                 }
+                catch (InvalidDataException ex)
+                {
+                    // A loader's check found the file damaged, e.g. more samples than it holds.
+                    MessageBoxProvider.ShowMessageBox(ex.Message, global::ScannerDataViewer.Properties.Resources.ErrorOpeningFile, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    // The views drop the old file's data, which the clear-down above removed.
+                    ((StaticDisplayData)this.DataSource).Update();
+                }
                 finally
                 {
                     Cursor.Current = Cursors.Default;

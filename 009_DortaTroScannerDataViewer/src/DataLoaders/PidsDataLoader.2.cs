@@ -71,8 +71,10 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
         //
         // Used to paint the units on the PIDs data items and to identify
         // the correct unit conversion method and equations if necessary
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 200, ArraySubType = UnmanagedType.LPStr)]
-        public string[] UnitsArray;
+        // Each item is an ANSI string pointer (Marshal.StringToHGlobalAnsi): Mono cannot marshal
+        // an inline array of strings.
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 200, ArraySubType = UnmanagedType.SysInt)]
+        public IntPtr[] UnitsArray;
 
         // Number of valid items in UnitsArray
         public byte UnitsArrayItems;

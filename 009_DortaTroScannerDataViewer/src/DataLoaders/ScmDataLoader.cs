@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using ScannerDataViewer.DataLoaders;
 
 namespace DortaTro.ScannerDataViewer.DataLoaders
@@ -377,10 +378,10 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 
             conversion.UnitsArrayItems = ReadByte();
             // The byte count caps items at 255, so the fixed array is always big enough.
-            conversion.UnitsArray = new string[255]; // Array of strings.
+            conversion.UnitsArray = new IntPtr[255]; // Array of strings.
             for (int itemIndex = 0; itemIndex < conversion.UnitsArrayItems; itemIndex++)
             {
-                conversion.UnitsArray[itemIndex] = fileVersion < 0x05 ? ReadAsciiStringField() : ReadAsciiStringFieldWith2ByteHeader();
+                conversion.UnitsArray[itemIndex] = Marshal.StringToHGlobalAnsi(fileVersion < 0x05 ? ReadAsciiStringField() : ReadAsciiStringFieldWith2ByteHeader());
             }
 
             conversion.GenericData = new byte[10];
