@@ -5,7 +5,10 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using AlmeVel.Converter;
+using DortaTro.Scanner.DataDisplay;
+using DortaTro.ScannerDataViewer;
 using Xunit;
+using static Tests.ScannerDataViewerTests;
 
 namespace Tests
 {
@@ -13,6 +16,7 @@ namespace Tests
     /// The .lcm converter (008) on small .lcm files of one ECU written here, its SCM image read back
     /// field by field as the SCM loader reads a version 5 file.
     /// </summary>
+    [Collection("ScannerDataViewer")]
     public class LcmConverterTests
     {
         private static readonly string LcmPath = Path.Combine(Path.GetTempPath(), "converter-test.lcm");
@@ -107,6 +111,37 @@ namespace Tests
             Assert.Equal(new[] { 16, 17, 0 }, pids.Single().Item2);
             Assert.Contains("SetPIDDataValue() PID ID : 13 Error Message : Index was outside the bounds of the array.LCM Movie Data is less than Sample Count",
                 File.ReadAllText(errorFile));
+        }
+
+        [Fact]
+        public void OpeningAnLcmFileShowsItsPidsWithTheScaledValuesAndOptionTexts()
+        {
+            // Speed; PID 03: fuel system 1 closed loop, then open loop.
+            WriteLcm(new byte[] { 0x0D, 0x03 }, 2, new byte[] { 0x10, 0x02, 0x00 }, new byte[] { 0x11, 0x01, 0x00 });
+            ApplicationController controller = Controller();
+
+            Load(controller, LcmPath);
+
+            IList<DataItem> items = controller.DataSource.Items;
+            Assert.Equal("OBDIIMICROSCAN", controller.DataSource.GetDataSetAttribute("Title"));
+            Assert.Equal(new[] { "Vehicle Speed[E8]", "Fuel System 1 Status[E8]", "Fuel System 2 Status[E8]" }, items.Select(i => i.Name));
+            Assert.Equal(new[] { 16.0, 17 }, items[0].Samples);
+            Assert.Equal(new[] { "CL", "OL" }, new[] { items[1].GetText(0), items[1].GetText(1) });
+        }
+
+        [Fact]
+        public void ADamagedLcmFileGivesTheConvertersErrorAndNoData()
+        {
+            ApplicationController controller = Controller();
+            WriteLcm(new byte[] { 0x0D }, 1, new byte[] { 0x10 });
+            Load(controller, LcmPath);
+            File.WriteAllBytes(LcmPath, new byte[7]);
+            Exception error = Assert.ThrowsAny<Exception>(() => new LcmFileConverter().ConvertLcmFileToScmMemoryStream(LcmPath));
+
+            List<string> dialogs = WhileClosingDialogs(() => Load(controller, LcmPath));
+
+            Assert.Equal(error.Message, dialogs.Single());
+            Assert.Equal(0, controller.DataSource.SampleCount);
         }
 
         /// <summary>

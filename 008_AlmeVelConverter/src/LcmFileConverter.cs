@@ -1097,11 +1097,11 @@ namespace AlmeVel.Converter
             {
                 if (scannerMovieHeaderFormatStructure.ByteOrdering == 0)
                 {
-                    conversionType[0] = 0x300;
+                    conversionType[0] = 3;
                 }
                 else
                 {
-                    conversionType[0] = 3;
+                    conversionType[0] = 0x300;
                 }
             }
             else

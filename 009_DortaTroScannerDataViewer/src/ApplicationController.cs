@@ -209,7 +209,15 @@ namespace DortaTro.ScannerDataViewer
 
             // An LCM file is converted in memory into SCM form, then read by the SCM loader, so it
             // gets the same trigger and break handling as SCM.
-            lcmScmCombinedmemoryStream = lcmFileConverter.ConvertLcmFileToScmMemoryStream(fileName);
+            try
+            {
+                lcmScmCombinedmemoryStream = lcmFileConverter.ConvertLcmFileToScmMemoryStream(fileName);
+            }
+            catch (Exception ex)
+            {
+                // The converter rethrows what a damaged file makes it fail on; shown as a loader error.
+                throw new InvalidDataException(ex.Message, ex);
+            }
 
             // Assign the loaded data to the display source
             ((StaticDisplayData)this.DataSource).AssignDataTo(loader.LoadStream(lcmScmCombinedmemoryStream));
