@@ -27,7 +27,7 @@ namespace TALTANOR.DeviceManagement
             m_DriveInfo = driveInfo;
             // Trailing spaces and backslashes are dropped, so "E:\" becomes "E:", which is the
             // form DeviceListSearcher compares against.
-            m_driveLetter = driveInfo.Name.TrimEnd(' ', '\\');
+            m_driveLetter = driveInfo.Name.TrimEnd(' ', Path.DirectorySeparatorChar);
 
             if (driveInfo.IsReady && !string.IsNullOrEmpty(driveInfo.VolumeLabel))
             {

@@ -145,7 +145,7 @@ namespace TALTANOR.DeviceManagement
         {
             // DriveInfo.Name ends in a separator, as in "E:\", while stored drive letters do not
             // ("E:"), so the separator is trimmed before a case-insensitive compare.
-            return String.Compare(device.DriveLetter, _driveName.Trim(Path.DirectorySeparatorChar), true) == 0 ;
+            return String.Compare(device.DriveLetter, _driveName.TrimEnd(Path.DirectorySeparatorChar), true) == 0 ;
         }
     }
 
