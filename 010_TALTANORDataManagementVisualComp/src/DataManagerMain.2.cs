@@ -326,7 +326,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         {
             IFileViewerService viewerService = null;
 
-            if (file.Type == DortatroFileType.CustomerCode)
+            if (file.Type == DortatroFileType.Codes)
             {
                 OpenDortatroCodesFile(file);
                 return;

@@ -63,7 +63,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         /// <returns></returns>
         protected override ListViewItem CreateListViewItem(TALTANOR.Common.DortatroFile file)
         {
-            if (file.Type == TALTANOR.Common.DortatroFileType.Preset || file.Type == TALTANOR.Common.DortatroFileType.ApplicationPresets)
+            if (file.Type == TALTANOR.Common.DortatroFileType.LSPIPreset || file.Type == TALTANOR.Common.DortatroFileType.LabscopePreset)
                 return null;
 
             ListViewItem item = base.CreateListViewItem(file);
@@ -113,19 +113,19 @@ namespace TALTANOR.DataManagement.VisualComponents
             // the default index -1 and show no icon.
             switch (file.Type)
             {
-                case TALTANOR.Common.DortatroFileType.Video:
+                case TALTANOR.Common.DortatroFileType.Scanner:
                     item.ImageIndex = 1;
                     break;
-                case TALTANOR.Common.DortatroFileType.Chart:
+                case TALTANOR.Common.DortatroFileType.Labscope:
                     item.ImageIndex = 0;
                     break;
-                case TALTANOR.Common.DortatroFileType.VideoChart:
+                case TALTANOR.Common.DortatroFileType.LSPIScope:
                     item.ImageIndex = 0;
                     break;
                 case TALTANOR.Common.DortatroFileType.Image:
                     item.ImageIndex = 2;
                     break;
-                case TALTANOR.Common.DortatroFileType.DortatroFile:
+                case TALTANOR.Common.DortatroFileType.Codes:
                     item.ImageIndex = 3;
                     break;
             }

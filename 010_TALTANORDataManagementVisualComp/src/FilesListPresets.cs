@@ -66,7 +66,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         /// <returns></returns>
         protected override ListViewItem CreateListViewItem(TALTANOR.Common.DortatroFile file)
         {
-            if (file.Type != TALTANOR.Common.DortatroFileType.Preset && file.Type != TALTANOR.Common.DortatroFileType.ApplicationPresets)
+            if (file.Type != TALTANOR.Common.DortatroFileType.LSPIPreset && file.Type != TALTANOR.Common.DortatroFileType.LabscopePreset)
                 return null;
 
             ListViewItem item = base.CreateListViewItem(file);
