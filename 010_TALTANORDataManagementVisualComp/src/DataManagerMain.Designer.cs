@@ -227,10 +227,11 @@ namespace TALTANOR.DataManagement.VisualComponents
             this.m_tabPageContainer.Dock = DockStyle.Fill;
             this.m_tabPageContainer.TabPages.AddRange(new TabPage[] {
             this.m_fileList_tabPage, this.m_presets_tabPage, this.m_SysInfo_tabPage});
+            // The files tabs are set up when one is chosen: Mono raises a tab page's Enter again
+            // each time focus moves into it, and FilesListTabPage_Enter itself focuses the list.
+            this.m_tabPageContainer.SelectedIndexChanged += new System.EventHandler(this.FilesListTabPage_Enter);
             this.m_fileList_tabPage.Controls.Add(this.ucFilesListDortatroFiles);
-            this.m_fileList_tabPage.Enter += new System.EventHandler(this.FilesListTabPage_Enter);
             this.m_presets_tabPage.Controls.Add(this.ucFilesListPresets);
-            this.m_presets_tabPage.Enter += new System.EventHandler(this.FilesListTabPage_Enter);
             this.m_SysInfo_tabPage.Controls.Add(this.ucSysInfo_UserCtrl);
             this.m_SysInfo_tabPage.Enter += new System.EventHandler(this.SysInfoTabPage_Enter);
             this.ucFilesListDortatroFiles.Dock = DockStyle.Fill;

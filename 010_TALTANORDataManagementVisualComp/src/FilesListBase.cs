@@ -364,7 +364,9 @@ namespace TALTANOR.DataManagement.VisualComponents
         /// </summary>
         public void Clear()
         {
-            foreach (ListViewItem item in this.ucFilesListView.Items)
+            // Mono's list view enumerates its live item list, not a copy as .NET's does, so the
+            // rows are copied before they are removed.
+            foreach (ListViewItem item in new System.Collections.ArrayList(this.ucFilesListView.Items))
             {
                 Remove(item.Tag as TALTANOR.Common.DortatroFile);
             }
