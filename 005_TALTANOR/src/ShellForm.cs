@@ -33,13 +33,14 @@ namespace TALTANOR
         }
 
         /// <summary>
-        /// Disposing the control saves the last folder browsed; then the providers are disposed.
+        /// Disposing the control saves the last folder browsed, so it is done while the tree still
+        /// holds its selection; then the providers are disposed.
         /// </summary>
-        protected override void OnFormClosed(FormClosedEventArgs e)
+        protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            base.OnFormClosing(e);
             m_module.Control.Dispose();
             m_broker.Dispose();
-            base.OnFormClosed(e);
         }
     }
 }
