@@ -191,6 +191,7 @@ namespace DortaTro.ScannerDataViewer
         private void PrintGraphMenuItem_Click(object sender, EventArgs e)
         {
             controller.PrintGraphs(this, false);
+            m_dataViewer.Refresh();
         }
 
         /// <summary>
@@ -201,6 +202,7 @@ namespace DortaTro.ScannerDataViewer
         private void GraphsPrintPreviewMenuItem_Click(object sender, EventArgs e)
         {
             controller.PrintGraphs(this, true);
+            m_dataViewer.Refresh();
         }
         /// <summary>
         /// Action on exit menu item

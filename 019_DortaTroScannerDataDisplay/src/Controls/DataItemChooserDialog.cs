@@ -11,7 +11,7 @@ namespace DortaTro.Scanner.DataDisplay
     public class DataItemChooserDialog : Form
     {
         private readonly CheckedListBox itemsList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, DisplayMember = "DataSourceName" };
-        private readonly NumericUpDown graphsPerPage = new NumericUpDown { Minimum = 1, Maximum = 8, Dock = DockStyle.Right };
+        private readonly NumericUpDown graphsPerPage = new NumericUpDown { Minimum = 1, Maximum = 8, Dock = DockStyle.Right, Width = 50 };
         private readonly CheckBox useDisplayColors = new CheckBox { Text = "Use display colours", Dock = DockStyle.Left, AutoSize = true };
 
         public DataItemChooserDialog()
