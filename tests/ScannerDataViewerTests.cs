@@ -246,7 +246,7 @@ namespace Tests
             Assert.Contains("Unexpected node limit", error.InnerException.Message);
         }
 
-        private static ApplicationController Controller()
+        internal static ApplicationController Controller()
         {
             ApplicationController controller = new ApplicationController();
             controller.Initialise();
@@ -258,7 +258,7 @@ namespace Tests
             return (ApplicationController)typeof(MainForm).GetField("controller", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static void Load(ApplicationController controller, string file)
+        internal static void Load(ApplicationController controller, string file)
         {
             typeof(ApplicationController).GetMethod("LoadDataFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controller, new object[] { file });
         }
@@ -286,7 +286,7 @@ namespace Tests
         /// Runs the action; each modal dialog it opens is handed to answer (or closed) and its
         /// message, or its title, is returned.
         /// </summary>
-        private static List<string> WhileClosingDialogs(Action action, Action<Form> answer = null)
+        internal static List<string> WhileClosingDialogs(Action action, Action<Form> answer = null)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 100 })
@@ -310,7 +310,7 @@ namespace Tests
             return texts;
         }
 
-        private static IEnumerable<T> Find<T>(Control parent) where T : Control
+        internal static IEnumerable<T> Find<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
@@ -325,7 +325,7 @@ namespace Tests
             }
         }
 
-        private static string WriteFile(string name, byte[] content)
+        internal static string WriteFile(string name, byte[] content)
         {
             string file = Path.Combine(Path.GetTempPath(), name);
             File.WriteAllBytes(file, content);
