@@ -52,8 +52,11 @@ namespace Tests
 
             List<string> dialogs = WhileClosingDialogs(() => controller.PrintGraphs(null, true), dialog =>
             {
-                shown = Find<NumericUpDown>(dialog).Single().Value;
-                Find<NumericUpDown>(dialog).Single().Value = 5;
+                foreach (NumericUpDown graphsPerPage in Find<NumericUpDown>(dialog))
+                {
+                    shown = graphsPerPage.Value;
+                    graphsPerPage.Value = 5;
+                }
             });
 
             Assert.Equal(new[] { "Print Graphs" }, dialogs);
