@@ -704,7 +704,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 foreach (DortatroFile file in sourceFiles)
                 {
                     string targetPath = "";
-                    if (editOperation == FileEditOperationType.Move)
+                    if (editOperation == FileEditOperationType.CutNPaste)
                     {
                         targetPath = System.IO.Path.Combine(destPath, file.FullFileName);
                         // A move onto the file's own path is refused, comparing paths without
@@ -726,7 +726,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                         break;
                     }
 
-                    if (editOperation == FileEditOperationType.Move)
+                    if (editOperation == FileEditOperationType.CutNPaste)
                     {
                         // Only files that were copied are recorded, so a break part-way leaves out
                         // the files that were not processed.

@@ -1,12 +1,11 @@
 namespace TALTANOR.DataManagement.VisualComponents
 {
     /// <summary>
-    /// How files reach their target: pasted after Copy, pasted after Cut, or moved.
+    /// How pasted files reach their target: copied after Copy, moved after Cut.
     /// </summary>
     public enum FileEditOperationType
     {
         CopyNPaste,
-        CutNPaste,
-        Move
+        CutNPaste
     }
 }
