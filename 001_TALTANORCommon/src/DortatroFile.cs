@@ -440,7 +440,7 @@ namespace TALTANOR.Common
 			{
 				ModisHeaderInfo hi = new ModisHeaderInfo();
 
-				hi.Year = year.ToString();
+				hi.Year = year < 0 ? string.Empty : year.ToString();
 				hi.Make = make;
 				hi.Model = model;
 				hi.TestSensor = testSensor;
