@@ -166,7 +166,7 @@ namespace TALTANOR.Common
             {
                 Type fileDescType = typeof(MapiFileDescriptor);
                 int fileDescSize = Marshal.SizeOf(fileDescType);
-                int runptr = (int)message.Files;
+                long runptr = (long)message.Files;
                 for (int i = 0; i < message.FileCount; i++)
                 {
                     Marshal.DestroyStructure((IntPtr)runptr, fileDescType);
@@ -197,7 +197,7 @@ namespace TALTANOR.Common
             MapiFileDescriptor fileDesc = new MapiFileDescriptor();
             // -1 tells MAPI not to place the attachment at a position inside the body text.
             fileDesc.position = -1;
-            int ptr = (int)attPtr;
+            long ptr = (long)attPtr;
             for (int i = 0; i < _files.Count; i++)
             {
                 // The name and the path both take the full path string.

@@ -64,7 +64,7 @@ namespace TALTANOR.Common
                 }
                 int size = Marshal.SizeOf(typeof(MAPIMailMessage.MAPIHelperInterop.MapiRecipDesc));
                 _handle = Marshal.AllocHGlobal(_count * size);
-                int runptr = (int)_handle;
+                long runptr = (long)_handle;
                 // Descriptors are written back to back in list order. Recipients added after this
                 // point are not included.
                 foreach (Recipient r in outer)
@@ -95,7 +95,7 @@ namespace TALTANOR.Common
                 {
                     Type interopType = typeof(MAPIMailMessage.MAPIHelperInterop.MapiRecipDesc);
                     int size = Marshal.SizeOf(interopType);
-                    int runptr = (int)_handle;
+                    long runptr = (long)_handle;
                     for (int i = 0; i < _count; i++)
                     {
                         Marshal.DestroyStructure((IntPtr)runptr, interopType);
