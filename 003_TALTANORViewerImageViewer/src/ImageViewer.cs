@@ -90,8 +90,12 @@ namespace TALTANOR.Viewer.ImageViewer
         {
 			try
 			{
-                // GDI+ keeps the file open until the image is disposed.
-                _image = Image.FromFile(filePath);
+                // The window shows a 32-bit copy, which Mono draws (it leaves a 24-bit image read
+                // from a file blank); the file is closed once the copy is made.
+                using (Image file = Image.FromFile(filePath))
+                {
+                    _image = new Bitmap(file);
+                }
 			}
 			catch (Exception ex)
 			{

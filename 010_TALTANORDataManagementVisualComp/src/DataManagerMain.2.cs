@@ -687,9 +687,9 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 using (Graphics printGraphics = Graphics.FromImage(printBitmap))
                 {
-                    // Captures the screen pixels inside this control's Bounds. Windows covering
+                    // Captures the screen pixels where this control is shown. Windows covering
                     // that area are captured too.
-                    printGraphics.CopyFromScreen(this.Bounds.Location, this.Bounds.Location, printBitmap.Size);
+                    printGraphics.CopyFromScreen(this.PointToScreen(Point.Empty), Point.Empty, printBitmap.Size);
                 }
                 print.PrintImage(printBitmap);
             }
