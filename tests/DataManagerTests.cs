@@ -23,36 +23,29 @@ namespace Tests
 {
     /// <summary>
     /// The Data Manager as TALTANOR's start joins it: the broker with the four providers, the
-    /// module's control and menu bar in a window, InitializeModule.
+    /// module's control and menu bar in a window, InitializeModule; and a temporary folder.
     /// </summary>
-    public class DataManagerTests : IDisposable
+    public abstract class DataManagerWindow : IDisposable
     {
-        private readonly XtServiceBroker broker = new XtServiceBroker(new PrintServiceProvider(), new DortatroDeviceWatcherService(), new ImageViewerService(), new ScannerDataViewerService());
-        private readonly Form shell = new Form();
-        private readonly DataManagerModule module;
-        private readonly DataManagerMain main;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "dm-test-" + Guid.NewGuid().ToString("N"));
+        protected readonly XtServiceBroker broker = new XtServiceBroker(new PrintServiceProvider(), new DortatroDeviceWatcherService(), new ImageViewerService(), new ScannerDataViewerService());
+        protected readonly Form shell = new Form();
+        protected readonly DataManagerModule module;
+        protected readonly DataManagerMain main;
+        protected readonly string folder = Path.Combine(Path.GetTempPath(), "dm test " + Guid.NewGuid().ToString("N"));
 
-        public DataManagerTests()
+        protected DataManagerWindow()
         {
             module = new DataManagerModule(broker);
             shell.ClientSize = new Size(1000, 700);
+            // On the screen as a whole, which the print screen's capture needs under Mono.
+            shell.StartPosition = FormStartPosition.Manual;
+            shell.Location = Point.Empty;
             shell.Controls.Add(module.Control);
             shell.Controls.Add(module.MenuStrip);
             shell.Show();
             module.InitializeModule();
             main = (DataManagerMain)module.Control;
-
             Directory.CreateDirectory(folder);
-            foreach (string name in new[] { "engine.VSM", "old.VSM", "scope.VSC" })
-            {
-                byte[] data = new byte[name.Length * 100];
-                data[0] = data[1] = (byte)'@';
-                File.WriteAllBytes(Path.Combine(folder, name), data);
-            }
-            new DortatroFile(Path.Combine(folder, "engine.VSM")).SetHeaderInfo(2005, "Ford", "", "", "Good");
-            new DortatroFile(Path.Combine(folder, "old.VSM")).SetHeaderInfo(1999, "Honda", "", "", "Bad");
-            File.WriteAllBytes(Path.Combine(folder, "run.SPM"), new byte[5000]);
         }
 
         public void Dispose()
@@ -62,14 +55,30 @@ namespace Tests
             Directory.Delete(folder, true);
         }
 
-        private static T Get<T>(object target, string field)
+        protected static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
-        private static object Call(object target, string method, params object[] args)
+        protected static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+    }
+
+    public class DataManagerTests : DataManagerWindow
+    {
+        public DataManagerTests()
+        {
+            foreach (string name in new[] { "engine.VSM", "old.VSM", "scope.VSC" })
+            {
+                byte[] data = new byte[name.Length * 100];
+                data[0] = data[1] = (byte)'@';
+                File.WriteAllBytes(Path.Combine(folder, name), data);
+            }
+            new DortatroFile(Path.Combine(folder, "engine.VSM")).SetHeaderInfo(2005, "Ford", "", "", "Good");
+            new DortatroFile(Path.Combine(folder, "old.VSM")).SetHeaderInfo(1999, "Honda", "", "", "Bad");
+            File.WriteAllBytes(Path.Combine(folder, "run.SPM"), new byte[5000]);
         }
 
         private DirectoryTreeUserControl Tree { get { return Get<DirectoryTreeUserControl>(main, "ucDirectoryTree"); } }
