@@ -137,7 +137,8 @@ static int CopyOption(const char *list, int value, char *out, int outLength)
     return 1;
 }
 
-static void ConvertText(int type, int value, const ConversionData *conv, char *out, int outLength)
+/* Writes the text of a text-type value; 0 for a numeric type, which it leaves to the caller. */
+static int ConvertText(int type, int value, const ConversionData *conv, char *out, int outLength)
 {
     unsigned int bits = (unsigned int)value;
     int i;
@@ -177,10 +178,13 @@ static void ConvertText(int type, int value, const ConversionData *conv, char *o
         case USE_RATIO_PID_CONVERSION:
             snprintf(out, outLength, "%.*f:1", conv->PrimaryDecimals, Scale(value, conv->PrimaryDecimals));
             break;
-        default: /* VCI_CONV_BCD_ASCII: each four bits are one digit */
+        case VCI_CONV_BCD_ASCII: /* each four bits are one digit */
             snprintf(out, outLength, "%X", bits);
             break;
+        default:
+            return 0;
     }
+    return 1;
 }
 
 void ConvertValueByParams(int value, char *valueStr, int valueStrLen, char *unitsStr, int unitStrLen,
@@ -208,11 +212,8 @@ void ConvertValueByParams(int value, char *valueStr, int valueStrLen, char *unit
         snprintf(valueStr, valueStrLen, "N/A");
         return;
     }
-    if (type == VCI_CONV_STR || type == VCI_CONV_ASCII || type == VCI_CONV_ASCII_SP || type == USE_TIME_CONVERSION
-        || type == VCI_CONV_4TO8_BYTE_STR || type == VCI_CONV_VAG_STRINGLIST || type == USE_RATIO_PID_CONVERSION
-        || type == VCI_CONV_BCD_ASCII)
+    if (ConvertText(type, value, conv, valueStr, valueStrLen))
     {
-        ConvertText(type, value, conv, valueStr, valueStrLen);
         return;
     }
 
