@@ -56,7 +56,7 @@ namespace TALTANOR.DeviceManagement
             m_dortatroDevices.Clear();
             DelegateMarshaller.ProcessDelegate(DeviceListCleaned, this, EventArgs.Empty);
 
-            m_drives = new List<DriveInfo>(DriveInfo.GetDrives()).FindAll(DriveInfoSearcher.IsReadyDrive);
+            m_drives = ReadyDrives();
             foreach (DriveInfo drive in m_drives)
             {
                 AddDevice(drive);
@@ -68,7 +68,7 @@ namespace TALTANOR.DeviceManagement
         /// </summary>
         protected void CheckDrives()
         {
-            List<DriveInfo> drives = new List<DriveInfo>(DriveInfo.GetDrives()).FindAll(DriveInfoSearcher.IsReadyDrive);
+            List<DriveInfo> drives = ReadyDrives();
             List<DriveInfo> newDrives = drives.FindAll(new DriveInfoSearcher(m_drives).IsNewDevice);
             List<DriveInfo> removedDrives = DriveInfoSearcher.FindRemovedDrives(m_drives, drives);
             m_drives = drives;
@@ -81,6 +81,11 @@ namespace TALTANOR.DeviceManagement
             {
                 AddDevice(drive);
             }
+        }
+
+        private static List<DriveInfo> ReadyDrives()
+        {
+            return new List<DriveInfo>(DriveInfo.GetDrives()).FindAll(DriveInfoSearcher.IsReadyDrive);
         }
 
         public void SignalDeviceUpdateComplete()
