@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DortaTro.Scanner.Graphs;
@@ -35,7 +36,7 @@ namespace DortaTro.Scanner.DataDisplay.Controls
             this.dataItemId = dataItemId;
             bool shared = dataItemId == int.MinValue;
 
-            Text = shared ? "Graph Properties" : "Graph Properties - " + displaySystem.DataSource.Items[IndexOf(dataItemId)].Name;
+            Text = shared ? "Graph Properties" : "Graph Properties - " + displaySystem.DataSource.Items.First(item => item.Id == dataItemId).Name;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
@@ -76,17 +77,6 @@ namespace DortaTro.Scanner.DataDisplay.Controls
             AcceptButton = okButton;
             CancelButton = cancelButton;
             Controls.Add(layout);
-        }
-
-        private int IndexOf(int id)
-        {
-            IList<DataItem> items = displaySystem.DataSource.Items;
-            int index = 0;
-            while (items[index].Id != id)
-            {
-                index++;
-            }
-            return index;
         }
 
         private void AddRow(string label, Control control)
