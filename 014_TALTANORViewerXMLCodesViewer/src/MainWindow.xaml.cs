@@ -236,9 +236,9 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         {
             try
             {
-                // The cascade offset is removed only when no process of this name is found. The
-                // next start then reopens at this position.
-                if (Process.GetProcessesByName("TALTANOR.Viewer.XMLCodesViewer").Count().Equals(0))
+                // The cascade offset is removed only when no other viewer is running (the count
+                // holds this one). The next start then reopens at this position.
+                if (Process.GetProcessesByName("TALTANOR.Viewer.XMLCodesViewer").Count().Equals(1))
                 {
                     // A top of 230 is saved as 200. The next start adds 30 again, giving 230.
                     Settings.Default.WindowTop = Top - WindowCascadeOffset;
