@@ -1,7 +1,9 @@
+using System;
 using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Web.Services.Protocols;
@@ -26,8 +28,22 @@ namespace Tests
             return prefix;
         }
 
+        // WebCtrl's events are internal: the test listens through their add accessors.
+        private static void Listen(WebCtrl webCtrl, string name, Delegate handler)
+        {
+            typeof(WebCtrl).GetEvent(name, BindingFlags.NonPublic | BindingFlags.Instance).GetAddMethod(true).Invoke(webCtrl, new object[] { handler });
+        }
+
+        // Calls as the program's main thread does: a foreground thread, where WebCtrl downloads strings asynchronously.
+        private static void OnForegroundThread(ThreadStart call)
+        {
+            Thread thread = new Thread(call);
+            thread.Start();
+            thread.Join();
+        }
+
         [Fact]
-        public void GetFileDownloadsFromTheUpdateServerToDisk()
+        public void WebCtrlDownloadsFromTheUpdateServerAndReportsCancelAndTheUpdateCheckFlag()
         {
             string prefix = PointSettingAtFreePort("DortatroUpdateServer", "");
             string fileName = Path.Combine(Path.GetTempPath(), "update-test.txt");
@@ -36,7 +52,8 @@ namespace Tests
             {
                 server.Prefixes.Add(prefix);
                 server.Start();
-                // The update server's stand-in: answers every address with its path.
+                AutoResetEvent asked = new AutoResetEvent(false);
+                // The update server's stand-in: answers every address with its path, but leaves /unanswered waiting.
                 new Thread(() =>
                 {
                     try
@@ -44,6 +61,11 @@ namespace Tests
                         while (true)
                         {
                             HttpListenerContext context = server.GetContext();
+                            if (context.Request.Url.AbsolutePath == "/unanswered")
+                            {
+                                asked.Set();
+                                continue;
+                            }
                             byte[] body = Encoding.UTF8.GetBytes("served " + context.Request.Url.AbsolutePath);
                             context.Response.OutputStream.Write(body, 0, body.Length);
                             context.Response.Close();
@@ -57,9 +79,28 @@ namespace Tests
                 WebCtrl webCtrl = new WebCtrl();
                 webCtrl.GetFile(prefix + "updates/list.xml", fileName);
                 while (webCtrl.IsBusy) Thread.Sleep(20);
-            }
+                Assert.Equal("served /updates/list.xml", File.ReadAllText(fileName));
 
-            Assert.Equal("served /updates/list.xml", File.ReadAllText(fileName));
+                string reported = null;
+                AutoResetEvent raised = new AutoResetEvent(false);
+                Listen(webCtrl, "StringDownloadCompleted", new WebCtrl.DownloadStringComplete((sender, e, result) => { reported = e.UpdateCheckComplete + " " + result; raised.Set(); }));
+                Listen(webCtrl, "DownloadCancelled", new WebCtrl.DownloadCancel((sender, e) => { reported = "cancelled"; raised.Set(); }));
+                Listen(webCtrl, "DownloadError", new WebCtrl.DownloadFailed((sender, e, error) => { reported = "error " + error.Message; raised.Set(); }));
+
+                OnForegroundThread(() => webCtrl.GetAsString(prefix + "updates/check.xml", true));
+                Assert.True(raised.WaitOne(10000));
+                Assert.Equal("True served /updates/check.xml", reported);
+
+                // A cancelled file or string download is reported as cancelled, not as an error.
+                foreach (ThreadStart download in new ThreadStart[] { () => webCtrl.GetFile(prefix + "unanswered", fileName), () => OnForegroundThread(() => webCtrl.GetAsString(prefix + "unanswered", false)) })
+                {
+                    download();
+                    Assert.True(asked.WaitOne(10000));
+                    webCtrl.CancelDownload();
+                    Assert.True(raised.WaitOne(10000));
+                    Assert.Equal("cancelled", reported);
+                }
+            }
         }
 
         [Fact]

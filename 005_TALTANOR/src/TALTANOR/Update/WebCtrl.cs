@@ -123,9 +123,8 @@ namespace TALTANOR.Update
             {
                 // Each request gets a fresh client with its headers and handlers set again.
                 InitClient();
-                // On a background thread the download runs synchronously. fromCheckComplete
-                // reaches listeners only on this path, because the async completion builds fresh
-                // args.
+                // On a background thread the download runs synchronously. The async download
+                // hands fromCheckComplete to its completion as the user state.
                 if (Thread.CurrentThread.IsBackground)
                 {
                     // Blocks until done. Exceptions propagate to the caller, and DownloadStarting
@@ -141,7 +140,7 @@ namespace TALTANOR.Update
                 }
                 else
                 {
-                    m_Client.DownloadStringAsync(uri);
+                    m_Client.DownloadStringAsync(uri, fromCheckComplete);
                     RaiseDownloadStarting();
                 }
             }
@@ -281,38 +280,38 @@ namespace TALTANOR.Update
 
         private void m_Client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
-            // Error is checked before Cancelled, so a completion carrying both is reported as an
-            // error.
-            if (e.Error != null)
+            // Cancelled is checked before Error, as a cancelled download carries both (a
+            // RequestCanceled WebException).
+            if (e.Cancelled)
             {
-                if (DownloadError != null) DownloadError(this, e, e.Error);
+                RaiseDownloadCancelled();
             }
             else
             {
-                if (e.Cancelled)
+                if (e.Error != null)
                 {
-                    RaiseDownloadCancelled();
+                    if (DownloadError != null) DownloadError(this, e, e.Error);
                 }
                 else
                 {
                     // e.Result throws when an error or a cancellation is present, so it is read
                     // only on this branch.
-                    if (StringDownloadCompleted != null) StringDownloadCompleted(this, new WebCtrlDLStringCompleteEventArgs(), e.Result);
+                    if (StringDownloadCompleted != null) StringDownloadCompleted(this, new WebCtrlDLStringCompleteEventArgs { UpdateCheckComplete = (bool)e.UserState }, e.Result);
                 }
             }
         }
 
         private void m_Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            if (e.Error != null)
+            if (e.Cancelled)
             {
-                if (DownloadError != null) DownloadError(this, e, e.Error);
+                RaiseDownloadCancelled();
             }
             else
             {
-                if (e.Cancelled)
+                if (e.Error != null)
                 {
-                    RaiseDownloadCancelled();
+                    if (DownloadError != null) DownloadError(this, e, e.Error);
                 }
                 else
                 {
