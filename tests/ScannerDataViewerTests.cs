@@ -86,6 +86,7 @@ namespace Tests
         [InlineData("missing.spm", null, "The application cannot find the file ")]
         [InlineData("notes.txt", "x", " cannot read .txt files.")]
         [InlineData("version2.spm", "\u0002", "Error opening file\nOnly version 1 SPM files can be read.")]
+        [InlineData("cut.spm", "\u0001", "Unable to read beyond the end of the stream.")]
         public void LoadShowsTheErrorAndLeavesNoData(string name, string content, string message)
         {
             string file = Path.Combine(Path.GetTempPath(), name);

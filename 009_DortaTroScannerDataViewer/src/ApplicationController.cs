@@ -137,9 +137,10 @@ namespace DortaTro.ScannerDataViewer
                     OnDataFileLoaded();
 
                 }
-                catch (InvalidDataException ex)
+                catch (Exception ex) when (ex is InvalidDataException || ex is EndOfStreamException || ex is ApplicationException || ex is System.Xml.XmlException)
                 {
-                    // A loader's check found the file damaged, e.g. more samples than it holds.
+                    // The loaders' errors for a damaged file: their own checks (e.g. more samples
+                    // than it holds), a cut-short file, a .pids element or XML they cannot read.
                     MessageBoxProvider.ShowMessageBox(ex.Message, global::ScannerDataViewer.Properties.Resources.ErrorOpeningFile, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // The views drop the old file's data, which the clear-down above removed.
                     ((StaticDisplayData)this.DataSource).Update();
