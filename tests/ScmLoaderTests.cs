@@ -34,6 +34,7 @@ namespace Tests
             IList<DataItem> items = controller.DataSource.Items;
             Assert.Equal("Test car", controller.DataSource.GetDataSetAttribute("Title"));
             Assert.Equal(new[] { 800.0, 850, 850, 900, 950, 1000 }, items[0].Samples);
+            Assert.Equal("rpm", items[0].Units);
             Assert.Equal(new[] { 90.5, 91, 91.5, 92, 92.5, 93 }, items[1].Samples);
             Assert.Equal("90.5", items[1].GetText(0));
             Assert.Equal("ON", items[2].GetText(1));
@@ -55,6 +56,7 @@ namespace Tests
             Assert.Equal(new[] { "CLOSED", "50", "WIDE OPEN" }, Enumerable.Range(0, 3).Select(items[0].GetText));
             Assert.Equal("%", items[0].Units);
             Assert.Equal(new[] { 0.0, 62, 100 }, items[1].Samples);
+            Assert.Equal("MPH", items[1].Units);
             Assert.Empty(VisibleMarkers(controller));
         }
 

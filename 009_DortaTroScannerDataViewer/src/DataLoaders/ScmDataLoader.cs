@@ -259,7 +259,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                         // first, so the graph has no gap in its values.
                         rawValue = sample;
                     }
-                    samples[sampleIndex] = ConvertValue(rawValue, conversionData[pidIndex].ConversionData, ref errorOccuredConverting);
+                    samples[sampleIndex] = ConvertValue(rawValue, conversionData[pidIndex].ConversionData, ref errorOccuredConverting, ref units);
                 }
 
                 if (errorOccuredConverting)
@@ -267,8 +267,6 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                     MessageBox.Show("Error occured opening: " + names[pidIndex] + " Conversion type: " + conversionType.ToString());
                 }
 
-                // units is never assigned before this point, so normal PIDs are prepared with an
-                // empty units string.
                 if (units == "NONE")
                 {
                     units = string.Empty;
@@ -415,7 +413,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
         /// <summary>
         /// Converts a raw vlaue (sample) to a PID value
         /// </summary>
-        private double ConvertValue(int rawValue, ConversionData conversionData, ref bool errorOccuredConverting)
+        private double ConvertValue(int rawValue, ConversionData conversionData, ref bool errorOccuredConverting, ref string units)
         {
             int evaluatedValue = CalculateEvaluatedValue(rawValue, conversionData);
             double convertedValue = evaluatedValue;
@@ -440,6 +438,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                 {
                     errorOccuredConverting = true;
                 }
+                units = buffer2.ToString();
 
                 double tempConvertedValue;
                 // If the converted text is not a number, the graph falls back to the evaluated
