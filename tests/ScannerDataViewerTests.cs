@@ -145,6 +145,7 @@ namespace Tests
             List<string> titles = WhileClosingDialogs(() => controller.ShowPropertiesDialog(null, system, 0), dialog =>
             {
                 Find<Button>(dialog).First(b => b.BackColor == system.SharedGraphProperties.GetColor(GraphPropertiesOptions.PlotColor)).BackColor = Color.Blue;
+                Find<Button>(dialog).ElementAt(5).BackColor = Color.Fuchsia;
                 ((Button)dialog.AcceptButton).PerformClick();
             });
 
@@ -153,6 +154,9 @@ namespace Tests
             Assert.Equal("Graph Properties - Rpm", titles.Single());
             Assert.Equal(Color.Blue, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.PlotColor));
             Assert.NotEqual(Color.Blue, system.SharedGraphProperties.GetColor(GraphPropertiesOptions.PlotColor));
+            Assert.Equal(Color.Fuchsia, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.Marker2));
+            system.SharedGraphProperties.SetColor(GraphPropertiesOptions.BackgroundColor, Color.Navy);
+            Assert.Equal(Color.Navy, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.BackgroundColor));
         }
 
         [Fact]

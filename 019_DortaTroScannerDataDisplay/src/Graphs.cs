@@ -222,7 +222,7 @@ namespace DortaTro.Scanner.Graphs.SimpleClient
         public Color GetColor(GraphPropertiesOptions option)
         {
             Color color;
-            return colors.TryGetValue(option, out color) ? color : sharedProperties.GetColor(option);
+            return colors.TryGetValue(option == GraphPropertiesOptions.Marker2 ? GraphPropertiesOptions.TriggerFiredMarkerColor : option, out color) ? color : sharedProperties.GetColor(option);
         }
 
         public void SetColor(GraphPropertiesOptions option, Color color)

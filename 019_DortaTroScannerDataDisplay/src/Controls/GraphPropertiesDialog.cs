@@ -94,8 +94,9 @@ namespace DortaTro.Scanner.DataDisplay.Controls
                 {
                     displaySystem.SharedGraphProperties.SetColor(colorButton.Key, colorButton.Value.BackColor);
                 }
-                else
+                else if (colorButton.Value.BackColor != displaySystem.GetGraphPropertiesFor(dataItemId).GetColor(colorButton.Key))
                 {
+                    // Only a colour changed here becomes the graph's own; the rest follow the shared ones.
                     displaySystem.GetGraphPropertiesFor(dataItemId).SetColor(colorButton.Key, colorButton.Value.BackColor);
                 }
             }
