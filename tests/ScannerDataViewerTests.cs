@@ -86,6 +86,7 @@ namespace Tests
         [InlineData("missing.spm", null, "The application cannot find the file ")]
         [InlineData("notes.txt", "x", " cannot read .txt files.")]
         [InlineData("version2.spm", "\u0002", "Error opening file\nOnly version 1 SPM files can be read.")]
+        [InlineData("cut.spm", "\u0001", "Unable to read beyond the end of the stream.")]
         public void LoadShowsTheErrorAndLeavesNoData(string name, string content, string message)
         {
             string file = Path.Combine(Path.GetTempPath(), name);
@@ -144,6 +145,7 @@ namespace Tests
             List<string> titles = WhileClosingDialogs(() => controller.ShowPropertiesDialog(null, system, 0), dialog =>
             {
                 Find<Button>(dialog).First(b => b.BackColor == system.SharedGraphProperties.GetColor(GraphPropertiesOptions.PlotColor)).BackColor = Color.Blue;
+                Find<Button>(dialog).ElementAt(5).BackColor = Color.Fuchsia;
                 ((Button)dialog.AcceptButton).PerformClick();
             });
 
@@ -152,6 +154,9 @@ namespace Tests
             Assert.Equal("Graph Properties - Rpm", titles.Single());
             Assert.Equal(Color.Blue, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.PlotColor));
             Assert.NotEqual(Color.Blue, system.SharedGraphProperties.GetColor(GraphPropertiesOptions.PlotColor));
+            Assert.Equal(Color.Fuchsia, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.Marker2));
+            system.SharedGraphProperties.SetColor(GraphPropertiesOptions.BackgroundColor, Color.Navy);
+            Assert.Equal(Color.Navy, system.GetGraphPropertiesFor(0).GetColor(GraphPropertiesOptions.BackgroundColor));
         }
 
         [Fact]
