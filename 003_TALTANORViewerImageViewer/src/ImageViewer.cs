@@ -61,8 +61,8 @@ namespace TALTANOR.Viewer.ImageViewer
             int wantedWindowHeight = verticalBorderHeight + imageSize.Height;
             int wantedWindowWidth = horizontalBorderWidth + imageSize.Width;
 
-            // Resize ImageDiaplayForm
-            this.Size = new Size(wantedWindowWidth, wantedWindowHeight);
+            // Resize ImageDiaplayForm, within MaximumSize (Mono does not hold a form to it)
+            this.Size = new Size(Math.Min(wantedWindowWidth, this.MaximumSize.Width), Math.Min(wantedWindowHeight, this.MaximumSize.Height));
             
             
             // Minimum size of form is just the current size of the form, so it is not possible to resize smaller
@@ -70,13 +70,13 @@ namespace TALTANOR.Viewer.ImageViewer
             int newMinWidth = this.MinimumSize.Width;
             // The minimum only ever grows, so a second call with a smaller image keeps the larger
             // minimum.
-            if (newMinHeight < wantedWindowHeight)
+            if (newMinHeight < this.Size.Height)
             {
-                newMinHeight = wantedWindowHeight;
+                newMinHeight = this.Size.Height;
             }
-            if (newMinWidth < wantedWindowWidth)
+            if (newMinWidth < this.Size.Width)
             {
-                newMinWidth = wantedWindowWidth;
+                newMinWidth = this.Size.Width;
             }
             this.MinimumSize = new Size(newMinWidth, newMinHeight);
             this.ResumeLayout();
