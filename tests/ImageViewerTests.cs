@@ -1,6 +1,9 @@
+using System;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using TALTANOR.Viewer.ImageViewer;
 using Xunit;
@@ -41,6 +44,34 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void PrintPrintsAWideImageLandscapeAtTheSizeItIsDrawnAt()
+        {
+            PreviewPrintController pages = new PreviewPrintController();
+            PrintPageEventArgs printed = null;
+            Bitmap stripes = new Bitmap(1000, 700);
+            using (Graphics graphics = Graphics.FromImage(stripes))
+            {
+                graphics.Clear(Color.White);
+                for (int x = 0; x < stripes.Width; x += 2)
+                {
+                    graphics.DrawLine(Pens.Black, x, 0, x, stripes.Height);
+                }
+            }
+            ImageViewer viewer = Show(stripes);
+            try
+            {
+                ScannerDataViewerTests.WhileClosingDialogs(() => viewer.Controls.OfType<ToolStrip>().Single().Items["tsbPrint"].PerformClick(),
+                    dialog => PrintToPreview(dialog, pages, (sender, e) => printed = e));
+
+                AssertPrintedLandscapeAtTheSizeDrawn(pages, printed, viewer.Image);
+            }
+            finally
+            {
+                viewer.Close();
+            }
+        }
+
         private static ImageViewer Show(Bitmap bitmap)
         {
             string path = Path.Combine(Path.GetTempPath(), "viewer-test.bmp");
@@ -50,6 +81,36 @@ namespace Tests
             }
             new ImageViewerService().ShowFile(path);
             return Application.OpenForms.OfType<ImageViewer>().Single();
+        }
+
+        /// <summary>
+        /// Answers the print dialog (a form of Mono's PrintDialog) with OK, its document's pages drawn
+        /// by the preview print controller; page sees each page's event args.
+        /// </summary>
+        internal static void PrintToPreview(Form dialog, PreviewPrintController pages, PrintPageEventHandler page)
+        {
+            PrintDocument document = ((PrintDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Document;
+            document.PrintController = pages;
+            document.PrintPage += page;
+            ((Button)dialog.AcceptButton).PerformClick();
+        }
+
+        /// <summary>
+        /// An image larger than the margins both ways is printed as its thumbnail at the margins'
+        /// size drawn at that size, so the page's middle row equals the thumbnail's (a thumbnail of
+        /// another size stretched there is squashed and blurred). Mono lays the preview of a
+        /// landscape page out portrait, so the row is compared as far as the page is wide.
+        /// </summary>
+        internal static void AssertPrintedLandscapeAtTheSizeDrawn(PreviewPrintController pages, PrintPageEventArgs printed, Image image)
+        {
+            Assert.True(printed.PageSettings.Landscape);
+            Bitmap page = (Bitmap)pages.GetPreviewPageInfo().Single().Image;
+            int row = printed.MarginBounds.Height / 2;
+            using (Bitmap thumbnail = (Bitmap)image.GetThumbnailImage(printed.MarginBounds.Width, printed.MarginBounds.Height, null, IntPtr.Zero))
+            {
+                int[] columns = Enumerable.Range(0, Math.Min(page.Width, thumbnail.Width)).ToArray();
+                Assert.Equal(columns.Select(x => thumbnail.GetPixel(x, row)), columns.Select(x => page.GetPixel(x, row)));
+            }
         }
     }
 }

@@ -54,14 +54,9 @@ namespace TALTANOR.Common
 			Rectangle imageBound = new Rectangle(Point.Empty, scaledSize);
 			if(fitWidth != contents.Size.Width || fitHeight != contents.Size.Height)
 			{
-				if(e.PageSettings.Landscape)
-				{
-					contents = contents.GetThumbnailImage(fitHeight, fitWidth, null, System.IntPtr.Zero);
-				}
-				else
-				{
-					contents = contents.GetThumbnailImage(fitWidth, fitHeight, null, System.IntPtr.Zero);
-				}
+				// Built at the size it is drawn at: in landscape the margins are already those of the
+				// turned page.
+				contents = contents.GetThumbnailImage(fitWidth, fitHeight, null, System.IntPtr.Zero);
 			}
 			e.Graphics.DrawImage (contents, imageBound);
 		}

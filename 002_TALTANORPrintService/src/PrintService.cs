@@ -242,15 +242,9 @@ namespace TALTANOR.PrintService
           
             if (width != image.Size.Width || height != image.Size.Height)
             {
-                // In landscape the thumbnail is built with width and height swapped.
-                if (e.PageSettings.Landscape)
-                {
-                    image = image.GetThumbnailImage(height, width, null, IntPtr.Zero);
-                }
-                else
-                {
-                    image = image.GetThumbnailImage(width, height, null, IntPtr.Zero);
-                }
+                // Built at the size it is drawn at: in landscape the margins are already those of
+                // the turned page.
+                image = image.GetThumbnailImage(width, height, null, IntPtr.Zero);
             }
 
             // The header and image are drawn at x = 0, the page edge rather than the margin.
