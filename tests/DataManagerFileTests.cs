@@ -11,6 +11,7 @@ using TALTANOR.Common;
 using TALTANOR.DataManagement;
 using TALTANOR.DataManagement.VisualComponents;
 using TALTANOR.DeviceManagement;
+using TALTANOR.DeviceManagement.Interface;
 using Xunit;
 using static Tests.ScannerDataViewerTests;
 
@@ -100,6 +101,7 @@ namespace Tests
         private List<DortatroFile> Select(string path, params string[] names)
         {
             Tree.SetTreeToDir(path);
+            DataList.SelectedIndices = new int[0];
             foreach (string name in names)
             {
                 DataList.SelectFile(Enumerable.Range(0, DataList.Count).Select(i => DataList[i]).Single(file => file.FullFileName == name));
@@ -115,6 +117,54 @@ namespace Tests
         private ToolStripItem PcDataFolder(string dropDown)
         {
             return Get<ToolStripDropDownButton>(dropDown).DropDownItems.Cast<ToolStripItem>().Single(item => item.Text == "PC Data Folder");
+        }
+
+        /// <summary>
+        /// The listed device /media/SOLUS, mounted at a folder of its own.
+        /// </summary>
+        private class Device : LicensedDevice, IDevice
+        {
+            public Device(string root) : base(new DriveInfo("/"))
+            {
+                m_driveLetter = root;
+                m_volumeName = "/media/SOLUS";
+                typeof(LicensedDevice).GetField("m_device", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, DeviceSettings.GetDevice(m_volumeName));
+            }
+
+            public new string DataFolderPath { get { return Path.Combine(m_driveLetter, "DATA"); } }
+        }
+
+        [Fact]
+        public void ADeviceStaysSelectedThroughRefreshAndDialogsAndItsFilesMoveToANewPcFolder()
+        {
+            string deviceData = Path.Combine(folder, "SOLUS", "DATA");
+            Directory.CreateDirectory(deviceData);
+            foreach (string name in new[] { "a.SPM", "b.SPM", "c.SPM" })
+            {
+                File.WriteAllText(Path.Combine(deviceData, name), name);
+            }
+            Device device = new Device(Path.GetDirectoryName(deviceData));
+            Tree.AddDevice(device);
+
+            Select(deviceData, "a.SPM");
+            Get<ToolStripMenuItem>("refreshToolStripMenuItem1").PerformClick();
+            Assert.Same(device, Tree.SelectedDevice);
+            Assert.Equal("a.SPM", DataList.SelectedFiles.Single().FullFileName);
+            WhileClosingDialogs(() => Get<ToolStripButton>("m_toolStripBtn_DeleteFile").PerformClick(), Answer(DialogResult.Yes));
+            Assert.Equal(new[] { "b.SPM", "c.SPM" }, Directory.GetFiles(deviceData).Select(Path.GetFileName).OrderBy(n => n));
+
+            string pcFolder = Path.Combine(dataFolder, "SOLUS");
+            Select(deviceData, "b.SPM");
+            List<string> dialogs = WhileClosingDialogs(() => PcDataFolder("m_toolStripDropDownBtn_MoveTo").PerformClick(), Answer(DialogResult.Yes));
+            Assert.StartsWith(pcFolder, dialogs.Single());
+            Assert.Equal(new[] { "b.SPM" }, Directory.GetFiles(pcFolder).Select(Path.GetFileName));
+
+            File.WriteAllText(Path.Combine(pcFolder, "c.SPM"), "old");
+            Select(deviceData, "c.SPM");
+            dialogs = WhileClosingDialogs(() => PcDataFolder("m_toolStripDropDownBtn_MoveTo").PerformClick(), Answer(DialogResult.Yes));
+            Assert.StartsWith(CommonStrings.Text_FileAlreadyExists, dialogs.Single());
+            Assert.Equal("c.SPM", File.ReadAllText(Path.Combine(pcFolder, "c.SPM")));
+            Assert.Empty(Directory.GetFiles(deviceData));
         }
 
         [Fact]

@@ -548,8 +548,13 @@ namespace TALTANOR.DataManagement.VisualComponents
         }
         private bool MoveToFolder(string targetFolder, DortatroFile sourceFile, bool bPerformRefresh)
         {
-            // Unlike a copy, a move does not prompt for a missing target folder.
             FreePreviewPane();
+
+            // As with a copy, a missing target folder is made after a prompt.
+            if (false == CheckFolderExists(targetFolder))
+            {
+                return false;
+            }
 
             string targetFullPath = Path.Combine(targetFolder, sourceFile.FullFileName);
             // MoveFile takes the DortatroFile itself, not its path as CopyFile does.

@@ -428,26 +428,26 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 ucTreeView.BeginUpdate();
 
-                // split the full path
-                string[] dirs = path.FullName.Split(new char[] {Path.DirectorySeparatorChar});
-
                 // get the device from the drive
                 TreeNode currentNode = null;
 
-                // The root without its trailing separator has to equal a top-level node Name,
-                // which is the device's DriveLetter. For example, "C:\Data\Logs" gives "C:", then
+                // The drive is the top-level node whose Name, the device's DriveLetter, starts the
+                // path at a separator, the longest such, as a drive may be mounted in a folder of
+                // another ("/media/SOLUS" in "/"). For example, "C:\Data\Logs" gives "C:", then
                 // the levels "Data" and "Logs".
-                string r0 = path.Root.ToString();
-                r0 = r0.TrimEnd(Path.DirectorySeparatorChar);
-
-                // Only top-level nodes are searched. A missing or duplicated drive key ends the
-                // method without changing the selection.
-                TreeNode[] nodes = ucTreeView.Nodes.Find(r0, false);
-
-                if (nodes.Length == 1)
+                string fullName = path.FullName + Path.DirectorySeparatorChar;
+                foreach (TreeNode node in ucTreeView.Nodes)
                 {
-                    currentNode = nodes[0];
+                    if (fullName.StartsWith(node.Name + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)
+                        && (currentNode == null || node.Name.Length > currentNode.Name.Length))
+                    {
+                        currentNode = node;
+                    }
+                }
 
+                // A path on no drive ends the method without changing the selection.
+                if (currentNode != null)
+                {
                     IDevice device = currentNode.Tag as IDevice;
                     if (device != null)
                     {
@@ -461,13 +461,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                     return; // drive not found
                 }
 
-                
+                // split the path below the drive
+                string[] dirs = path.FullName.Substring(currentNode.Name.Length).Split(new char[] {Path.DirectorySeparatorChar});
                 for (int i = 1; i < dirs.Length; i++)
                 {
                     // read the level specified in the parent node
                     ReadDirectoryLevelIntoTree(currentNode);
                     // find the required directory
-                    nodes = currentNode.Nodes.Find(dirs[i], false);
+                    TreeNode[] nodes = currentNode.Nodes.Find(dirs[i], false);
 
                     // if found
                     if (nodes.Length == 1)
@@ -502,7 +503,8 @@ namespace TALTANOR.DataManagement.VisualComponents
         public void AddDevice(IDevice device)
         {
             TreeNode node = new TreeNode (device.Name, device.UnselectedImageIndex, device.SelectedImageIndex);
-            // The drive letter is the key that SetTreeToDir and SelectDevice use with Nodes.Find.
+            // The drive letter is the key that SelectDevice uses with Nodes.Find and that
+            // SetTreeToDir finds at the start of a path.
             node.Name = device.DriveLetter;
             node.Tag = device;
             this.InsertDeviceInCorrectPosition(device, node);

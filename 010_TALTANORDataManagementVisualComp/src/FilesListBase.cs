@@ -159,9 +159,9 @@ namespace TALTANOR.DataManagement.VisualComponents
         {
             foreach (ListViewItem item in this.ucFilesListView.Items)
             {
-                // Tag is typed object, so this compares references. An equal but distinct
-                // DortatroFile instance is not found.
-                if (item.Tag == file) 
+                // The file is matched by its full path, so that a list filled again finds the
+                // files of an earlier one.
+                if (((TALTANOR.Common.DortatroFile)item.Tag).FullPathName == file.FullPathName)
                     return item.Index;
             }
 

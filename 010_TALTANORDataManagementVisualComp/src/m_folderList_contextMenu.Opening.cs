@@ -937,7 +937,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 prevFilesList = ActiveFilesList;
                 // The selection is saved before the lists are refilled. It is then restored by
-                // matching file objects.
+                // matching file paths.
                 prevSelectedFiles = prevFilesList.SelectedFiles;
             }
 
