@@ -265,17 +265,32 @@ namespace Tests
         [Fact]
         public void PasteCopiesAfterCopyAndMovesAfterCut()
         {
+            ToolStripMenuItem edit = Get<ToolStripMenuItem>("editToolStripMenuItem1");
+            ToolStripMenuItem cut = Get<ToolStripMenuItem>("cutToolStripMenuItem");
+            ToolStripMenuItem paste = Get<ToolStripMenuItem>("pasteToolStripMenuItem1");
+            Func<bool[]> openEdit = () =>
+            {
+                edit.ShowDropDown();
+                edit.HideDropDown();
+                return new[] { cut.Enabled, paste.Enabled };
+            };
+            Clipboard.Clear();
+            Assert.Equal(new[] { "The clipboard holds no files to paste." }, WhileClosingDialogs(() => paste.PerformClick()));
+
             Select(src, "run.SPM");
             Get<ToolStripMenuItem>("copyToolStripMenuItem1").PerformClick();
             Tree.SetTreeToDir(dst);
-            Get<ToolStripMenuItem>("pasteToolStripMenuItem1").PerformClick();
+            Assert.Equal(new[] { false, true }, openEdit());
+            paste.PerformClick();
             Assert.True(File.Exists(Path.Combine(dst, "run.SPM")));
             Assert.True(File.Exists(Path.Combine(src, "run.SPM")));
 
             Select(src, "scope.VSM");
-            Get<ToolStripMenuItem>("cutToolStripMenuItem").PerformClick();
+            Assert.Equal(new[] { true, false }, openEdit());
+            cut.PerformClick();
             Tree.SetTreeToDir(dst);
-            Get<ToolStripMenuItem>("pasteToolStripMenuItem1").PerformClick();
+            Assert.Equal(new[] { false, true }, openEdit());
+            paste.PerformClick();
             Assert.True(File.Exists(Path.Combine(dst, "scope.VSM")));
             Assert.False(File.Exists(Path.Combine(src, "scope.VSM")));
         }

@@ -556,8 +556,8 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 // Retrieves the IDataObject that   
                 // represents the data currently in   
-                // the Clipboard.   
-                IDataObject retrievedData = System.Windows.Forms.Clipboard.GetDataObject();
+                // the Clipboard; Mono gives none for an empty clipboard, read as empty text.
+                IDataObject retrievedData = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject(DataFormats.Text, string.Empty);
                 if (retrievedData.GetDataPresent(DataFormats.Text))
                 {
                     string files = (string)retrievedData.GetData(DataFormats.Text);
@@ -632,8 +632,8 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 // Assigns the data in the Clipboard, as  
                 // retrieved by the GetDataObject method, to  
-                // an IDataObject.  
-                IDataObject retrievedData = System.Windows.Forms.Clipboard.GetDataObject();
+                // an IDataObject (none from Mono for an empty clipboard).
+                IDataObject retrievedData = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject(DataFormats.Text, string.Empty);
                 // Retrieves the data in the Clipboard in  
                 // as Text  
                 copiedText = (string)retrievedData.GetData(DataFormats.Text);
