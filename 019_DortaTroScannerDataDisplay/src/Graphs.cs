@@ -186,7 +186,15 @@ namespace DortaTro.Scanner.Graphs.SimpleClient
 
         public virtual Color GetColor(GraphPropertiesOptions option)
         {
-            return colors[option == GraphPropertiesOptions.Marker2 ? GraphPropertiesOptions.TriggerFiredMarkerColor : option];
+            return colors[StoredUnder(option)];
+        }
+
+        /// <summary>
+        /// The option a colour is stored under: Marker2's is the trigger fired marker colour.
+        /// </summary>
+        internal static GraphPropertiesOptions StoredUnder(GraphPropertiesOptions option)
+        {
+            return option == GraphPropertiesOptions.Marker2 ? GraphPropertiesOptions.TriggerFiredMarkerColor : option;
         }
 
         public void SetColor(GraphPropertiesOptions option, Color color)
@@ -222,7 +230,7 @@ namespace DortaTro.Scanner.Graphs.SimpleClient
         public Color GetColor(GraphPropertiesOptions option)
         {
             Color color;
-            return colors.TryGetValue(option == GraphPropertiesOptions.Marker2 ? GraphPropertiesOptions.TriggerFiredMarkerColor : option, out color) ? color : sharedProperties.GetColor(option);
+            return colors.TryGetValue(SharedGraphProperties.StoredUnder(option), out color) ? color : sharedProperties.GetColor(option);
         }
 
         public void SetColor(GraphPropertiesOptions option, Color color)
