@@ -41,6 +41,7 @@ namespace Tests
             Assert.Equal(new[] { 16, 64 }, pids[0].Item2);
             Assert.Equal(new[] { 16, 17 }, pids[1].Item2);
             Assert.Equal(new[] { 50, -40 }, pids[2].Item2);
+            Assert.Equal(new[] { "rpm", "km/h", "C" }, pids.Select(p => p.Item3));
         }
 
         [Fact]
@@ -166,21 +167,21 @@ namespace Tests
             }
         }
 
-        /// <summary>Each PID's name and samples, in file order.</summary>
-        private static List<Tuple<string, int[]>> Convert(out byte[] scm)
+        /// <summary>Each PID's name, samples and primary units, in file order.</summary>
+        private static List<Tuple<string, int[], string>> Convert(out byte[] scm)
         {
             scm = new LcmFileConverter().ConvertLcmFileToScmMemoryStream(LcmPath).ToArray();
             BinaryReader reader = new BinaryReader(new MemoryStream(scm));
             reader.BaseStream.Position = 3266;
             int count = reader.ReadInt16();
             reader.BaseStream.Position = 3284;
-            string[] names = new string[count];
+            string[] names = new string[count], units = new string[count];
             for (int i = 0; i < count; i++)
             {
                 reader.ReadBytes(2);
                 names[i] = Encoding.Unicode.GetString(reader.ReadBytes(80)).Split('\0')[0];
                 reader.ReadBytes(2);
-                reader.ReadBytes(reader.ReadInt16());
+                units[i] = Encoding.ASCII.GetString(reader.ReadBytes(reader.ReadInt16())).Split('\0')[0];
                 reader.ReadBytes(reader.ReadInt16());
                 reader.ReadBytes(2);
                 reader.ReadBytes(reader.ReadInt16());
@@ -188,7 +189,7 @@ namespace Tests
                 Assert.Equal(0, reader.ReadByte());
                 reader.ReadBytes(10);
             }
-            var result = new List<Tuple<string, int[]>>();
+            var result = new List<Tuple<string, int[], string>>();
             foreach (string name in names)
             {
                 reader.ReadInt32();
@@ -197,7 +198,7 @@ namespace Tests
                 {
                     samples[i] = reader.ReadInt32();
                 }
-                result.Add(Tuple.Create(name, samples));
+                result.Add(Tuple.Create(name, samples, units[result.Count]));
             }
             Assert.Equal(scm.Length, reader.BaseStream.Position);
             return result;

@@ -1610,11 +1610,12 @@ namespace AlmeVel.Converter
 
                         primaryUnitValues = CommonMethods.ConvertStringToByteArray(dataRows[0][primaryUnit].ToString());
 
-                        primaryUnits = new ushort[primaryUnitValues.Length];
+                        primaryUnits = new ushort[(primaryUnitValues.Length + 1) / 2];
 
+                        // Two bytes of the units text a word, the first in the low byte.
                         for (int i = 0; i < primaryUnitValues.Length; i++)
                         {
-                            primaryUnits[i] = Convert.ToUInt16(primaryUnitValues[i]);
+                            primaryUnits[i / 2] |= (ushort)(primaryUnitValues[i] << (8 * (i % 2)));
                         }
 
                         int totalLength = 6;
