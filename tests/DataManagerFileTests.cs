@@ -184,6 +184,21 @@ namespace Tests
         }
 
         [Fact]
+        public void CopyToThePcDataFolderTakesTheFilesOfADeviceWithAThreeLetterTrademarkedName()
+        {
+            string deviceData = Path.Combine(folder, "DVR", "DATA");
+            Directory.CreateDirectory(deviceData);
+            File.WriteAllText(Path.Combine(deviceData, "a.SPM"), "a");
+            Device device = new Device(Path.GetDirectoryName(deviceData));
+            typeof(DiskDrive).GetField("m_volumeName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, "DVR(TM)");
+            Tree.AddDevice(device);
+
+            Select(deviceData, "a.SPM");
+            Assert.Empty(WhileClosingDialogs(() => PcDataFolder("m_toolStripDropDownBtn_CopyTo").PerformClick()));
+            Assert.Equal("a", File.ReadAllText(Path.Combine(dataFolder, "a.SPM")));
+        }
+
+        [Fact]
         public void MoveToThePcDataFolderOfAnotherDriveTakesTheFilesThere()
         {
             Select(src, "run.SPM", "scope.VSM");
@@ -263,6 +278,26 @@ namespace Tests
         }
 
         [Fact]
+        public void EditRenamesAPresetWhileNoDataFileIsSelected()
+        {
+            File.Copy(Path.Combine(src, "engine.LSM"), Path.Combine(src, "engine.LSC"));
+            Select(src);
+            Call(main, "ShowPresetsTab");
+            Get<TabControl>("m_tabPageContainer").SelectedTab = Get<TabPage>("m_presets_tabPage");
+            FilesListPresets presets = Get<FilesListPresets>("ucFilesListPresets");
+            presets.SelectFile(presets.Single());
+
+            List<string> dialogs = WhileClosingDialogs(() => Get<ToolStripButton>("m_toolStripBtn_EditFile").PerformClick(), dialog =>
+            {
+                ((EditLabscopeFileDialog)dialog).m_fileNameTextBox.Text = "idle";
+                dialog.DialogResult = DialogResult.OK;
+            });
+
+            Assert.Single(dialogs);
+            Assert.True(File.Exists(Path.Combine(src, "idle.LSC")));
+        }
+
+        [Fact]
         public void PasteCopiesAfterCopyAndMovesAfterCut()
         {
             ToolStripMenuItem edit = Get<ToolStripMenuItem>("editToolStripMenuItem1");
@@ -317,6 +352,18 @@ namespace Tests
             Call(panel, "m_folderList_DragDrop", panelList, drag);
             Assert.True(File.Exists(Path.Combine(dataFolder, "scope.VSM")));
             Assert.True(File.Exists(Path.Combine(src, "scope.VSM")));
+        }
+
+        [Fact]
+        public void FilesDraggedInFromOutsideAreRefusedByTheDefaultFolderPanel()
+        {
+            DataObject outside = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(src, "run.SPM") });
+            DefaultFolderUserCtrl panel = Get<DefaultFolderUserCtrl>("ucDefaultFolderUserCtrl");
+            ListView panelList = (ListView)panel.Controls[0];
+            Point point = panelList.PointToScreen(panelList.Items[0].Bounds.Location + new Size(2, 2));
+            DragEventArgs drag = new DragEventArgs(outside, 0, point.X, point.Y, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+            Call(panel, "m_folderList_DragOver", panelList, drag);
+            Assert.Equal(DragDropEffects.None, drag.Effect);
         }
 
         [Fact]

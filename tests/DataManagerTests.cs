@@ -103,6 +103,19 @@ namespace Tests
         }
 
         [Fact]
+        public void StartWithoutADeviceWatcherSetsUpTheDefaultFolderPanelAndAFailedStartSaysWhy()
+        {
+            using (DataManagerMain bare = new DataManagerMain())
+            {
+                Assert.Empty(ScannerDataViewerTests.WhileClosingDialogs(() => bare.Initialize(new XtServiceBroker())));
+                Assert.NotEmpty(Get<ListView>(Get<DefaultFolderUserCtrl>(bare, "ucDefaultFolderUserCtrl"), "m_folderList").Items);
+            }
+
+            List<string> dialogs = ScannerDataViewerTests.WhileClosingDialogs(() => new DataManagerMain().Initialize(null));
+            Assert.StartsWith("Parameter cannot be null", dialogs.Single());
+        }
+
+        [Fact]
         public void SelectingAFolderListsItsFilesWithHeadersAndPresetsSortedByAClickedColumn()
         {
             Tree.SetTreeToDir(folder);
@@ -120,6 +133,15 @@ namespace Tests
             Assert.Equal(new[] { "engine", "old", "run" }, DataNames);
             Call(DataList, "OnColumnClick", new ColumnClickEventArgs(3));
             Assert.Equal(new[] { "old", "engine", "run" }, DataNames);
+        }
+
+        [Fact]
+        public void TheFilesListGivesItsFilesAlsoThroughTheUntypedEnumerator()
+        {
+            Tree.SetTreeToDir(folder);
+
+            FilesListDortatroFiles files = Get<FilesListDortatroFiles>(main, "ucFilesListDortatroFiles");
+            Assert.Equal(new[] { "engine", "old", "run" }, files.OfType<DortatroFile>().Select(file => file.Name).OrderBy(name => name));
         }
 
         [Fact]
@@ -145,6 +167,16 @@ namespace Tests
 
             Call(watcher, "RemoveDevice", new DriveInfo("/"));
             Assert.Equal(drives, tree.Nodes.Count);
+        }
+
+        [Fact]
+        public void HighlightingWithNoFolderClickedOrSelectedHighlightsNone()
+        {
+            using (DirectoryTreeUserControl tree = new DirectoryTreeUserControl())
+            {
+                tree.HighlightRightClickSelectedPath();
+                Assert.Null(tree.HighlightedDirectory);
+            }
         }
 
         [Fact]

@@ -146,8 +146,9 @@ namespace TALTANOR.DataManagement.VisualComponents
                     return;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -222,7 +223,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                     int indexOfLastSelection = this.ActiveFilesList.SelectedIndices[0];
                     // de-select all so that PrevIndex can be Selected
 
-                    foreach (DortatroFile file in ucFilesListDortatroFiles.SelectedFiles)
+                    foreach (DortatroFile file in this.ActiveFilesList.SelectedFiles)
                     {
                         this.ActiveFilesList.DeSelectFile(file);
                     }
@@ -267,9 +268,9 @@ namespace TALTANOR.DataManagement.VisualComponents
             // Logic below for 'DVR(TM)' device
             if (devicePCDataFolder.Contains("(TM)"))
             {
-                // The search for "(TM)" starts at index 4, and everything from that match to the
-                // end of the name is dropped.
-                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf("(TM)", 4));
+                // Everything from "(TM)" to the end of the name is dropped, so "DVR(TM)" gives
+                // "DVR".
+                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf("(TM)"));
             }
 
             Device[] devices = DeviceSettings.Settings.Devices;

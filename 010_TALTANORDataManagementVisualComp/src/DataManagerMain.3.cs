@@ -35,7 +35,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 e.Effect = DragDropEffects.None;
                 return;
             }
-            if (sourceFiles.Count <= 0)
+            if (sourceFiles == null || sourceFiles.Count <= 0)
             {
                 return;
             }
@@ -222,7 +222,11 @@ namespace TALTANOR.DataManagement.VisualComponents
                 else
                 {
                     // else File contains Notes data, set it;
-                    SetAdditionalInfoToFile(file, m_additionalNotes_textBox.Text);
+                    if (!SetAdditionalInfoToFile(file, m_additionalNotes_textBox.Text))
+                    {
+                        MessageBox.Show(Properties.Resources.Text_App_FileSaveErrorMsg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
+                    }
                 }
             }
             else
@@ -300,14 +304,15 @@ namespace TALTANOR.DataManagement.VisualComponents
                     return true;
                 }
 
+                Image img = null;
                 try
                 {
                     Cursor.Current = Cursors.WaitCursor;
 
                     // Image.FromFile keeps the file open until the image is disposed. The image is
-                    // disposed below once the thumbnail has been made, so the file is released
-                    // before any copy or move.
-                    Image img = Image.FromFile(file.FullPathName);
+                    // disposed below once the thumbnail has been made, or on a failure, so the
+                    // file is released before any copy or move.
+                    img = Image.FromFile(file.FullPathName);
                     int width = 0;
                     int height = 0;
 
@@ -335,7 +340,13 @@ namespace TALTANOR.DataManagement.VisualComponents
 
                     thumbnail = img.GetThumbnailImage(width, height, null, IntPtr.Zero);
 
+                    // The thumbnail shown before, e.g. at the size before a resize, is released.
+                    Image shownImage = m_previewPane.Image;
                     m_previewPane.Image = thumbnail;
+                    if (shownImage != null)
+                    {
+                        shownImage.Dispose();
+                    }
                     m_PictureBoxToolTip.SetToolTip(m_previewPane, Path.GetFileName(file.FullFileName));
                     img.Dispose();
 
@@ -355,6 +366,11 @@ namespace TALTANOR.DataManagement.VisualComponents
                 {
                     // Any decode or thumbnail failure returns false, and callers then show the
                     // default "not available" image.
+                    if (img != null)
+                    {
+                        img.Dispose();
+                    }
+                    Cursor.Current = Cursors.Default;
                     return false;
                 }
 
@@ -846,7 +862,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
 
                 // A connected Dortatro device takes priority over the last browsed folder.
-                if (m_deviceWatcher.DortatroDevices.Count != 0)
+                if (null != m_deviceWatcher && m_deviceWatcher.DortatroDevices.Count != 0)
                 {
                     // Select default device (Dortatro Device data tab)
                     ucDirectoryTree.SelectDevice(m_deviceWatcher.DortatroDevices[0]);
@@ -864,11 +880,11 @@ namespace TALTANOR.DataManagement.VisualComponents
                 ucDefaultFolderUserCtrl.Initialize();
                 ucDefaultFolderUserCtrl.FolderSelected += new EventHandler<DefaultFolderSelectedEventArgs>( ucDefaultFolderUserCtrl_FolderSelected);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Every start-up failure is handled here. A non-administrator is shown a
                 // privileges warning, on the assumption that the failure came from missing rights.
-                // An administrator gets no message.
+                // An administrator is shown the error itself.
                 AppDomain myDomain = Thread.GetDomain();
                 // WindowsPrincipal policy is set so that Thread.CurrentPrincipal can be cast to
                 // WindowsPrincipal.
@@ -878,6 +894,10 @@ namespace TALTANOR.DataManagement.VisualComponents
                 if (false == bAdmin)
                 {
                     MessageBox.Show(Properties.Resources.Text_App_AdminPrivWarning, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                else
+                {
+                    MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }

@@ -626,7 +626,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             {
                 this.HighlightNode(m_rightClickSelectedNode);
             }
-            else
+            else if (this.ucTreeView.SelectedNode != null)
             {
                 this.HighlightNode(this.ucTreeView.SelectedNode);
             }

@@ -186,6 +186,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             catch (Exception)
             {
                 string msg = "Exception at FileListBase:SelectFile() index=" + index + " ItemsCount=" + this.ucFilesListView.Items.Count;
+                Logger.WriteLine(msg);
             }
         }
 
@@ -450,11 +451,11 @@ namespace TALTANOR.DataManagement.VisualComponents
         #region IEnumerable Members
 
         /// <summary>
-        /// Yields the underlying ListViewItem objects, not the DortatroFile in their Tags.
+        /// Yields the DortatroFile in each row's Tag, as the generic enumerator does.
         /// </summary>
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return this.ucFilesListView.Items.GetEnumerator();
+            return this.GetEnumerator();
         }
 
         #endregion

@@ -31,7 +31,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 string confirmMsg = "";
                 IDevice selectedDevice = ucDirectoryTree.SelectedDevice;
                 string confirmCaption = "";
-                List<DortatroFile> toDeleteFiles = new List<DortatroFile>(ActiveFilesList.SelectedFiles);
+                List<DortatroFile> toDeleteFiles = new List<DortatroFile>();
 
                 // The confirmation title names the device when the files live on one, and
                 // otherwise the application.
@@ -248,7 +248,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 			{
 				// The preview is freed before a rename only if it is showing the file being
 				// renamed, so the file is not held open during the rename.
-				if (m_previewPane.Tag == ucFilesListDortatroFiles.SelectedFiles[0])
+				if (m_previewPane.Tag == file)
 				{
 					FreePreviewPane();
 				}
