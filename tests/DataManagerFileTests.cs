@@ -382,5 +382,44 @@ namespace Tests
             Assert.Single(dialogs);
             Assert.Equal("checked again", new DortatroFile(Path.Combine(src, "scope.VSM")).GetAdditionalInfo());
         }
+
+        [Fact]
+        public void NotesThatCannotBeSavedStayUnsavedAndAHeaderEditKeepsTheNotes()
+        {
+            File.WriteAllText(Path.Combine(src, "bad.VSM"), "no header");
+            Select(src, "bad.VSM");
+            main.m_additionalNotes_textBox.Text = "misfire at idle";
+            List<string> dialogs = WhileClosingDialogs(() => Get<ToolStripButton>("m_toolStripBtn_SaveFile").PerformClick(), Answer(DialogResult.OK));
+            Assert.Equal(new[] { "The file could not be saved." }, dialogs);
+            Assert.True(Get<ToolStripButton>("m_toolStripBtn_SaveFile").Enabled);
+            Assert.True(DataList.SelectedFiles.Single().IsDirty);
+
+            DortatroFile engine = new DortatroFile(Path.Combine(src, "engine.LSM")) { IsDirty = true };
+            Assert.False(engine.SetAdditionalInfo(new string('x', 1501)));
+            Assert.True(engine.IsDirty);
+
+            DortatroFile scope = new DortatroFile(Path.Combine(src, "scope.VSM"));
+            scope.SetAdditionalInfo("misfire at idle");
+            Assert.True(scope.SetHeaderInfo(2005, "Ford", "", "", ""));
+            Assert.Equal("misfire at idle", scope.GetAdditionalInfo());
+        }
+
+        [Fact]
+        public void ACopyOrMoveThatFailsReportsFalse()
+        {
+            string noFolder = Path.Combine(folder, "missing", "run.SPM");
+            bool[] done = new bool[3];
+            List<string> dialogs = WhileClosingDialogs(() =>
+            {
+                done[0] = DortatroFileMgmt.CopyFile(Path.Combine(src, "gone.SPM"), Path.Combine(dst, "gone.SPM"));
+                done[1] = DortatroFileMgmt.CopyFile(Path.Combine(src, "run.SPM"), noFolder);
+                DortatroFileMgmt.StartTransaction();
+                done[2] = DortatroFileMgmt.MoveFile(new DortatroFile(Path.Combine(src, "run.SPM")), noFolder);
+            }, Answer(DialogResult.OK));
+
+            Assert.Equal(new[] { false, false, false }, done);
+            Assert.True(DortatroFileMgmt.EndTransaction());
+            Assert.Equal(2, dialogs.Count);
+        }
     }
 }

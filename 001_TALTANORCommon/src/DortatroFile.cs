@@ -206,27 +206,29 @@ namespace TALTANOR.Common
 		/// </summary>
 		public bool SetAdditionalInfo(string additionalInfo)
 		{
+			bool retVal = true;
+
 			//LSPI PRESET
 			if(ContainsExtension(FileExtension, FILE_EXTENSIONS_LSPI_PRESET))
 			{
-				SetMODISAdditionalInfo(additionalInfo, false);
+				retVal = SetMODISAdditionalInfo(additionalInfo, false);
 			}
 
 			//LSPI DATA and SCANNER
 			if(ContainsExtension(FileExtension, FILE_EXTENSIONS_LSPI) || ContainsExtension(FileExtension, FILE_EXTENSIONS_SCANNER_MODIS))
 			{
-				SetMODISAdditionalInfo(additionalInfo, true);
+				retVal = SetMODISAdditionalInfo(additionalInfo, true);
 			}
 
 			//LABSCOPE DATA AND PRESET
 			if(ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE) ||
 				ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE_PRESET))
 			{
-				SetScopeAdditionalInfo(additionalInfo);
+				retVal = SetScopeAdditionalInfo(additionalInfo);
 			}
 
-			// This always returns true, whatever the type-specific setter reported.
-			return true;
+			// This stays true for extensions with no comment to set.
+			return retVal;
 		}
 		#region MODIS
 		/// <param name="bIsDataFile">false=preset; true=data file</param>
@@ -357,11 +359,12 @@ namespace TALTANOR.Common
 				// all other bytes stay untouched.
 				hFile.Position += presetHeaderSize;
 				hFile.Write(buf, 0, 3000);
-
+				_isDirty = false;	//save is complete
 			}
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
 			finally
 			{
@@ -370,9 +373,6 @@ namespace TALTANOR.Common
 					hFile.Close();
 					hFile.Dispose();
 				}
-				// The flag is cleared in finally, so it is reset even when the write failed and
-				// the error was shown.
-				_isDirty = false;	//save is complete
 			}
 
 			return true;
@@ -389,11 +389,11 @@ namespace TALTANOR.Common
 			//this is a bit ugly but it works
 			ScopeHeaderInfo hi = ReadScopeHeader();
 			hi.Description = additionalInfo; //write the new
-			// The flag is cleared before the write, so it reads false even if WriteScopeHeader
-			// fails.
+			if(!WriteScopeHeader(hi))
+				return false;
 			_isDirty = false;	//save is complete
 
-			return WriteScopeHeader(hi);
+			return true;
 		}
 
 		#endregion
@@ -454,8 +454,8 @@ namespace TALTANOR.Common
 				ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE_PRESET))
 			{
 				// Scope files keep the header as serialized text, so the values are stored as
-				// given and not looked up in any list.
-				ScopeHeaderInfo hi = new ScopeHeaderInfo();
+				// given and not looked up in any list. The stored description is kept.
+				ScopeHeaderInfo hi = ReadScopeHeader();
 
 				//to support a s many MAKE, MODEL, etc as possible the header will store the data as strings only
 				hi.Year = year;
@@ -721,6 +721,7 @@ namespace TALTANOR.Common
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
 			}
 			finally
 			{
@@ -731,7 +732,6 @@ namespace TALTANOR.Common
 				}
 			}
 
-			// Errors inside the try are shown to the user, yet true is still returned after them.
 			return true;
 		}
 		#endregion

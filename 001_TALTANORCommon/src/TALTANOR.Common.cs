@@ -19,8 +19,8 @@ namespace TALTANOR.Common
         /// </summary>
         private static bool _yesToAllSelected = false;
         /// <summary>
-        /// Set when a move is refused or declined. Only MoveFile sets it, and only StartTransaction
-        /// clears it.
+        /// Set when a move is refused, declined or fails. Only MoveFile sets it, and only
+        /// StartTransaction clears it.
         /// </summary>
         private static bool _selectedIndexUnChanged = false;
         /// <summary>
@@ -40,8 +40,8 @@ namespace TALTANOR.Common
         }
 
         /// <summary>
-        /// Reports whether any move in the batch was refused or declined. It clears YesToAll but
-        /// leaves that result set until the next StartTransaction.
+        /// Reports whether any move in the batch was refused, declined or failed. It clears
+        /// YesToAll but leaves that result set until the next StartTransaction.
         /// </summary>
         public static bool EndTransaction()
         {
@@ -228,6 +228,8 @@ namespace TALTANOR.Common
             {
                   MessageBox.Show(err.Message, Application.ProductName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                _selectedIndexUnChanged = true;
+                return false;
             }
             finally
             {
@@ -332,12 +334,17 @@ namespace TALTANOR.Common
                         }
                     }
                 }
+                else
+                {
+                    return false;
+                }
 
             }
             catch (Exception err)
             {
                   MessageBox.Show(err.Message, Application.ProductName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             finally
             {
@@ -443,17 +450,18 @@ namespace TALTANOR.Common
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
-                if (directory.GetDirectories(newName).Length > 0)
+                // A root folder has no parent, so a new name fails here and the error is shown. The
+                // folder's own name (a cancelled rename dialog) is left to the check below.
+                if (newName != directory.Name && directory.Parent.GetDirectories(newName).Length > 0)
                 {
                     MessageBox.Show(CommonStrings.Text_FolderAlreadyExists, Application.ProductName,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
-                // A root folder has no parent, so the call fails here and the error is shown.
                 DirectoryInfo parent = directory.Parent;
                 String parentPath = parent.FullName;
                 String newPath = Path.Combine(parentPath, newName);
-                // An existing sibling with the new name returns false without a message.
+                // The folder's own name returns false here without a message.
                 if (Directory.Exists(newPath))
                 {
                     return false;

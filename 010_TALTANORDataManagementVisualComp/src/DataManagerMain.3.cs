@@ -221,8 +221,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 else
                 {
-                    // else File contains Notes data, set it;
-                    SetAdditionalInfoToFile(file, m_additionalNotes_textBox.Text);
+                    // else File contains Notes data, set it; a failed save keeps the save button
+                    // enabled and the notes in the box, as an invalid text does.
+                    if (!SetAdditionalInfoToFile(file, m_additionalNotes_textBox.Text))
+                    {
+                        MessageBox.Show(Properties.Resources.Text_App_FileSaveErrorMsg, Application.ProductName,
+                                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
+                    }
                 }
             }
             else
