@@ -45,11 +45,15 @@ namespace TALTANOR.Common
 		private void doc_PrintImage ( Object sender, PrintPageEventArgs e)
 		{
 			Image contents = _image;
-			// Each side is clamped to the margins separately, so the aspect ratio is not kept. A
-			// 2000×1000 image on 650×900 margins is drawn at 650×900 from the page corner. Smaller
-			// images are drawn at their own pixel size.
+			// The side that the margins cut most sets the scale of the other, so the aspect ratio is
+			// kept. A 2000×1000 image on 650×900 margins is drawn at 650×325 from the page corner.
+			// Smaller images are drawn at their own pixel size.
 			int fitWidth = contents.Size.Width > e.MarginBounds.Width ? e.MarginBounds.Width : _image.Size.Width;
 			int fitHeight = contents.Size.Height > e.MarginBounds.Height ? e.MarginBounds.Height : _image.Size.Height;      
+			if (fitWidth * contents.Size.Height > fitHeight * contents.Size.Width)
+				fitWidth = contents.Size.Width * fitHeight / contents.Size.Height;
+			else
+				fitHeight = contents.Size.Height * fitWidth / contents.Size.Width;
 			Size scaledSize = new Size(fitWidth, fitHeight);
 			Rectangle imageBound = new Rectangle(Point.Empty, scaledSize);
 			if(fitWidth != contents.Size.Width || fitHeight != contents.Size.Height)
@@ -59,6 +63,8 @@ namespace TALTANOR.Common
 				contents = contents.GetThumbnailImage(fitWidth, fitHeight, null, System.IntPtr.Zero);
 			}
 			e.Graphics.DrawImage (contents, imageBound);
+			if (contents != _image)
+				contents.Dispose();
 		}
 		#endregion	
 	}
