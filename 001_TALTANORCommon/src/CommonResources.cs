@@ -102,7 +102,10 @@ namespace TALTANOR.Common
         {
             try
             {
-                return Registry.LocalMachine.OpenSubKey(shopStreamRegistrySubKey).GetValue(key).ToString();
+                using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(shopStreamRegistrySubKey))
+                {
+                    return subKey.GetValue(key).ToString();
+                }
             }
             catch
             {

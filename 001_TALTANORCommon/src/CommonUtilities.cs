@@ -44,9 +44,8 @@ namespace TALTANOR.Common
 				var processes = System.Diagnostics.Process.GetProcesses();
 				foreach (var process in processes)
 				{
-					// Upper-cases the process name and tests for a substring, so any process whose
-					// name contains "OUS" in any case counts as running.
-					if (process.ProcessName.ToUpper().Contains(OUSAPP)) {
+					// The name is compared whole, in any case, so only OUS itself counts as running.
+					if (process.ProcessName.Equals(OUSAPP, StringComparison.InvariantCultureIgnoreCase)) {
 						return true;
 					}
 				}
@@ -86,9 +85,9 @@ namespace TALTANOR.Common
                 if (!isTALTANORAutoStartRunning())
                 {
                     System.Diagnostics.Process p = new System.Diagnostics.Process();
-                    // Resolved against the current working directory at call time, not the
-                    // application base directory.
-                    p.StartInfo.FileName = Path.Combine(Environment.CurrentDirectory, SSCAUTOSTART);
+                    // Resolved against the application base directory, whatever the working
+                    // directory.
+                    p.StartInfo.FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SSCAUTOSTART);
                     p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     p.Start();
                     Logger.WriteLine("CommonUtilities.startTALTANORAutoStart(): ShopStreamConnectAutoStart was started.");

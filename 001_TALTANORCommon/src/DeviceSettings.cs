@@ -154,7 +154,7 @@ namespace TALTANOR.Common
 
         public static bool IsDortaTroDevice(System.IO.DriveInfo driveInfo)
         {
-            string volumeName = driveInfo.Name;
+            string volumeName = driveInfo.IsReady ? driveInfo.VolumeLabel : String.Empty;
             return IsDortaTroDevice(volumeName);
         }
 
@@ -237,9 +237,9 @@ namespace TALTANOR.Common
         {
             if (volumeName.Contains("(TM)"))
 			{
-            	// Removes the four characters starting at the first '(', so "Scanner(TM) Pro"
-            	// becomes "Scanner Pro".
-            	volumeName = volumeName.Remove(volumeName.IndexOf('('), 4);
+            	// Removes the four characters of the first "(TM)", so "Scanner(TM) Pro" becomes
+            	// "Scanner Pro".
+            	volumeName = volumeName.Remove(volumeName.IndexOf("(TM)"), 4);
 			}
             return volumeName;
         }

@@ -26,8 +26,8 @@ namespace TALTANOR.Common
         //Use Default Constructor if there is no file already written
         public INIFileReader()
         {
-            // With an empty path, the attribute calls throw, so IniWriteValue fails until path is
-            // set.
+            // With an empty path, setting the attributes after the write throws, so IniWriteValue
+            // fails until path is set.
             path = "";
         }
 
@@ -51,9 +51,10 @@ namespace TALTANOR.Common
             //Make sure the file is set as writable since on the first write, we are creating 
             //The file - only read-only once the file is created
 
-            SetToReadWrite();
-            // The attributes are cleared before the write and restored after it. If clearing
-            // fails, the exception stops the write.
+            if (File.Exists(path))
+                SetToReadWrite();
+            // The attributes of an existing file are cleared before the write and restored after
+            // it. If clearing fails, the exception stops the write.
             WritePrivateProfileString(Section, Key, Value, path);
             SetToReadOnly();
         }

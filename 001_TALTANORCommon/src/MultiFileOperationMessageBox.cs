@@ -84,9 +84,11 @@ namespace TALTANOR.Common
         /// </summary>
         private void MessageBoxCustomize_Paint(Object sender, PaintEventArgs e)
         {
-            Icon iSetIcon = new Icon(SystemIcons.Question, 40, 40);
-            Bitmap iSetImage = iSetIcon.ToBitmap();
-            e.Graphics.DrawImage(iSetImage, new Point(30, 30));
+            using (Icon iSetIcon = new Icon(SystemIcons.Question, 40, 40))
+            using (Bitmap iSetImage = iSetIcon.ToBitmap())
+            {
+                e.Graphics.DrawImage(iSetImage, new Point(30, 30));
+            }
         }
     }
 }
