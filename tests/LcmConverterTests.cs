@@ -48,15 +48,23 @@ namespace Tests
         public void BitMappedPIDsGiveOneStateGraphPerBitGroup()
         {
             // PID 01: MIL on, 5 codes; PID 03: closed loop, open loop; PID 51: diesel; PID 65: all but
-            // the manual gearbox supported, PTO on, glow plug lamp on; then speed.
-            WriteLcm(new byte[] { 0x01, 0x03, 0x51, 0x65, 0x0D }, 1, new byte[] { 0x85, 0, 0, 0, 0x02, 0x01, 0x04, 0x0B, 0x0D, 0x30 });
+            // the manual gearbox supported, PTO on, glow plug lamp on; PID 5F: EURO V B2, the second
+            // option; then speed.
+            WriteLcm(new byte[] { 0x01, 0x03, 0x51, 0x65, 0x5F, 0x0D }, 1, new byte[] { 0x85, 0, 0, 0, 0x02, 0x01, 0x04, 0x0B, 0x0D, 0x0F, 0x30 });
 
             byte[] scm;
             var pids = Convert(out scm);
 
             Assert.Equal(new[] { "MIL Status[E8]", "DTC Count[E8]", "Fuel System 1 Status[E8]", "Fuel System 2 Status[E8]", "Fuel Type[E8]",
-                "PTO Status[E8]", "Automatic Transmission[E8]", "Glow Plug Lamp[E8]", "Vehicle Speed[E8]" }, pids.Select(p => p.Item1));
-            Assert.Equal(new[] { 1, 5, 1, 0, 4, 1, 0, 1, 48 }, pids.Select(p => p.Item2.Single()));
+                "PTO Status[E8]", "Automatic Transmission[E8]", "Glow Plug Lamp[E8]", "Emission Requirements[E8]", "Vehicle Speed[E8]" }, pids.Select(p => p.Item1));
+            Assert.Equal(new[] { 1, 5, 1, 0, 4, 1, 0, 1, 2, 48 }, pids.Select(p => p.Item2.Single()));
+        }
+
+        [Fact]
+        public void WordsJoinedWithBytesKeepBothBytesOfEachWord()
+        {
+            Assert.Equal(new byte[] { 1, 2, 3 }, CommonMethods.CombineByteToUInt16(new byte[] { 1 }, new ushort[] { 0x0302 }));
+            Assert.Equal(new byte[] { 2, 3, 1 }, CommonMethods.CombineUInt16ToByte(new ushort[] { 0x0302 }, new byte[] { 1 }));
         }
 
         [Fact]

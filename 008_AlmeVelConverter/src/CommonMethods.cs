@@ -22,10 +22,16 @@ namespace AlmeVel.Converter
 
                 int size = Marshal.SizeOf(type);
                 IntPtr ptr = Marshal.AllocHGlobal(size);
-                Marshal.Copy(stream, 0, ptr, size);
-                packetObject = Marshal.PtrToStructure(ptr, type);
-                // release
-                Marshal.FreeHGlobal(ptr);
+                try
+                {
+                    Marshal.Copy(stream, 0, ptr, size);
+                    packetObject = Marshal.PtrToStructure(ptr, type);
+                }
+                finally
+                {
+                    // release
+                    Marshal.FreeHGlobal(ptr);
+                }
                 return packetObject;
             }
             catch (System.Exception err)
@@ -82,18 +88,18 @@ namespace AlmeVel.Converter
         /// <returns></returns>
         public static byte[] CombineByteToUInt16(byte[] firstValue, UInt16[] secondValue)
         {
-            byte[] combinedArray = new byte[firstValue.Length + secondValue.Length];
+            byte[] combinedArray = new byte[firstValue.Length + secondValue.Length * sizeof(UInt16)];
 
             System.Buffer.BlockCopy(firstValue, 0, combinedArray, 0, firstValue.Length);
-            System.Buffer.BlockCopy(secondValue, 0, combinedArray, firstValue.Length, secondValue.Length);
+            System.Buffer.BlockCopy(secondValue, 0, combinedArray, firstValue.Length, secondValue.Length * sizeof(UInt16));
             return combinedArray;
         }
 
         public static byte[] CombineUInt16ToByte(UInt16[] firstValue, byte[] secondValue)
         {
-            byte[] combinedArray = new byte[firstValue.Length + secondValue.Length];
-            System.Buffer.BlockCopy(firstValue, 0, combinedArray, 0, firstValue.Length);
-            System.Buffer.BlockCopy(secondValue, 0, combinedArray, firstValue.Length, secondValue.Length);
+            byte[] combinedArray = new byte[firstValue.Length * sizeof(UInt16) + secondValue.Length];
+            System.Buffer.BlockCopy(firstValue, 0, combinedArray, 0, firstValue.Length * sizeof(UInt16));
+            System.Buffer.BlockCopy(secondValue, 0, combinedArray, firstValue.Length * sizeof(UInt16), secondValue.Length);
             return combinedArray;
         }
 

@@ -761,12 +761,12 @@ namespace AlmeVel.Converter
             byte[] PIDHeader = { };
             try
             {
-                ushort[] PIDHeaderCount = new ushort[2];
-                ushort[] ConversionType = new ushort[2];
-                ushort[] PrimaryUnitsTextLength = new ushort[2];
-                ushort[] AlternateUnitsTextLength = new ushort[2];
-                ushort[] EquationTextLength = new ushort[2];
-                ushort[] UnitsStringnTextLength = new ushort[2];
+                ushort[] PIDHeaderCount = new ushort[1];
+                ushort[] ConversionType = new ushort[1];
+                ushort[] PrimaryUnitsTextLength = new ushort[1];
+                ushort[] AlternateUnitsTextLength = new ushort[1];
+                ushort[] EquationTextLength = new ushort[1];
+                ushort[] UnitsStringnTextLength = new ushort[1];
 
                 ConversionType[0] = this.scannerPIDHeaderFormatStructure.ConversionType[PIDHeaderIndex][0];
                 PrimaryUnitsTextLength[0] = this.scannerPIDHeaderFormatStructure.PrimaryUnitsTextLength[PIDHeaderIndex][0];
@@ -1720,7 +1720,8 @@ namespace AlmeVel.Converter
                         }
                         else
                         {
-                            triggeredValue = presentValue;
+                            // 0x0E-0x10 are the options after the blank one: EURO IV B1, EURO V B2, EURO C.
+                            triggeredValue = (byte)(presentValue - 0xd);
                         }
 
                         break;
