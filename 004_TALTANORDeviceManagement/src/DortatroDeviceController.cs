@@ -171,9 +171,9 @@ namespace TALTANOR.DeviceManagement
         {
             bool lIsDiskDrive = false;
 
-            // A name that the device settings class as licensed is never counted as a disk drive,
-            // whatever its drive type.
-            if (DeviceSettings.IsDortaTroDevice(driveInfo.Name))
+            // A ready drive whose volume label the device settings class as licensed is never
+            // counted as a disk drive, whatever its drive type.
+            if (driveInfo.IsReady && DeviceSettings.IsDortaTroDevice(driveInfo.VolumeLabel))
                 return false;
 
             // Fixed, removable, CD-ROM and network drives count as disks; any other type, such as
