@@ -40,8 +40,10 @@ namespace TALTANOR.PrintService
 
         public void PrintBmp(string fullFileName)
         {
-            Bitmap sourceFile = new Bitmap(fullFileName);
-            PrintBmp(sourceFile);
+            using (Bitmap sourceFile = new Bitmap(fullFileName))
+            {
+                PrintBmp(sourceFile);
+            }
         }
 
         public void PrintBmp(Bitmap bitmap)
@@ -57,8 +59,10 @@ namespace TALTANOR.PrintService
 
         public void PrintPreviewBmp(string fullFileName)
         {
-            Bitmap sourceFile = new Bitmap(fullFileName);
-            PrintPreviewBmp(sourceFile);
+            using (Bitmap sourceFile = new Bitmap(fullFileName))
+            {
+                PrintPreviewBmp(sourceFile);
+            }
         }
 
         public void PrintPreviewBmp(Bitmap bitmap)
@@ -170,6 +174,7 @@ namespace TALTANOR.PrintService
                         // returns OK.
                         _doc.Print();
                     }
+                    _printpreviewDlgSettings.Dispose();
                 }
                 else
                 {
@@ -180,6 +185,7 @@ namespace TALTANOR.PrintService
                     {
                         _doc.Print();
                     }
+                    _printDlgSettings.Dispose();
                 }
             }
             catch (Exception exc)
@@ -250,6 +256,10 @@ namespace TALTANOR.PrintService
             // The header and image are drawn at x = 0, the page edge rather than the margin.
             if (shopHeader.Length > 0) {  e.Graphics.DrawString(shopHeader, _courierFont, Brushes.Black, 0, 0); }
             e.Graphics.DrawImage(image, rect);
+            if (image != _image)
+            {
+                image.Dispose();
+            }
         }
         #endregion
         #region Default Page Renderer Print Event

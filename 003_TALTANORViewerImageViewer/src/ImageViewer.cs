@@ -139,13 +139,19 @@ namespace TALTANOR.Viewer.ImageViewer
         private void btnPrint_Click(object sender, EventArgs e)
         {
             PrintService.PrintService ps = new PrintService.PrintService();
-            ps.PrintBmp(new Bitmap(pbDisplay.Image));
+            using (Bitmap bitmap = new Bitmap(pbDisplay.Image))
+            {
+                ps.PrintBmp(bitmap);
+            }
         }
 
         private void tsbPrintPreview_Click(object sender, EventArgs e)
         {
             PrintService.PrintService ps = new PrintService.PrintService();
-            ps.PrintPreviewBmp(new Bitmap(pbDisplay.Image));
+            using (Bitmap bitmap = new Bitmap(pbDisplay.Image))
+            {
+                ps.PrintPreviewBmp(bitmap);
+            }
         }
 	}
 }

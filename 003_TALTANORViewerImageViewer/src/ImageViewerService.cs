@@ -44,7 +44,16 @@ namespace TALTANOR.Viewer.ImageViewer
             // Show reach the caller.
             var form = new ImageViewer();
 
-            form.Show(filePath);
+            try
+            {
+                form.Show(filePath);
+            }
+            catch
+            {
+                // The window is never shown, so it is disposed here.
+                form.Dispose();
+                throw;
+            }
         }
 
         #region IXtService Members
