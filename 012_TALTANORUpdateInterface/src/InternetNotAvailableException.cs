@@ -11,9 +11,9 @@ namespace TALTANOR.Update.Interface
         private string _message;
 
         /// <summary>
-        /// The message is kept in a private field and is not passed to the base constructor.
+        /// The message is passed to the base constructor, so Message returns it.
         /// </summary>
-        public InternetNotAvailableException(string message) : base()
+        public InternetNotAvailableException(string message) : base(message)
         {
             _message = message;
         }
