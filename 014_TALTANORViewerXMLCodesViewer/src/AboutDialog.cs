@@ -75,10 +75,9 @@ namespace TALTANOR.Viewer.XMLCodesViewer
                 ImageSource imageSource;
 
                 var thisExecutingAssembly = Assembly.GetExecutingAssembly();
-                var iconStream = thisExecutingAssembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico");
-
-                // The Icon is disposed once it is converted, so the returned ImageSource must not
-                // depend on it staying alive.
+                // The Icon and its stream are disposed once it is converted, so the returned
+                // ImageSource must not depend on them staying alive.
+                using (var iconStream = thisExecutingAssembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico"))
                 using (var icon = new Icon(iconStream))
                 {
                     imageSource = CodesViewerCommon.IconToImageSource(icon);

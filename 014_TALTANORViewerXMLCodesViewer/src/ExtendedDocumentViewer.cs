@@ -47,7 +47,8 @@ namespace TALTANOR.Viewer.XMLCodesViewer
             }
             catch (Exception)
             {
-                // ignored
+                // The print failed: the viewer is enabled again, as after Cancel.
+                IsEnabled = true;
             }
         }
     }

@@ -149,8 +149,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         private void SetTitleBar()
         {
             var assembly = Assembly.GetExecutingAssembly();
-            var iconStream = assembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico");
-
+            using (var iconStream = assembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico"))
             using (var icon = new System.Drawing.Icon(iconStream))
             {
                 Icon = CodesViewerCommon.IconToImageSource(icon);

@@ -368,11 +368,8 @@ namespace TALTANOR.Viewer.XMLCodesViewer
 
             try
             {
-                // Clearing attributes such as read-only is needed because this FileStream
-                // constructor opens the file for reading and writing, which a read-only file would
-                // refuse.
-                File.SetAttributes(filePath, FileAttributes.Normal);
-                using (FileStream fs = new FileStream(filePath, FileMode.Open))
+                // Opened for reading only, so a read-only file reads as it is.
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 using (XmlReader reader = XmlReader.Create(fs, readerSettings))
                 {
                     vDocSerialized = (VDoc)serializer.Deserialize(reader);
@@ -428,20 +425,25 @@ namespace TALTANOR.Viewer.XMLCodesViewer
                     // Create and write new XML to temp file.
                     var tempFilePath = Path.GetTempFileName();
                     // GetTempFileName creates an empty file in the user's temp folder; it is
-                    // overwritten here and removed after a successful read.
+                    // overwritten here and removed after the read, whether or not it succeeds.
                     File.WriteAllText(tempFilePath, xmlFileString, Encoding.GetEncoding(newEncodingStr));
 
-                    // Deserialize file.
-                    using (FileStream fs = new FileStream(tempFilePath, FileMode.Open))
-                    using (XmlReader reader = XmlReader.Create(fs, readerSettings))
+                    try
                     {
-                        vDocSerialized = (VDoc)serializer.Deserialize(reader);
+                        // Deserialize file.
+                        using (FileStream fs = new FileStream(tempFilePath, FileMode.Open))
+                        using (XmlReader reader = XmlReader.Create(fs, readerSettings))
+                        {
+                            vDocSerialized = (VDoc)serializer.Deserialize(reader);
+                        }
                     }
-
-                    // Delete the temporary file.
-                    if (File.Exists(tempFilePath))
+                    finally
                     {
-                        File.Delete(tempFilePath);
+                        // Delete the temporary file.
+                        if (File.Exists(tempFilePath))
+                        {
+                            File.Delete(tempFilePath);
+                        }
                     }
                 }
                 catch (Exception)
@@ -796,6 +798,8 @@ namespace TALTANOR.Viewer.XMLCodesViewer
                     // Set the line widths inside the table.
                     if (tableRow.Equals(1))
                     {
+                        // A lone data row is also the last, so its bottom is an outer edge.
+                        var bottom = tableRow.Equals(table.RowGroups[0].Rows.Count - 1) ? 1.0 : 0.5;
                         for (int tableColumn = 0; tableColumn < columnCount; tableColumn++)
                         {
                             if (tableColumn.Equals(0))
@@ -803,15 +807,15 @@ namespace TALTANOR.Viewer.XMLCodesViewer
                                 // Outer edges are 1.0 and inner edges 0.5 on each side, so where
                                 // two cells meet the lines add up to match the outside. Example:
                                 // column 0 right 0.5 plus column 1 left 0.5 gives 1.0.
-                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(1.0, 1.0, 0.5, 0.5);
+                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(1.0, 1.0, 0.5, bottom);
                             }
                             else if (tableColumn.Equals(columnCount - 1))
                             {
-                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(0.5, 1.0, 1.0, 0.5);
+                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(0.5, 1.0, 1.0, bottom);
                             }
                             else
                             {
-                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(0.5, 1.0, 0.5, 0.5);
+                                currentRow.Cells[tableColumn].BorderThickness = new Thickness(0.5, 1.0, 0.5, bottom);
                             }
                         }
                     }

@@ -17,8 +17,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
             var assembly = Assembly.GetExecutingAssembly();
             // Uses the same embedded icon name as MainWindow and AboutDialog. It must match the
             // resource's qualified name.
-            var iconStream = assembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico");
-
+            using (var iconStream = assembly.GetManifestResourceStream("TALTANOR.Viewer.XMLCodesViewer.Images.App.ico"))
             using (var icon = new Icon(iconStream))
             {
                 Icon = CodesViewerCommon.IconToImageSource(icon);
