@@ -96,20 +96,24 @@ namespace Tests
         }
 
         /// <summary>
-        /// An image larger than the margins both ways is printed as its thumbnail at the margins'
-        /// size drawn at that size, so the page's middle row equals the thumbnail's (a thumbnail of
-        /// another size stretched there is squashed and blurred). Mono lays the preview of a
-        /// landscape page out portrait, so the row is compared as far as the page is wide.
+        /// An image larger than the margins is printed as its thumbnail at the largest size that fits
+        /// them at its own aspect ratio, drawn at that size, so the page's middle row equals the
+        /// thumbnail's (one stretched to the margins, or of another size stretched there, differs).
+        /// Mono lays the preview of a landscape page out portrait, so the row is compared as far as
+        /// the page is wide.
         /// </summary>
         internal static void AssertPrintedLandscapeAtTheSizeDrawn(PreviewPrintController pages, PrintPageEventArgs printed, Image image)
         {
             Assert.True(printed.PageSettings.Landscape);
+            Size margins = printed.MarginBounds.Size;
+            Size drawn = margins.Width * image.Height > margins.Height * image.Width
+                ? new Size(image.Width * margins.Height / image.Height, margins.Height)
+                : new Size(margins.Width, image.Height * margins.Width / image.Width);
             Bitmap page = (Bitmap)pages.GetPreviewPageInfo().Single().Image;
-            int row = printed.MarginBounds.Height / 2;
-            using (Bitmap thumbnail = (Bitmap)image.GetThumbnailImage(printed.MarginBounds.Width, printed.MarginBounds.Height, null, IntPtr.Zero))
+            using (Bitmap thumbnail = (Bitmap)image.GetThumbnailImage(drawn.Width, drawn.Height, null, IntPtr.Zero))
             {
-                int[] columns = Enumerable.Range(0, Math.Min(page.Width, thumbnail.Width)).ToArray();
-                Assert.Equal(columns.Select(x => thumbnail.GetPixel(x, row)), columns.Select(x => page.GetPixel(x, row)));
+                int[] columns = Enumerable.Range(0, Math.Min(page.Width, drawn.Width)).ToArray();
+                Assert.Equal(columns.Select(x => thumbnail.GetPixel(x, drawn.Height / 2)), columns.Select(x => page.GetPixel(x, drawn.Height / 2)));
             }
         }
     }

@@ -210,8 +210,8 @@ namespace TALTANOR.PrintService
 
             string shopHeader;
 
-            // Each side is clamped to the margin bounds on its own, so the aspect ratio is not
-            // kept; e.g. a 2000x500 image in 750x1000 margins draws at 750x500.
+            // The side that the margin bounds cut most sets the scale of the other, so the aspect
+            // ratio is kept; e.g. a 2000x500 image in 750x1000 margins draws at 750x187.
             if (image.Size.Width > e.MarginBounds.Width)
             {
                 width = e.MarginBounds.Width;
@@ -228,6 +228,15 @@ namespace TALTANOR.PrintService
             else
             {
                 height = _image.Size.Height;
+            }
+
+            if (width * image.Size.Height > height * image.Size.Width)
+            {
+                width = image.Size.Width * height / image.Size.Height;
+            }
+            else
+            {
+                height = image.Size.Height * width / image.Size.Width;
             }
 
             size = new Size(width, height);
