@@ -253,12 +253,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                 return val;
             }
 
-            try
-            {
-                return reader.ReadInt16();
-            }
-            catch { }
-            return 0;
+            return reader.ReadInt16();
         }
 
 	    public int ReadInt32()
@@ -274,12 +269,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                 val += reader.ReadByte();
                 return val;
             }
-            try
-            {
-                return reader.ReadInt32();
-            }
-            catch { }
-            return 0;
+            return reader.ReadInt32();
         }
         #endregion
     }

@@ -68,7 +68,10 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 
 					foreach (XmlNode pidNode in node.ChildNodes)
 					{
-						ReadPidNode(pidNode);
+						if (pidNode.NodeType == XmlNodeType.Element)
+						{
+							ReadPidNode(pidNode);
+						}
 					}
 				}
 			}
