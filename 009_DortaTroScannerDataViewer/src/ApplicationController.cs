@@ -277,7 +277,7 @@ namespace DortaTro.ScannerDataViewer
 
         public void PrintGraphs(Control parentControl, bool printPreview)
         {
-            DataItemChooserDialog dialog = new DataItemChooserDialog();
+            using DataItemChooserDialog dialog = new DataItemChooserDialog();
             dialog.Initialise(this.DataDisplaySystem);
             // The last graphs-per-page value chosen is remembered and saved as soon as the dialog
             // is accepted.
@@ -370,7 +370,10 @@ namespace DortaTro.ScannerDataViewer
             {
                 // The named mutex stops two viewer processes from writing the user settings file
                 // at the same time.
-                this.saveSetting = new Mutex(false, "SaveSetting");
+                if (this.saveSetting == null)
+                {
+                    this.saveSetting = new Mutex(false, "SaveSetting");
+                }
                 this.saveSetting.WaitOne();
                 global::ScannerDataViewer.Properties.Settings.Default.Save();
             }

@@ -56,7 +56,7 @@ namespace DortaTro.ScannerDataViewer
 			try
 			{
 				List<string> keyNames = new List<string>(Registry.ClassesRoot.GetSubKeyNames());
-				if (keyNames.Contains(keyName))
+				if (keyNames.Exists(name => string.Equals(name, keyName, System.StringComparison.OrdinalIgnoreCase)))
 				{
 					// ArgumentException, which can be raised if the key disappears between listing
 					// and deletion, is swallowed.
@@ -72,7 +72,11 @@ namespace DortaTro.ScannerDataViewer
 			StringBuilder longNameStringBuilder = new StringBuilder(1000);
 			uint longNameLength = (uint)longNameStringBuilder.Capacity;
 
-			FileTypeAssociator.GetShortPathName(longName, longNameStringBuilder, longNameLength);
+			// A failed call returns 0 and leaves the buffer empty, so the long path is used instead.
+			if (FileTypeAssociator.GetShortPathName(longName, longNameStringBuilder, longNameLength) == 0)
+			{
+				return longName;
+			}
 
 			return longNameStringBuilder.ToString();
 		}

@@ -276,8 +276,10 @@ namespace DortaTro.ScannerDataViewer
         /// <param name="e">empty eventargs</param>
         private void AboutMenuItem_Click(object sender, EventArgs e)
         {
-            AboutDialog aboutBox = new AboutDialog();
-            aboutBox.ShowDialog(this);
+            using (AboutDialog aboutBox = new AboutDialog())
+            {
+                aboutBox.ShowDialog(this);
+            }
         }
 
         /// <summary>

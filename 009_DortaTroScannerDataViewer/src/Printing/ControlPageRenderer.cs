@@ -30,9 +30,11 @@ namespace DortaTro.ScannerDataViewer.Printing
 		/// </summary>
 		public void Draw(Graphics graphics, Rectangle area)
 		{
-			Bitmap bitmap = new Bitmap(this.control.Width, this.control.Height);
-			this.control.DrawToBitmap(bitmap, area);
-			graphics.DrawImageUnscaled(bitmap, 0, 0);
+			using (Bitmap bitmap = new Bitmap(this.control.Width, this.control.Height))
+			{
+				this.control.DrawToBitmap(bitmap, area);
+				graphics.DrawImageUnscaled(bitmap, 0, 0);
+			}
 		}
 
 		private Control control;

@@ -68,7 +68,7 @@ namespace DortaTro.ScannerDataViewer.Printing
                 SizeF titleSize = graphics.MeasureString(titles[i], titleFont);
                 // The title is centred across the graph width, not the full area, and the graph is
                 // shifted down by its height.
-                graphics.DrawString(titles[i], titleFont, Brushes.Black, (graphArea.Width - titleSize.Width) / 2, graphArea.Top);
+                graphics.DrawString(titles[i], titleFont, Brushes.Black, graphArea.Left + (graphArea.Width - titleSize.Width) / 2, graphArea.Top);
                 graphArea.Y += (int)titleSize.Height;
                 graphArea.Height -= (int)titleSize.Height;
 
