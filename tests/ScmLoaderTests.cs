@@ -44,15 +44,16 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadShowsAVersion7FilesHybridTextsAndAlternateUnits()
+        public void LoadShowsAVersion7FilesNamesHybridTextsAndAlternateUnits()
         {
             ApplicationController controller = Controller();
 
-            Load(controller, WriteFile("run2.scp", Scm(7, -1,
+            Assert.Empty(ScannerDataViewerTests.WhileClosingDialogs(() => Load(controller, WriteFile("run2.scp", Scm(7, -1,
                 new Pid { Name = "Throttle (%)", Units = "%", Hybrids = new[] { "CLOSED", "WIDE OPEN" }, Samples = new[] { 0, 50, 97 } },
-                new Pid { Name = "Speed (MPH)", Units = "km/h", AlternateUnits = "MPH", Samples = new[] { 0, 100, 161 } })));
+                new Pid { Name = "Speed (MPH)", Units = "km/h", AlternateUnits = "MPH", Samples = new[] { 0, 100, 161 } })))));
 
             IList<DataItem> items = controller.DataSource.Items;
+            Assert.Equal(new[] { "Throttle (%)", "Speed (MPH)" }, items.Select(item => item.Name));
             Assert.Equal(new[] { "CLOSED", "50", "WIDE OPEN" }, Enumerable.Range(0, 3).Select(items[0].GetText));
             Assert.Equal("%", items[0].Units);
             Assert.Equal(new[] { 0.0, 62, 100 }, items[1].Samples);
@@ -151,7 +152,7 @@ namespace Tests
                 byte[] name = Encoding.Unicode.GetBytes(pid.Name);
                 if (version >= 7)
                 {
-                    writer.Write((short)name.Length);
+                    writer.Write((short)pid.Name.Length);
                     writer.Write(name);
                 }
                 else

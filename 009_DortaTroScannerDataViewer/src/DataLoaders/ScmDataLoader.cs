@@ -208,9 +208,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
                 {
                     Skip(2); // item body size
                     var charSize = ReadInt16(); // number of 2 byte characters in the string.
-                    // The field counts two-byte characters, but it is halved before being passed
-                    // to ReadUnicodeString.
-                    names[pidIndex] = ReadUnicodeString(charSize / 2);
+                    names[pidIndex] = ReadUnicodeString(charSize);
                     conversionData[pidIndex] = ReadConversionData();
                 }
             }
