@@ -53,11 +53,11 @@ namespace AlmeVel.Converter
                 int size = Marshal.SizeOf(value.GetType());
                 IntPtr buffer = Marshal.AllocHGlobal(size);
                 Marshal.StructureToPtr(value, buffer, false);
-                byte[] b = new byte[size];
-                Marshal.Copy(buffer, b, 0, size);
+                byte[] bytes = new byte[size];
+                Marshal.Copy(buffer, bytes, 0, size);
                 Marshal.FreeHGlobal(buffer);
 
-                return b;
+                return bytes;
             }
             catch (System.Exception err)
             {
