@@ -136,8 +136,8 @@ namespace AlmeVel.Converter
             MemoryStream memoryStream = new MemoryStream();
 
             LcmStructure.ReadLcmMovieFormat decoderHeader;
-            int ECUCount = 15, PIDListOffsetECUCount = 0, PIDDataOffsetECUCount = 0, ECUIDCount = 0, parsingByteIndex;
-            byte[] ECUIDValue;
+            int ECUCountPosition = 15, PIDListOffsetECUCount = 0, PIDDataOffsetECUCount = 0, ECUIDCount = 0, parsingByteIndex;
+            byte[] offsetBytes;
             int i, j;
             try
             {
@@ -183,11 +183,11 @@ namespace AlmeVel.Converter
                 lcmMovieFormatStructure.SampleCount = decoderHeader.SampleCount;
                 lcmMovieFormatStructure.NumberOfECUs = decoderHeader.NumberOfECUs;
 
-                ECUID = new byte[System.Convert.ToInt32(lcmMovieFormatStructure.NumberOfECUs)];
-                PIDListOffsetECU = new uint[System.Convert.ToInt32(lcmMovieFormatStructure.NumberOfECUs)];
-                PIDDataOffsetECU = new uint[System.Convert.ToInt32(lcmMovieFormatStructure.NumberOfECUs)];
+                ECUID = new byte[lcmMovieFormatStructure.NumberOfECUs];
+                PIDListOffsetECU = new uint[lcmMovieFormatStructure.NumberOfECUs];
+                PIDDataOffsetECU = new uint[lcmMovieFormatStructure.NumberOfECUs];
 
-                ECUIDValue = new byte[4];
+                offsetBytes = new byte[4];
 
                 ECUIDCount = 1;
                 PIDListOffsetECUCount = lcmMovieFormatStructure.NumberOfECUs + ECUIDCount;
@@ -197,27 +197,27 @@ namespace AlmeVel.Converter
                 for (i = 0; i < lcmMovieFormatStructure.NumberOfECUs; i++)
                 {
                     // Get the ECUId's
-                    ECUID[i] = binaryDataBytes[ECUCount + ECUIDCount];
+                    ECUID[i] = binaryDataBytes[ECUCountPosition + ECUIDCount];
 
-                    ECUIDValue = new byte[4];
-                    parsingByteIndex = ECUCount + PIDListOffsetECUCount;
+                    offsetBytes = new byte[4];
+                    parsingByteIndex = ECUCountPosition + PIDListOffsetECUCount;
                     for (j = 0; j < 4; j++)
                     {
-                        ECUIDValue[j] = this.binaryDataBytes[parsingByteIndex];
+                        offsetBytes[j] = this.binaryDataBytes[parsingByteIndex];
                         parsingByteIndex++;
                     }
                     // Get the PIDList offset of each ECU's.
-                    CommonMethods.BitShiftingAsPerEndianness(lcmMovieFormatStructure.Endianness, ref PIDListOffsetECU[i], ECUIDValue);
+                    CommonMethods.BitShiftingAsPerEndianness(lcmMovieFormatStructure.Endianness, ref PIDListOffsetECU[i], offsetBytes);
 
-                    parsingByteIndex = ECUCount + PIDDataOffsetECUCount;
-                    ECUIDValue = new byte[4];
+                    parsingByteIndex = ECUCountPosition + PIDDataOffsetECUCount;
+                    offsetBytes = new byte[4];
                     for (j = 0; j < 4; j++)
                     {
-                        ECUIDValue[j] = this.binaryDataBytes[parsingByteIndex];
+                        offsetBytes[j] = this.binaryDataBytes[parsingByteIndex];
                         parsingByteIndex++;
                     }
                     // Get the PIDData offset of each ECU's.
-                    CommonMethods.BitShiftingAsPerEndianness(lcmMovieFormatStructure.Endianness, ref PIDDataOffsetECU[i], ECUIDValue);
+                    CommonMethods.BitShiftingAsPerEndianness(lcmMovieFormatStructure.Endianness, ref PIDDataOffsetECU[i], offsetBytes);
 
                     ECUIDCount++;
                     PIDListOffsetECUCount = PIDListOffsetECUCount + 4;
@@ -228,7 +228,7 @@ namespace AlmeVel.Converter
                 lcmMovieFormatStructure.PIDListOffsetECU = this.PIDListOffsetECU;
                 lcmMovieFormatStructure.PIDDataOffsetECU = this.PIDDataOffsetECU;
 
-                this.m_PIDIDStart = ECUCount + PIDDataOffsetECUCount;
+                this.m_PIDIDStart = ECUCountPosition + PIDDataOffsetECUCount;
 
                 CreateMicroscanMovieFile(ref memoryStream, decoderHeader, this.m_PIDIDStart, filePath);
 
