@@ -267,8 +267,7 @@ namespace AlmeVel.Converter
         /// <returns>Group of ushorts</returns>
         private ushort[] DefaultValues(int count)
         {
-            ushort[] defaultValue = new ushort[count];
-            return defaultValue;
+            return new ushort[count];
         }
 
         /// <summary>
@@ -277,8 +276,7 @@ namespace AlmeVel.Converter
         /// <returns>Default byte array values</returns>
         private byte[] DefaultValuesGenericData()
         {
-            byte[] defaultValueGD = new byte[10];
-            return defaultValueGD;
+            return new byte[10];
         }
 
         private byte[] VehicleDescriptionOrAnnotation(byte[] description)
@@ -859,10 +857,8 @@ namespace AlmeVel.Converter
                     PIDDataBytes += this.PIDBytesStructure.PIDDataNoOfBytes[PIDHeaderIndex][i];
                 }
 
-                uint PIDCurrentValue = this.m_testCount;
-
                 // Collect the Header Information....
-                this.DataFramingForPID(this.m_PIDCount, PIDCurrentValue, ref PIDDataCount, ref updateCount, PIDDataBytes, isBitMapped, PIDID, PIDNameCount);
+                this.DataFramingForPID(this.m_PIDCount, this.m_testCount, ref PIDDataCount, ref updateCount, PIDDataBytes, isBitMapped, PIDID, PIDNameCount);
 
                 this.m_PIDScalingCount++;
             }
@@ -1045,9 +1041,7 @@ namespace AlmeVel.Converter
 
                 scannnerPIDDataFormatStructure.DataLength = Convert.ToUInt32((SampleCount * 4) + 8);
 
-                byte value = 0;
-
-                this.SetPIDDatas(value, ref updateCount, ref PIDDatas, true);
+                this.SetPIDDatas(0, ref updateCount, ref PIDDatas, true);
 
                 // Write PID Datas
                 for (int j = Convert.ToInt32(scannnerPIDDataFormatStructure.SampleCount), i = 0; i < j; i++)
