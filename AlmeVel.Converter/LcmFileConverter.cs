@@ -87,9 +87,9 @@ namespace AlmeVel.Converter
 
         private StringBuilder errorMessage;
 
-        private uint m_testCount;
+        private uint m_graphDataPosition;
 
-        private uint m_abovePID65Count;
+        private uint m_PIDDataPosition;
 
         private int m_PIDCount;
 
@@ -101,7 +101,7 @@ namespace AlmeVel.Converter
 
         private int m_PIDScalingCount;
 
-        private int m_PIDHeaderCount1;
+        private int m_PIDHeaderIndex;
 
         private int m_allPIDDataLength;
 
@@ -146,8 +146,8 @@ namespace AlmeVel.Converter
                 this.originalBinaryDataBytes = new byte[0];
                 this.PIDHeaderData = new byte[0];
                 this.PIDDatas = new byte[0];
-                this.m_testCount = this.m_abovePID65Count = 0;
-                this.m_PIDCount = this.m_PIDHeaderCount = this.m_PIDIDStart = this.m_PID13or1DCount = this.m_PIDScalingCount = this.m_PIDHeaderCount1 = this.m_allPIDDataLength = 0;
+                this.m_graphDataPosition = this.m_PIDDataPosition = 0;
+                this.m_PIDCount = this.m_PIDHeaderCount = this.m_PIDIDStart = this.m_PID13or1DCount = this.m_PIDScalingCount = this.m_PIDHeaderIndex = this.m_allPIDDataLength = 0;
                 this.PIDValueCount = new int[0];
                 this.PIDCountECU = new int[0, 0];
                 this.isPIDGraphSupported = new bool[4];
@@ -358,7 +358,7 @@ namespace AlmeVel.Converter
 
                 TotalNoOfPIDHeader();
 
-                this.m_testCount = this.m_abovePID65Count = (uint)((ushort)(lcmMovieFormatStructure.PIDDataOffsetECU[0] - lcmMovieFormatStructure.PIDListOffsetECU[0]) - 1);
+                this.m_graphDataPosition = this.m_PIDDataPosition = (uint)((ushort)(lcmMovieFormatStructure.PIDDataOffsetECU[0] - lcmMovieFormatStructure.PIDListOffsetECU[0]) - 1);
 
                 byte[] PIDHeaderPacking = new byte[this.binaryDataBytes.Length - PIDIDStart];
 
@@ -391,7 +391,7 @@ namespace AlmeVel.Converter
                         this.m_allPIDDataLength = this.GetDataLengthOfAllPIDS(ECUCount);
 
                         totalPIDLength = 0;
-                        this.m_testCount = this.m_abovePID65Count = (uint)((ushort)(lcmMovieFormatStructure.PIDDataOffsetECU[ECUCount] - lcmMovieFormatStructure.PIDListOffsetECU[ECUCount]) - 1);
+                        this.m_graphDataPosition = this.m_PIDDataPosition = (uint)((ushort)(lcmMovieFormatStructure.PIDDataOffsetECU[ECUCount] - lcmMovieFormatStructure.PIDListOffsetECU[ECUCount]) - 1);
                     }
 
                     count++;
@@ -689,8 +689,8 @@ namespace AlmeVel.Converter
                     // Updating Memory Start Index for the PID Datas
                     if (PIDCountLength == nameCount)
                     {
-                        this.m_testCount = this.m_abovePID65Count;
-                        this.m_abovePID65Count = this.m_testCount += System.Convert.ToByte(dataRows[0][colName3]);
+                        this.m_graphDataPosition = this.m_PIDDataPosition;
+                        this.m_PIDDataPosition = this.m_graphDataPosition += System.Convert.ToByte(dataRows[0][colName3]);
                         PIDCount++;
                     }
                     else
@@ -701,7 +701,7 @@ namespace AlmeVel.Converter
                     PIDHeaderIndex++;
                     nameCount++;
 
-                    this.m_PIDHeaderCount1++;
+                    this.m_PIDHeaderIndex++;
                 }
             }
             catch (System.Exception ex)
@@ -858,7 +858,7 @@ namespace AlmeVel.Converter
                 }
 
                 // Collect the Header Information....
-                this.DataFramingForPID(this.m_PIDCount, this.m_testCount, ref PIDDataCount, ref updateCount, PIDDataBytes, isBitMapped, PIDID, PIDNameCount);
+                this.DataFramingForPID(this.m_PIDCount, this.m_graphDataPosition, ref PIDDataCount, ref updateCount, PIDDataBytes, isBitMapped, PIDID, PIDNameCount);
 
                 this.m_PIDScalingCount++;
             }
@@ -1001,7 +1001,7 @@ namespace AlmeVel.Converter
                 }
                 else
                 {
-                    scaling = PIDBytesStructure.ScalingData[m_PIDHeaderCount1];
+                    scaling = PIDBytesStructure.ScalingData[m_PIDHeaderIndex];
                 }
 
                 scaling = scaling.Replace("X", value1.ToString());
@@ -1059,7 +1059,7 @@ namespace AlmeVel.Converter
                             break;
                         }
 
-                        count += (uint)(this.m_allPIDDataLength - this.PIDValueCount[this.m_PIDHeaderCount1]);
+                        count += (uint)(this.m_allPIDDataLength - this.PIDValueCount[this.m_PIDHeaderIndex]);
                     }
                     else
                     {
@@ -1184,25 +1184,25 @@ namespace AlmeVel.Converter
                         {
                             #region Bitshifting based on the No. of bytes.
 
-                            if (PIDValueCount[this.m_PIDHeaderCount1] < 4)
+                            if (PIDValueCount[this.m_PIDHeaderIndex] < 4)
                             {
-                                if (PIDValueCount[this.m_PIDHeaderCount1] == 1)
+                                if (PIDValueCount[this.m_PIDHeaderIndex] == 1)
                                 {
                                     tempPIDValues[3] = binaryDataBytes[++count];
                                 }
-                                else if (PIDValueCount[this.m_PIDHeaderCount1] == 2)
+                                else if (PIDValueCount[this.m_PIDHeaderIndex] == 2)
                                 {
                                     tempPIDValues[2] = binaryDataBytes[++count];
                                     tempPIDValues[3] = binaryDataBytes[++count];
                                 }
-                                else if (PIDValueCount[this.m_PIDHeaderCount1] == 3)
+                                else if (PIDValueCount[this.m_PIDHeaderIndex] == 3)
                                 {
                                     tempPIDValues[1] = binaryDataBytes[++count];
                                     tempPIDValues[2] = binaryDataBytes[++count];
                                     tempPIDValues[3] = binaryDataBytes[++count];
                                 }
                             }
-                            else if (PIDValueCount[this.m_PIDHeaderCount1] == 4)
+                            else if (PIDValueCount[this.m_PIDHeaderIndex] == 4)
                             {
                                 tempPIDValues[0] = binaryDataBytes[++count];
                                 tempPIDValues[1] = binaryDataBytes[++count];
@@ -1228,25 +1228,25 @@ namespace AlmeVel.Converter
                         {
                             #region Bitshifting based on the No. of bytes.
 
-                            if (PIDValueCount[this.m_PIDHeaderCount1] < 4)
+                            if (PIDValueCount[this.m_PIDHeaderIndex] < 4)
                             {
                                 if (this.PIDValueCount[this.m_PIDHeaderCount] == 1)
                                 {
                                     tempPIDValues[0] = binaryDataBytes[++count];
                                 }
-                                else if (PIDValueCount[this.m_PIDHeaderCount1] == 2)
+                                else if (PIDValueCount[this.m_PIDHeaderIndex] == 2)
                                 {
                                     tempPIDValues[0] = binaryDataBytes[++count];
                                     tempPIDValues[1] = binaryDataBytes[++count];
                                 }
-                                else if (PIDValueCount[this.m_PIDHeaderCount1] == 3)
+                                else if (PIDValueCount[this.m_PIDHeaderIndex] == 3)
                                 {
                                     tempPIDValues[0] = binaryDataBytes[++count];
                                     tempPIDValues[1] = binaryDataBytes[++count];
                                     tempPIDValues[2] = binaryDataBytes[++count];
                                 }
                             }
-                            else if (PIDValueCount[this.m_PIDHeaderCount1] == 4)
+                            else if (PIDValueCount[this.m_PIDHeaderIndex] == 4)
                             {
                                 tempPIDValues[0] = binaryDataBytes[++count];
                                 tempPIDValues[1] = binaryDataBytes[++count];
@@ -2043,17 +2043,17 @@ namespace AlmeVel.Converter
                     case 0x71:
                     case 0x72:
                     case 0x77:
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
                     case 0x75:
                     case 0x76:
                         if (PIDGraphCount == 0 || PIDGraphCount == 1)
                         {
-                            this.m_testCount++;
+                            this.m_graphDataPosition++;
                         }
                         else
                         {
-                            this.m_testCount += 2;
+                            this.m_graphDataPosition += 2;
                         }
 
                         break;
@@ -2061,11 +2061,11 @@ namespace AlmeVel.Converter
                     case 0x6D:
                         if (PIDGraphCount == 2)
                         {
-                            this.m_testCount++;
+                            this.m_graphDataPosition++;
                         }
                         else
                         {
-                            this.m_testCount += 2;
+                            this.m_graphDataPosition += 2;
                         }
 
                         break;
@@ -2097,13 +2097,13 @@ namespace AlmeVel.Converter
                     case 0x7B:
                     case 0x7C:
                     case 0x83:
-                        this.m_testCount += 2;
+                        this.m_graphDataPosition += 2;
                         break;
 
                     case 0x7F:
                     case 0x81:
                     case 0x82:
-                        this.m_testCount += 4;
+                        this.m_graphDataPosition += 4;
                         break;
 
                     case 0x01:
@@ -2117,11 +2117,11 @@ namespace AlmeVel.Converter
                     case 0x7D:
                     case 0x1D:
                     case 0x1E:
-                        this.m_testCount += 1;
+                        this.m_graphDataPosition += 1;
                         break;
 
                     default:
-                        this.m_testCount += 1;
+                        this.m_graphDataPosition += 1;
                         break;
                 }
             }
@@ -2195,7 +2195,7 @@ namespace AlmeVel.Converter
                     if (!this.isPIDGraphSupported[i])
                     {
                         indexPIDHeader = indexPIDHeader - 1;
-                        this.m_PIDHeaderCount1--;
+                        this.m_PIDHeaderIndex--;
                     }
                 }
             }
@@ -2264,7 +2264,7 @@ namespace AlmeVel.Converter
                 }
 
                 this.isPIDGraphSupported = new bool[PIDGraphsCount];
-                this.CheckPIDGraphCount(this.isPIDGraphSupported, this.m_testCount, PIDID);
+                this.CheckPIDGraphCount(this.isPIDGraphSupported, this.m_graphDataPosition, PIDID);
                 this.PIDHeaderArrayResize(PIDGraphsCount);
             }
             catch (System.Exception ex)
@@ -2359,7 +2359,7 @@ namespace AlmeVel.Converter
                     case 0x74:
                     case 0x83:
                         minHeaderCount = 2;
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
 
                     case 0x6D:
@@ -2367,7 +2367,7 @@ namespace AlmeVel.Converter
                     case 0x7B:
                     case 0x7F:
                         minHeaderCount = 3;
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
 
                     case 0x6A:
@@ -2383,7 +2383,7 @@ namespace AlmeVel.Converter
                     case 0x79:
                     case 0x7C:
                         minHeaderCount = 4;
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
 
                     case 0x65:
@@ -2393,13 +2393,13 @@ namespace AlmeVel.Converter
                     case 0x81:
                     case 0x82:
                         minHeaderCount = 5;
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
 
                     case 0x68:
                     case 0x69:
                         minHeaderCount = 6;
-                        this.m_testCount++;
+                        this.m_graphDataPosition++;
                         break;
                 }
 
