@@ -384,10 +384,10 @@ namespace AlmeVel.Converter
 
                         totalPIDLength = 0;
                         PIDIDStart = (int)lcmMovieFormatStructure.PIDListOffsetECU[ECUCount];
-                        byte[] PIDHeaderPacking1 = new byte[this.originalBinaryDataBytes.Length - PIDIDStart];
-                        Buffer.BlockCopy(this.originalBinaryDataBytes, PIDIDStart, PIDHeaderPacking1, StartPosition, PIDHeaderPacking1.Length);
+                        byte[] nextECUPIDList = new byte[this.originalBinaryDataBytes.Length - PIDIDStart];
+                        Buffer.BlockCopy(this.originalBinaryDataBytes, PIDIDStart, nextECUPIDList, StartPosition, nextECUPIDList.Length);
 
-                        this.binaryDataBytes = PIDHeaderPacking1;
+                        this.binaryDataBytes = nextECUPIDList;
                         this.m_allPIDDataLength = this.GetDataLengthOfAllPIDS(ECUCount);
 
                         totalPIDLength = 0;
@@ -470,14 +470,14 @@ namespace AlmeVel.Converter
                 }
                 else
                 {
-                    DataRow[] dataRows1 = PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + PID + "'");
+                    DataRow[] nameDetailsRows = PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + PID + "'");
 
-                    if (dataRows1.Length > 0)
+                    if (nameDetailsRows.Length > 0)
                     {
                         colMaxCount = 6;
 
                         this.GetPIDDetails(ECUCount, PIDName, PIDUnit, PIDNoOfBytes, PIDScaling, ref PIDValueCount, ref PIDHeaderIndex,
-                            false, false, PIDID, colMaxCount, ref PIDCount, dataRows1);
+                            false, false, PIDID, colMaxCount, ref PIDCount, nameDetailsRows);
                     }
                     else
                     {
@@ -493,11 +493,11 @@ namespace AlmeVel.Converter
                             tableName = PID0x01D;
                         }
 
-                        DataRow[] dataRows2 = PIDListDetails.Tables[tableName].Select("PIDID='" + PID + "'");
-                        if (dataRows2.Length > 0)
+                        DataRow[] dependentPIDRows = PIDListDetails.Tables[tableName].Select("PIDID='" + PID + "'");
+                        if (dependentPIDRows.Length > 0)
                         {
                             this.GetPIDDetails(ECUCount, PIDSubName, PIDSubUnit1, PIDNoOfBytes, PIDScaling, ref PIDValueCount, ref PIDHeaderIndex,
-                                true, false, PIDID, colMaxCount, ref PIDCount, dataRows2);
+                                true, false, PIDID, colMaxCount, ref PIDCount, dependentPIDRows);
                         }
                     }
                 }
@@ -519,10 +519,10 @@ namespace AlmeVel.Converter
         /// Get the PID Details from the XML file.
         /// </summary>
         /// <param name="ECUIDCount">ECUId count</param>
-        /// <param name="colName1">Column name</param>
-        /// <param name="colName2">Unit name</param>
-        /// <param name="colName3">Bytes Name</param>
-        /// <param name="colName4">Scaling Column</param>
+        /// <param name="nameColumn">Column name</param>
+        /// <param name="unitColumn">Unit name</param>
+        /// <param name="bytesColumn">Bytes Name</param>
+        /// <param name="scalingColumn">Scaling Column</param>
         /// <param name="PIDValue">PID values</param>
         /// <param name="PIDHeaderIndex">PID Headerindex</param>
         /// <param name="isDependentPID">Boolean field</param>
@@ -531,7 +531,7 @@ namespace AlmeVel.Converter
         /// <param name="colMaxCount">column count</param>
         /// <param name="PIDCount">PID COunt</param>
         /// <param name="dataRows">Data row collection</param>
-        private void GetPIDDetails(int ECUIDCount, string colName1, string colName2, string colName3, string colName4, ref int[] PIDValue, ref int PIDHeaderIndex,
+        private void GetPIDDetails(int ECUIDCount, string nameColumn, string unitColumn, string bytesColumn, string scalingColumn, ref int[] PIDValue, ref int PIDHeaderIndex,
             bool isDependentPID, bool isBitMapped, byte PIDID, int colMaxCount, ref ushort PIDCount, DataRow[] dataRows)
         {
             try
@@ -543,11 +543,11 @@ namespace AlmeVel.Converter
 
                 // Get the PID details.
                 this.BitMappedGraphDetails(PIDID, ref PIDCountLength, ref primaryUnitsValue, PIDGraphCount,
-                    dataRows, ECUIDCount, colName3, colMaxCount);
+                    dataRows, ECUIDCount, bytesColumn, colMaxCount);
 
                 // Get the PID Header Information..
                 this.GetPIDHeaderDataDetails(ECUIDCount, PIDCountLength, isBitMapped, ref primaryUnitsValue,
-                    colName1, colName2, colName3, colName4, dataRows, ref PIDValue, ref PIDHeaderIndex, isDependentPID, PIDID, ref PIDCount);
+                    nameColumn, unitColumn, bytesColumn, scalingColumn, dataRows, ref PIDValue, ref PIDHeaderIndex, isDependentPID, PIDID, ref PIDCount);
             }
             catch (System.Exception ex)
             {
@@ -564,10 +564,10 @@ namespace AlmeVel.Converter
         /// <param name="PIDCountLength">PID Count length</param>
         /// <param name="isBitMapped">Need to collect the Bit mapped</param>
         /// <param name="primaryUnitsValue">Primary unit</param>
-        /// <param name="colName1">Column name</param>
-        /// <param name="colName2">PID Unit name</param>
-        /// <param name="colName3">PID bytes Name</param>
-        /// <param name="colName4">PID Scaling</param>
+        /// <param name="nameColumn">Column name</param>
+        /// <param name="unitColumn">PID Unit name</param>
+        /// <param name="bytesColumn">PID bytes Name</param>
+        /// <param name="scalingColumn">PID Scaling</param>
         /// <param name="dataRows">Data row for the PID</param>
         /// <param name="PIDValue">Value of the PID after Scaling.</param>
         /// <param name="PIDHeaderIndex">PID header Index.</param>
@@ -575,7 +575,7 @@ namespace AlmeVel.Converter
         /// <param name="PIDID">PID ID.</param>
         /// <param name="PIDCount">PID Count.</param>
         private void GetPIDHeaderDataDetails(int ECUIDCount, int PIDCountLength, bool isBitMapped, ref int primaryUnitsValue,
-            string colName1, string colName2, string colName3, string colName4, DataRow[] dataRows, ref int[] PIDValue,
+            string nameColumn, string unitColumn, string bytesColumn, string scalingColumn, DataRow[] dataRows, ref int[] PIDValue,
             ref int PIDHeaderIndex, bool isDependentPID, byte PIDID, ref ushort PIDCount)
         {
             try
@@ -595,20 +595,20 @@ namespace AlmeVel.Converter
                     ushort[] primaryUnits = new ushort[3];
                     ushort[] unitsStringTextLength = new ushort[1];
 
-                    string PIDName = colName1;
+                    string PIDName = nameColumn;
                     string primaryUnit = string.Empty;
-                    string PIDDataNoOfBytes = colName3;
-                    string PIDScaling = colName4 + nameCount;
+                    string PIDDataNoOfBytes = bytesColumn;
+                    string PIDScaling = scalingColumn + nameCount;
 
                     // Set the Primary Units.
                     this.SetPrimaryUnits(PIDID, ref PIDName, primaryUnit, ref PIDDataNoOfBytes, nameCount, PIDGraphCount, primaryUnitValues,
-                        ref primaryUnitsTextLength, ref primaryUnits, colName2, dataRows, isDependentPID, ref primaryUnitsValue);
+                        ref primaryUnitsTextLength, ref primaryUnits, unitColumn, dataRows, isDependentPID, ref primaryUnitsValue);
 
                     // Get PID Name & Unit based on the count.
                     if (BITMappedPIDs != dataRows[0].Table.TableName)
                     {
-                        PIDName = colName1 + nameCount;
-                        PIDDataNoOfBytes = colName3 + nameCount;
+                        PIDName = nameColumn + nameCount;
+                        PIDDataNoOfBytes = bytesColumn + nameCount;
 
                         this.PIDBytesStructure.ScalingData[PIDHeaderIndex] = dataRows[0][PIDScaling].ToString();
                     }
@@ -690,7 +690,7 @@ namespace AlmeVel.Converter
                     if (PIDCountLength == nameCount)
                     {
                         this.m_graphDataPosition = this.m_PIDDataPosition;
-                        this.m_PIDDataPosition = this.m_graphDataPosition += System.Convert.ToByte(dataRows[0][colName3]);
+                        this.m_PIDDataPosition = this.m_graphDataPosition += System.Convert.ToByte(dataRows[0][bytesColumn]);
                         PIDCount++;
                     }
                     else
@@ -913,11 +913,11 @@ namespace AlmeVel.Converter
                     }
                     else
                     {
-                        DataRow[] dataRows1 = this.PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + PIDName + "'");
+                        DataRow[] nameDetailsRows = this.PIDListDetails.Tables[PIDNameDetails].Select("PIDID='" + PIDName + "'");
 
-                        if (dataRows1.Length > 0)
+                        if (nameDetailsRows.Length > 0)
                         {
-                            PIDLength = PIDLength + Convert.ToInt32(dataRows1[0][PIDNoOfBytes]);
+                            PIDLength = PIDLength + Convert.ToInt32(nameDetailsRows[0][PIDNoOfBytes]);
                         }
                         else
                         {
@@ -931,10 +931,10 @@ namespace AlmeVel.Converter
                                 tableName = PID0x01D;
                             }
 
-                            DataRow[] dataRows2 = this.PIDListDetails.Tables[tableName].Select("PIDID='" + PIDName + "'");
-                            if (dataRows2.Length > 0)
+                            DataRow[] dependentPIDRows = this.PIDListDetails.Tables[tableName].Select("PIDID='" + PIDName + "'");
+                            if (dependentPIDRows.Length > 0)
                             {
-                                PIDLength = PIDLength + Convert.ToInt32(dataRows2[0][PIDNoOfBytes]);
+                                PIDLength = PIDLength + Convert.ToInt32(dependentPIDRows[0][PIDNoOfBytes]);
                             }
                         }
                     }
@@ -988,7 +988,7 @@ namespace AlmeVel.Converter
             try
             {
                 // Get the Total value of the PID Value Count.
-                uint value1 = (uint)value[0] << 24 | (uint)value[1] << 16 | (uint)value[2] << 8 | value[3];
+                uint rawValue = (uint)value[0] << 24 | (uint)value[1] << 16 | (uint)value[2] << 8 | value[3];
 
                 string scaling = string.Empty;
                 if (isPID4FSupported[index] && ((PIDID >= 0x24 && PIDID <= 0x2B) || (PIDID >= 0x34 && PIDID <= 0x3B) || PIDID == 0x44))
@@ -1004,7 +1004,7 @@ namespace AlmeVel.Converter
                     scaling = PIDBytesStructure.ScalingData[m_PIDHeaderIndex];
                 }
 
-                scaling = scaling.Replace("X", value1.ToString());
+                scaling = scaling.Replace("X", rawValue.ToString());
 
                 // Create the Jscript eval engine.
                 VsaEngine ve = VsaEngine.CreateEngine();
@@ -1294,10 +1294,10 @@ namespace AlmeVel.Converter
         /// <param name="nameCount">Name Count</param>
         /// <param name="dataRows">Data Rows</param>
         /// <param name="ECUIDCount">ECU Id Count</param>
-        /// <param name="colName3">Column Name</param>
+        /// <param name="bytesColumn">Column Name</param>
         /// <param name="colMaxCount">Column Max Count</param>
         private void BitMappedGraphDetails(byte PIDID, ref int PIDCountLength, ref int primaryUnitsValue, int nameCount, DataRow[] dataRows,
-            int ECUIDCount, string colName3, int colMaxCount)
+            int ECUIDCount, string bytesColumn, int colMaxCount)
         {
             try
             {
@@ -1368,7 +1368,7 @@ namespace AlmeVel.Converter
                         break;
 
                     default:
-                        while (!string.IsNullOrEmpty(dataRows[0][colName3 + nameCount].ToString()))
+                        while (!string.IsNullOrEmpty(dataRows[0][bytesColumn + nameCount].ToString()))
                         {
                             this.m_PIDHeaderCount++;
 
@@ -1479,13 +1479,13 @@ namespace AlmeVel.Converter
         /// <param name="primaryUnitValues">Primary Unit Value</param>
         /// <param name="primaryUnitsTextLength">Primary Unit Textlength value</param>
         /// <param name="primaryUnits">Remaining Units</param>
-        /// <param name="colName2">Column name</param>
+        /// <param name="unitColumn">Column name</param>
         /// <param name="dataRows">DataRow</param>
         /// <param name="isDependentPID">Dependent PID</param>
         /// <param name="primaryUnitsValue">Primary unit value</param>
         private void SetPrimaryUnits(byte PIDID, ref string PIDName, string primaryUnit, ref string PIDDataNoOfBytes,
             int PIDNameCount, int PIDGraphCount, byte[] primaryUnitValues, ref ushort[] primaryUnitsTextLength, ref ushort[] primaryUnits,
-            string colName2, DataRow[] dataRows, bool isDependentPID, ref int primaryUnitsValue)
+            string unitColumn, DataRow[] dataRows, bool isDependentPID, ref int primaryUnitsValue)
         {
             try
             {
@@ -1594,7 +1594,7 @@ namespace AlmeVel.Converter
                         break;
 
                     default:
-                        primaryUnit = colName2;
+                        primaryUnit = unitColumn;
                         if (!isDependentPID)
                         {
                             PIDName = PIDName + PIDNameCount;
