@@ -454,7 +454,7 @@ namespace AlmeVel.Converter
         private void AddPIDHeaderData(int ECUCount, LcmStructure.ReadLcmMovieFormat decoderHeader, ref int PIDHeaderIndex, ref int PIDIDStart, ref ushort PIDCount)
         {
             // PID ID for reading Information..
-            byte PIDID = Convert.ToByte(this.binaryDataBytes[PIDCount]);
+            byte PIDID = this.binaryDataBytes[PIDCount];
             try
             {
                 int colMaxCount = 0;
@@ -778,7 +778,7 @@ namespace AlmeVel.Converter
                 {
                     // Collecting the Bytes of the PID EQuation.
                     PIDPrimaryUnits = CommonMethods.Combine(PIDPrimaryUnits,
-                        BitConverter.GetBytes((ushort)this.scannerPIDHeaderFormatStructure.PrimaryUnits[PIDHeaderIndex][PIDUnitsCount]));
+                        BitConverter.GetBytes(this.scannerPIDHeaderFormatStructure.PrimaryUnits[PIDHeaderIndex][PIDUnitsCount]));
                 }
 
                 // PID Name.
@@ -1650,7 +1650,7 @@ namespace AlmeVel.Converter
                 byte presentValue = 0;
                 try
                 {
-                    presentValue = Convert.ToByte(binaryDataBytes[++count]);
+                    presentValue = binaryDataBytes[++count];
                 }
                 catch (IndexOutOfRangeException ex)
                 {
@@ -1684,19 +1684,19 @@ namespace AlmeVel.Converter
                     case 0x12:
                     case 125:
                     case 126:
-                        if ((byte)(this.byteValue[0]) == (byte)(presentValue & this.byteValue[0]))
+                        if (this.byteValue[0] == (byte)(presentValue & this.byteValue[0]))
                         {
                             triggeredValue = 0;
                         }
-                        else if ((byte)(this.byteValue[1]) == (byte)(presentValue & this.byteValue[1]))
+                        else if (this.byteValue[1] == (byte)(presentValue & this.byteValue[1]))
                         {
                             triggeredValue = 1;
                         }
-                        else if ((byte)(this.byteValue[2]) == (byte)(presentValue & this.byteValue[2]))
+                        else if (this.byteValue[2] == (byte)(presentValue & this.byteValue[2]))
                         {
                             triggeredValue = 2;
                         }
-                        else if ((byte)(this.byteValue[3]) == (byte)(presentValue & this.byteValue[3]))
+                        else if (this.byteValue[3] == (byte)(presentValue & this.byteValue[3]))
                         {
                             triggeredValue = 3;
                         }
@@ -1751,7 +1751,7 @@ namespace AlmeVel.Converter
                     case 0x1E:
                         if (PIDNameCount == 1)
                         {
-                            if ((byte)(0x1) == (byte)(presentValue & 0x1))
+                            if (0x1 == (byte)(presentValue & 0x1))
                             {
                                 triggeredValue = 1;
                             }
@@ -1760,23 +1760,23 @@ namespace AlmeVel.Converter
                         break;
 
                     case 0x03:
-                        if ((byte)(this.byteValue[0]) == (byte)(presentValue & this.byteValue[0]))
+                        if (this.byteValue[0] == (byte)(presentValue & this.byteValue[0]))
                         {
                             triggeredValue = 0;
                         }
-                        else if ((byte)(this.byteValue[1]) == (byte)(presentValue & this.byteValue[1]))
+                        else if (this.byteValue[1] == (byte)(presentValue & this.byteValue[1]))
                         {
                             triggeredValue = 1;
                         }
-                        else if ((byte)(this.byteValue[2]) == (byte)(presentValue & this.byteValue[2]))
+                        else if (this.byteValue[2] == (byte)(presentValue & this.byteValue[2]))
                         {
                             triggeredValue = 2;
                         }
-                        else if ((byte)(this.byteValue[3]) == (byte)(presentValue & this.byteValue[3]))
+                        else if (this.byteValue[3] == (byte)(presentValue & this.byteValue[3]))
                         {
                             triggeredValue = 3;
                         }
-                        else if ((byte)(this.byteValue[4]) == (byte)(presentValue & this.byteValue[4]))
+                        else if (this.byteValue[4] == (byte)(presentValue & this.byteValue[4]))
                         {
                             triggeredValue = 4;
                         }
@@ -1791,8 +1791,8 @@ namespace AlmeVel.Converter
                         if (PIDNameCount == 1)
                         {
                             presentByteIndex = (int)count + 1;
-                            initialPresntValue = Convert.ToByte(binaryDataBytes[presentByteIndex]);
-                            if ((byte)(0x1) == (byte)(initialPresntValue & 0x1))
+                            initialPresntValue = binaryDataBytes[presentByteIndex];
+                            if (0x1 == (byte)(initialPresntValue & 0x1))
                             {
                                 triggeredValue = 1;
                             }
@@ -1800,8 +1800,8 @@ namespace AlmeVel.Converter
                         else if (PIDNameCount == 2)
                         {
                             presentByteIndex = (int)count + 1;
-                            initialPresntValue = Convert.ToByte(binaryDataBytes[presentByteIndex]);
-                            if ((byte)(0x2) == (byte)(initialPresntValue & 0x2))
+                            initialPresntValue = binaryDataBytes[presentByteIndex];
+                            if (0x2 == (byte)(initialPresntValue & 0x2))
                             {
                                 triggeredValue = 1;
                             }
@@ -1809,8 +1809,8 @@ namespace AlmeVel.Converter
                         else if (PIDNameCount == 3)
                         {
                             presentByteIndex = (int)count + 1;
-                            initialPresntValue = Convert.ToByte(binaryDataBytes[presentByteIndex]);
-                            if ((byte)(0x4) == (byte)(initialPresntValue & 0x4))
+                            initialPresntValue = binaryDataBytes[presentByteIndex];
+                            if (0x4 == (byte)(initialPresntValue & 0x4))
                             {
                                 triggeredValue = 1;
                             }
@@ -1818,8 +1818,8 @@ namespace AlmeVel.Converter
                         else if (PIDNameCount == 4)
                         {
                             presentByteIndex = (int)count + 1;
-                            initialPresntValue = Convert.ToByte(binaryDataBytes[presentByteIndex]);
-                            if ((byte)(0x8) == (byte)(initialPresntValue & 0x8))
+                            initialPresntValue = binaryDataBytes[presentByteIndex];
+                            if (0x8 == (byte)(initialPresntValue & 0x8))
                             {
                                 triggeredValue = 1;
                             }
@@ -1831,7 +1831,7 @@ namespace AlmeVel.Converter
                     case 0x1D:
                         for (int i = 0; i < byteValue.Length; i++)
                         {
-                            if ((byte)(this.byteValue[i]) == (byte)(presentValue & this.byteValue[i]))
+                            if (this.byteValue[i] == (byte)(presentValue & this.byteValue[i]))
                             {
                                 this.isPID13or1DBankSensor[i] = true;
                             }
@@ -2344,7 +2344,7 @@ namespace AlmeVel.Converter
         {
             try
             {
-                byte PIDValue = Convert.ToByte(binaryDataBytes[++count]);
+                byte PIDValue = binaryDataBytes[++count];
 
                 // ByteValue contains the powers of 2,(1,2,4,...128)
                 int minHeaderCount = 0;
