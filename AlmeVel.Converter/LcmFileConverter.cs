@@ -327,7 +327,7 @@ namespace AlmeVel.Converter
                 byte[] vehicleDescription = new byte[2 * 240];
                 byte[] annotation = new byte[3000];
                 int PIDHeaderIndex = 0, ECUCount = 0, i = 0, count = 0;
-                ushort totalPIDLength = 0;
+                ushort PIDListIndex = 0;
                 this.PIDHeaderData = new byte[0];
                 this.PIDDatas = new byte[0];
                 this.totalPIDECUCount = new ushort[lcmMovieFormatStructure.ECUID.Length];
@@ -369,7 +369,7 @@ namespace AlmeVel.Converter
 
                 this.m_allPIDDataLength = this.GetDataLengthOfAllPIDS(ECUCount);
 
-                totalPIDLength = 0;
+                PIDListIndex = 0;
                 for (i = 0; i < scannerMovieHeaderFormatStructure.PIDCount; i++)
                 {
                     if (PIDCountECU[ECUCount, 0] == count)
@@ -382,7 +382,7 @@ namespace AlmeVel.Converter
                             break;
                         }
 
-                        totalPIDLength = 0;
+                        PIDListIndex = 0;
                         PIDIDStart = (int)lcmMovieFormatStructure.PIDListOffsetECU[ECUCount];
                         byte[] nextECUPIDList = new byte[this.originalBinaryDataBytes.Length - PIDIDStart];
                         Buffer.BlockCopy(this.originalBinaryDataBytes, PIDIDStart, nextECUPIDList, StartPosition, nextECUPIDList.Length);
@@ -390,12 +390,12 @@ namespace AlmeVel.Converter
                         this.binaryDataBytes = nextECUPIDList;
                         this.m_allPIDDataLength = this.GetDataLengthOfAllPIDS(ECUCount);
 
-                        totalPIDLength = 0;
+                        PIDListIndex = 0;
                         this.m_graphDataPosition = this.m_PIDDataPosition = (uint)((ushort)(lcmMovieFormatStructure.PIDDataOffsetECU[ECUCount] - lcmMovieFormatStructure.PIDListOffsetECU[ECUCount]) - 1);
                     }
 
                     count++;
-                    this.AddPIDHeaderData(ECUCount, decoderHeader, ref PIDHeaderIndex, ref PIDIDStart, ref totalPIDLength);
+                    this.AddPIDHeaderData(ECUCount, decoderHeader, ref PIDHeaderIndex, ref PIDIDStart, ref PIDListIndex);
                 }
 
                 scannerMovieHeaderFormatStructure.PIDCount = (ushort)(PIDHeaderIndex - this.m_PID13or1DCount);
@@ -1898,12 +1898,12 @@ namespace AlmeVel.Converter
 
                     for (int i = 0; i < primaryUnitValues.Length; i++)
                     {
-                        ushort thirdByte = primaryUnitValues[i], secondByte = primaryUnitValues[++i];
+                        ushort firstByte = primaryUnitValues[i], secondByte = primaryUnitValues[++i];
 
-                        thirdByte = (ushort)(thirdByte << 8);
-                        thirdByte = (ushort)(thirdByte | secondByte);
+                        firstByte = (ushort)(firstByte << 8);
+                        firstByte = (ushort)(firstByte | secondByte);
 
-                        primaryUnits[primaryUnitsCount] = thirdByte;
+                        primaryUnits[primaryUnitsCount] = firstByte;
                         primaryUnitsCount++;
                     }
                 }
