@@ -140,17 +140,17 @@ namespace TALTANOR.Common
             String checksum1, checksum2;
             using (var stream = File.OpenRead(file1))
             {
-                using (var md5 = new SHA256Managed())
+                using (var sha256 = new SHA256Managed())
                 {
-                    var result = md5.ComputeHash(stream);
+                    var result = sha256.ComputeHash(stream);
                     checksum1 = BitConverter.ToString(result).Replace("-", String.Empty);
                 }
             }
             using (var stream = File.OpenRead(file2))
             {
-                using (var md5 = new SHA256Managed())
+                using (var sha256 = new SHA256Managed())
                 {
-                    var result = md5.ComputeHash(stream);
+                    var result = sha256.ComputeHash(stream);
                     checksum2 = BitConverter.ToString(result).Replace("-", String.Empty);
                 }
             }
