@@ -46,15 +46,15 @@ namespace TALTANOR.Common
             XmlElement header = doc.CreateElement("header");
             XmlElement vehicle = doc.CreateElement("Vehicle");
 
-            XmlAttribute attributeOwner = doc.CreateAttribute("year");
+            XmlAttribute attributeYear = doc.CreateAttribute("year");
             XmlAttribute attributeMake = doc.CreateAttribute("make");
             XmlAttribute attributeModel = doc.CreateAttribute("model");
             XmlElement element = doc.CreateElement("Description");
             
-            attributeOwner.Value = m_year.ToString();
+            attributeYear.Value = m_year.ToString();
             attributeMake.Value = m_make;
             attributeModel.Value = m_model;
-            vehicle.Attributes.Append(attributeOwner);
+            vehicle.Attributes.Append(attributeYear);
             vehicle.Attributes.Append(attributeMake);
             vehicle.Attributes.Append(attributeModel);
             element.InnerText = m_description;
