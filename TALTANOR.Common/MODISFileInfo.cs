@@ -2,17 +2,17 @@ namespace TALTANOR.Common
 {
     /// <summary>
     /// Holds a document id and a real-time-clock value as raw bytes. The constructor sizes the
-    /// arrays from x and y. The default struct value leaves both arrays null.
+    /// arrays from docIdLength and rtcLength. The default struct value leaves both arrays null.
     /// </summary>
     public struct SNFILE_FORMAT
     {
         byte[] DocId;			/* Document id */
         byte[] RTCvalue;			/* Real Time Clock */
 
-        public SNFILE_FORMAT(int x, int y)
+        public SNFILE_FORMAT(int docIdLength, int rtcLength)
         {
-            DocId = new byte[x];
-            RTCvalue = new byte[y];
+            DocId = new byte[docIdLength];
+            RTCvalue = new byte[rtcLength];
         }        
     }
 
