@@ -115,11 +115,11 @@ namespace TALTANOR.Common
             // Matches the whole name, ignoring case, without stripping a drive letter or "(TM)". A
             // foreach over null Devices throws, so settings must be loaded first.
             Device[] devices = Settings.Devices;
-            foreach (Device deviceName in devices)
+            foreach (Device device in devices)
             {
-                if (volumeName.Equals(deviceName.name, StringComparison.InvariantCultureIgnoreCase))
+                if (volumeName.Equals(device.name, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    return deviceName;
+                    return device;
                 }
             }
             return null;
@@ -134,17 +134,17 @@ namespace TALTANOR.Common
         {
             // Two-step lookup: the device by name, then the type whose name equals the device's
             // type. Returns null if either step finds nothing.
-            DeviceType[] dTypes = Settings.DeviceTypes;
+            DeviceType[] deviceTypes = Settings.DeviceTypes;
             Device[] devices = Settings.Devices;
-            foreach (Device deviceName in devices)
+            foreach (Device device in devices)
             {
-                if (volumeName.Equals(deviceName.name, StringComparison.InvariantCultureIgnoreCase))
+                if (volumeName.Equals(device.name, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    foreach (DeviceType dType in dTypes)
+                    foreach (DeviceType deviceType in deviceTypes)
                     {
-                        if (dType.name.Equals(deviceName.type, StringComparison.InvariantCultureIgnoreCase))
+                        if (deviceType.name.Equals(device.type, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            return dType;
+                            return deviceType;
                         }
                     }
                 }
@@ -164,8 +164,8 @@ namespace TALTANOR.Common
 			// Only this check tolerates Devices being null before loading. IsSMXDevice,
 			// IsWinCEDevice and IsMicroscanDevice throw in that case.
 			if (Settings.Devices != null) {
-				foreach (Device deviceName in Settings.Devices) {
-					if (deviceName.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase)) {
+				foreach (Device device in Settings.Devices) {
+					if (device.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase)) {
 						return true;
 					}
 				}
@@ -177,9 +177,9 @@ namespace TALTANOR.Common
         {
             volumeName = RemoveDriveLetterFromVolumeName(volumeName);
             volumeName = RemoveTrademarkFromVolumeName(volumeName);
-            foreach (Device deviceName in Settings.Devices)
+            foreach (Device device in Settings.Devices)
             {
-                if (deviceName.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && deviceName.type.Equals("smx", StringComparison.InvariantCultureIgnoreCase))
+                if (device.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && device.type.Equals("smx", StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -191,9 +191,9 @@ namespace TALTANOR.Common
         {
             volumeName = RemoveDriveLetterFromVolumeName(volumeName);
             volumeName = RemoveTrademarkFromVolumeName(volumeName);
-            foreach (Device deviceName in Settings.Devices)
+            foreach (Device device in Settings.Devices)
             {
-                if (deviceName.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && deviceName.type.Equals("wince", StringComparison.InvariantCultureIgnoreCase))
+                if (device.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && device.type.Equals("wince", StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -205,9 +205,9 @@ namespace TALTANOR.Common
         {
             volumeName = RemoveDriveLetterFromVolumeName(volumeName);
             volumeName = RemoveTrademarkFromVolumeName(volumeName);
-            foreach (Device deviceName in Settings.Devices)
+            foreach (Device device in Settings.Devices)
             {
-                if (deviceName.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && deviceName.type.Equals("microscan", StringComparison.InvariantCultureIgnoreCase))
+                if (device.name.Equals(volumeName, StringComparison.InvariantCultureIgnoreCase) && device.type.Equals("microscan", StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }
