@@ -534,20 +534,20 @@ namespace TALTANOR.Common
                 Directory.CreateDirectory(toPath);
 
             string[] fileSystemEntries = Directory.GetFileSystemEntries(fromPath);
-            foreach (string into in fileSystemEntries)
+            foreach (string entry in fileSystemEntries)
             {
                 // Each entry that is not a folder is copied as a file.
-                if (Directory.Exists(into))
+                if (Directory.Exists(entry))
                 {
-                    string dirName = Path.GetFileName(into);
+                    string dirName = Path.GetFileName(entry);
                     string toDir = Path.Combine(toPath, dirName);
-                    CopyDirectory(into, toDir);
+                    CopyDirectory(entry, toDir);
                 }
                 else
                 {
-                    string fileName = Path.GetFileName(into);
+                    string fileName = Path.GetFileName(entry);
                     string toFile = Path.Combine(toPath, fileName);
-                    File.Copy(into, toFile, true);
+                    File.Copy(entry, toFile, true);
                 }
             }
         }
@@ -582,10 +582,10 @@ namespace TALTANOR.Common
         internal static String ConvertByteArrayToString(byte[] byteArray)
         {
             UnicodeEncoding enc = new UnicodeEncoding();
-            string nonPadded = enc.GetString(byteArray);
+            string padded = enc.GetString(byteArray);
             // Returns the first non-empty run before a NUL, so padding is removed. For example,
             // "AB\0\0" gives "AB", and all NULs give an empty string.
-            string[] split = nonPadded.Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] split = padded.Split(new string[] { "\0" }, StringSplitOptions.RemoveEmptyEntries);
             if (split.Length > 0)
                 return split[0];
             return String.Empty;
