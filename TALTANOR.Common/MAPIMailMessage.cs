@@ -257,7 +257,7 @@ namespace TALTANOR.Common
                     ErrorSeverity severity;
                     string errorMessage;
                     GetErrorDetail(error, out severity, out errorMessage);
-                    string pattern = "Email Error! \n" + errorMessage + " (code = " + error + ").";
+                    string errorText = "Email Error! \n" + errorMessage + " (code = " + error + ").";
                     if (severity == ErrorSeverity.Severe)
                     {
                         MessageBox.Show(Common_Resources.Text_Email_Error_Severe, Common_Resources.Text_Email_Error_Caption);
@@ -271,7 +271,7 @@ namespace TALTANOR.Common
             ErrorSeverity severity;
             string errorMessage;
             GetErrorDetail(errorCode, out severity, out errorMessage);
-            string pattern = "Email Error! \n" + errorMessage + " (code = " + errorCode + ").";
+            string errorText = "Email Error! \n" + errorMessage + " (code = " + errorCode + ").";
         }
 
         enum ErrorSeverity { Severe = 0, Normal = 1 };
