@@ -413,13 +413,13 @@ namespace TALTANOR.Common
 			{
 				// Scope checks come after this one. The extension lists are disjoint, so at most
 				// one branch runs.
-				hi = (IHeaderInfo)GetModisHeaderInfo();
+				hi = GetModisHeaderInfo();
 			}
 			//LABSCOPE
 			if(ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE) ||
 				ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE_PRESET))
 			{
-				hi = (IHeaderInfo)GetScopeHeaderInfo();
+				hi = GetScopeHeaderInfo();
 			}
 
 			// This is null for images, codes and the other scanner extensions.
@@ -751,7 +751,7 @@ namespace TALTANOR.Common
 				byte[] buf = new Byte[hFile.Length];
 				hFile.Read(buf, 0, buf.Length);
 
-				Encoding enc = (Encoding)new ASCIIEncoding();
+				Encoding enc = new ASCIIEncoding();
 				string str = enc.GetString(buf);
 
 				// A scope file is an ASCII XML header followed by "@@" and the data. Only the part
@@ -786,7 +786,7 @@ namespace TALTANOR.Common
 				byte[] buf = new Byte[hFile.Length];
 				hFile.Read(buf, 0, buf.Length);
 
-				Encoding enc = (Encoding)new ASCIIEncoding();
+				Encoding enc = new ASCIIEncoding();
 
 				string str = enc.GetString(buf);
 				// The "@@" marker and everything after it are kept as the data section.
