@@ -757,7 +757,7 @@ namespace TALTANOR.Common
 				// A scope file is an ASCII XML header followed by "@@" and the data. Only the part
 				// before "@@" is deserialized. If "@@" is missing, the catch below returns an
 				// empty ScopeHeaderInfo.
-				string XmlScopeHeader = str.Substring(0, str.IndexOf("@@")); //remove the "@@" and the leading string
+				string XmlScopeHeader = str.Substring(0, str.IndexOf(ScopeFileInfo.HEADER_SEPERATOR)); //remove the "@@" and the leading string
 
 				retVal.DeSerialize(XmlScopeHeader);
 			}
@@ -790,7 +790,7 @@ namespace TALTANOR.Common
 
 				string str = enc.GetString(buf);
 				// The "@@" marker and everything after it are kept as the data section.
-				int hdrLen = str.IndexOf("@@");
+				int hdrLen = str.IndexOf(ScopeFileInfo.HEADER_SEPERATOR);
 
 				//serialize header info
 				string stringXmlScopeHeader = scopeHeaderInfo.Serialize();
