@@ -493,10 +493,10 @@ namespace TALTANOR.Common
 					throw(new Exception("Unable to open file stream for read"));
 
 				int ilenFileHeader = Marshal.SizeOf(ModisFileHeader);
-				byte[] buf = new byte[20]; //DataFileHeader + Header length
+				byte[] buf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
 				// The five header fields are read as 4-byte little-endian values in this order:
 				// stamp, year, make, test area, test result.
-				int lRet = hFile.Read(buf, 0, 20);
+				int lRet = hFile.Read(buf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 				// If the file is shorter than the header, the catch below returns an empty
 				// ModisHeaderInfo without telling the user.
 				if(lRet != ilenFileHeader)
@@ -621,8 +621,8 @@ namespace TALTANOR.Common
 
 				hFile = this.FileInfo.Open(FileMode.Open, FileAccess.ReadWrite);
 				int ilenFileHeader = Marshal.SizeOf(ModisFileHeader);
-				byte[] writeBuf = new byte[20]; //DataFileHeader + Header length
-				int lRet = hFile.Read(writeBuf, 0, 20);
+				byte[] writeBuf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
+				int lRet = hFile.Read(writeBuf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 				if(lRet != ilenFileHeader)
 					return false;
 
@@ -636,7 +636,7 @@ namespace TALTANOR.Common
 				ModisFileHeader.dwStamp = Convert.ToUInt32(n1 + n2 + n3 + n4);
 				Debug.Assert(ModisFileHeader.dwStamp == MODISFileInfo.MODIS_LSPI_FILE_STAMP, "Stamp is not empty!");
 
-				byte[] bufNewHeader = new byte[20]; //DataFileHeader + Header length
+				byte[] bufNewHeader = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
 				int i;
 				// The existing stamp bytes are copied unchanged, so only the four value fields are
 				// rewritten.
@@ -716,7 +716,7 @@ namespace TALTANOR.Common
 				// This rewinds over the 20 bytes just read so the new header replaces them in
 				// place. Nothing after the header is touched.
 				hFile.Position = 0;
-				hFile.Write(bufNewHeader, 0, 20);
+				hFile.Write(bufNewHeader, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 			}
 			catch (Exception ex)
 			{
