@@ -674,10 +674,10 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[9] = bufNewHeader[10] = bufNewHeader[11] = 0;
-					ArrayList	arrList1 = new ArrayList(MODISFileInfo.ListOfMakes);
+					ArrayList	makes = new ArrayList(MODISFileInfo.ListOfMakes);
 					// The stored value is the position of the name in ListOfMakes, written to the
 					// low byte only. Read-back depends on the same list order.
-					pos = arrList1.IndexOf( headerInfo.Make );
+					pos = makes.IndexOf( headerInfo.Make );
 					bufNewHeader[8] = (byte)Convert.ToInt32(pos);
 				}
 
@@ -691,9 +691,9 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[13] = bufNewHeader[14] = bufNewHeader[15] = 0;
-					ArrayList	arrList2 = new ArrayList(MODISFileInfo.ListOfSensors);
+					ArrayList	sensors = new ArrayList(MODISFileInfo.ListOfSensors);
 					// The position in ListOfSensors is used as the test-area index.
-					pos = arrList2.IndexOf( headerInfo.TestSensor );
+					pos = sensors.IndexOf( headerInfo.TestSensor );
 					bufNewHeader[12] = (byte)Convert.ToInt32(pos);
 				}
 
@@ -707,9 +707,9 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[17] = bufNewHeader[18] = bufNewHeader[19] = 0;
-					ArrayList	arrList3 = new ArrayList(MODISFileInfo.ListOfConditions);
+					ArrayList	conditions = new ArrayList(MODISFileInfo.ListOfConditions);
 					// The position in ListOfConditions is used as the test-result index.
-					pos = arrList3.IndexOf( headerInfo.TestConditionResult );
+					pos = conditions.IndexOf( headerInfo.TestConditionResult );
 					bufNewHeader[16] = (byte)Convert.ToInt32(pos);
 				}
 
