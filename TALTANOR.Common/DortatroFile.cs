@@ -304,11 +304,11 @@ namespace TALTANOR.Common
 		/// <param name="bIsDataFile">false=preset; true=data file</param>
 		private bool SetMODISAdditionalInfo(string additionalInfoString, bool bIsDataFile)
 		{
-			MODISDATEFILEHEADER ModisPresetHeader;
-			ModisPresetHeader = new MODISDATEFILEHEADER();
+			MODISDATEFILEHEADER ModisFileHeader;
+			ModisFileHeader = new MODISDATEFILEHEADER();
 
-			MODISCNFGFILEHEADER ModisFileHeader;
-			ModisFileHeader = new MODISCNFGFILEHEADER();
+			MODISCNFGFILEHEADER ModisPresetHeader;
+			ModisPresetHeader = new MODISCNFGFILEHEADER();
 
 			FileStream hFile = null;
 			try
@@ -317,8 +317,8 @@ namespace TALTANOR.Common
 					return false;
 
 				//0 = no additional information
-				ModisPresetHeader.dwStamp = 0;
-				ModisPresetHeader.yearIdx = ModisPresetHeader.makerIdx = ModisPresetHeader.testAreaIdx = ModisPresetHeader.testResultIdx = 0;
+				ModisFileHeader.dwStamp = 0;
+				ModisFileHeader.yearIdx = ModisFileHeader.makerIdx = ModisFileHeader.testAreaIdx = ModisFileHeader.testResultIdx = 0;
 
 				//Prepare for any failure
 				string backupFileStr = this.FileInfo.FullName + ".bak";
@@ -348,16 +348,16 @@ namespace TALTANOR.Common
 
 				LSPI_COMMENT.CopyTo(buf, 0); 
 
-				int presetHeaderSize = 0;
+				int iFileHeaderSize = 0;
 
 				if (bIsDataFile)
-					presetHeaderSize = Marshal.SizeOf(ModisPresetHeader);
+					iFileHeaderSize = Marshal.SizeOf(ModisFileHeader);
 				else
-					presetHeaderSize = Marshal.SizeOf(ModisFileHeader); //preset only contain  "preset header" not ordinary data file!!!!!!!!
+					iFileHeaderSize = Marshal.SizeOf(ModisPresetHeader); //preset only contain  "preset header" not ordinary data file!!!!!!!!
 
 				// Only the 3000-byte comment block after the header is overwritten. The header and
 				// all other bytes stay untouched.
-				hFile.Position += presetHeaderSize;
+				hFile.Position += iFileHeaderSize;
 				hFile.Write(buf, 0, 3000);
 				_isDirty = false;	//save is complete
 			}
