@@ -621,18 +621,18 @@ namespace TALTANOR.Common
 
 				hFile = this.FileInfo.Open(FileMode.Open, FileAccess.ReadWrite);
 				int ilenFileHeader = Marshal.SizeOf(ModisFileHeader);
-				byte[] writeBuf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
-				int lRet = hFile.Read(writeBuf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
+				byte[] readBuf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
+				int lRet = hFile.Read(readBuf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 				if(lRet != ilenFileHeader)
 					return false;
 
 				int n1, n2, n3, n4;
 
 				n4 = 0;
-				n1 = writeBuf[0];
-				n2 = writeBuf[1] << 8;
-				n3 = writeBuf[2] << 16;
-				n4 = writeBuf[3] << 24;
+				n1 = readBuf[0];
+				n2 = readBuf[1] << 8;
+				n3 = readBuf[2] << 16;
+				n4 = readBuf[3] << 24;
 				ModisFileHeader.dwStamp = Convert.ToUInt32(n1 + n2 + n3 + n4);
 				Debug.Assert(ModisFileHeader.dwStamp == MODISFileInfo.MODIS_LSPI_FILE_STAMP, "Stamp is not empty!");
 
@@ -641,7 +641,7 @@ namespace TALTANOR.Common
 				// The existing stamp bytes are copied unchanged, so only the four value fields are
 				// rewritten.
 				for (i=0; i < 4; i++)
-					bufNewHeader[i] = writeBuf[i];
+					bufNewHeader[i] = readBuf[i];
 
 				int pos;
 
