@@ -387,9 +387,9 @@ namespace TALTANOR.Common
             }
 
 
-            string ShopAddress1Comma = " ";
-            string ShopStateComma = " ";
-            string ShopPhoneComma = " ";
+            string citySeparator = " ";
+            string stateSeparator = " ";
+            string phoneSeparator = " ";
 
             // Built from the current culture, so the date follows the user's regional short date
             // and time patterns.
@@ -419,14 +419,14 @@ namespace TALTANOR.Common
             {
                 if(_shopCity.Length==0)
                 {
-                    ShopAddress1Comma="";
+                    citySeparator="";
                 }
 
                 if(_shopStateProvince.Length==0)
                 {
-                    ShopStateComma="";
+                    stateSeparator="";
                 }
-                strReceipt += _shopCity +ShopAddress1Comma  + _shopStateProvince + ShopStateComma + _shopZipPostalCode + Environment.NewLine;
+                strReceipt += _shopCity +citySeparator  + _shopStateProvince + stateSeparator + _shopZipPostalCode + Environment.NewLine;
             }
 
             // "555-1234" and "555-5678" give "555-1234 555-5678". An empty first phone drops the
@@ -435,9 +435,9 @@ namespace TALTANOR.Common
             {
                 if(_shopPhone1.Length==0)
                 {
-                    ShopPhoneComma="";
+                    phoneSeparator="";
                 }
-                strReceipt += _shopPhone1 + ShopPhoneComma+ _shopPhone2 + Environment.NewLine;
+                strReceipt += _shopPhone1 + phoneSeparator+ _shopPhone2 + Environment.NewLine;
             }
 
             if (_shopMessage1 != null)
