@@ -362,8 +362,7 @@ namespace TALTANOR.Common
                     Directory.CreateDirectory(dirPath);
                 }
 
-                FileInfo fileInf=new FileInfo(Path.Combine(dirPath, CommonResources.CommAppPreferencesFile));
-                return fileInf;
+                return new FileInfo(Path.Combine(dirPath, CommonResources.CommAppPreferencesFile));
             }
             catch(Exception ex)
             {
