@@ -84,10 +84,10 @@ namespace TALTANOR.Common
         /// </summary>
         private void MessageBoxCustomize_Paint(Object sender, PaintEventArgs e)
         {
-            using (Icon iSetIcon = new Icon(SystemIcons.Question, 40, 40))
-            using (Bitmap iSetImage = iSetIcon.ToBitmap())
+            using (Icon questionIcon = new Icon(SystemIcons.Question, 40, 40))
+            using (Bitmap questionImage = questionIcon.ToBitmap())
             {
-                e.Graphics.DrawImage(iSetImage, new Point(30, 30));
+                e.Graphics.DrawImage(questionImage, new Point(30, 30));
             }
         }
     }
