@@ -26,7 +26,7 @@ namespace TALTANOR.Common
         private const string _rdConfigurationFileLocation = @"c:\proxy-rd.cfg";
 
         // Update mechanism is read from the settings
-        private const string _updateMechanismVersionInfoURL_SettingsKey = "str_UpdateMechanism";
+        private const string _updateMechanismType_SettingsKey = "str_UpdateMechanism";
         private const string defaultUpdateMechanismType = "Customer";
 
         /// <summary>
@@ -188,19 +188,19 @@ namespace TALTANOR.Common
         {
             get
             {
-                string updateSource = GetSettingStringValue(_updateMechanismVersionInfoURL_SettingsKey);
+                string updateSource = GetSettingStringValue(_updateMechanismType_SettingsKey);
                 // An empty setting is replaced with "Customer" and saved, so the getter never
                 // returns empty.
                 if (string.IsNullOrEmpty(updateSource))
                 {
                     updateSource = defaultUpdateMechanismType;
-                    SetSettingStringValue(_updateMechanismVersionInfoURL_SettingsKey, updateSource);
+                    SetSettingStringValue(_updateMechanismType_SettingsKey, updateSource);
                 }
                 return updateSource;
             }
             set
             {
-                SetSettingStringValue(_updateMechanismVersionInfoURL_SettingsKey, value);
+                SetSettingStringValue(_updateMechanismType_SettingsKey, value);
             }
         }
 
