@@ -304,11 +304,11 @@ namespace TALTANOR.Common
 		/// <param name="bIsDataFile">false=preset; true=data file</param>
 		private bool SetMODISAdditionalInfo(string additionalInfoString, bool bIsDataFile)
 		{
-			MODISDATEFILEHEADER ModisPresetHeader;
-			ModisPresetHeader = new MODISDATEFILEHEADER();
+			MODISDATEFILEHEADER ModisFileHeader;
+			ModisFileHeader = new MODISDATEFILEHEADER();
 
-			MODISCNFGFILEHEADER ModisFileHeader;
-			ModisFileHeader = new MODISCNFGFILEHEADER();
+			MODISCNFGFILEHEADER ModisPresetHeader;
+			ModisPresetHeader = new MODISCNFGFILEHEADER();
 
 			FileStream hFile = null;
 			try
@@ -317,8 +317,8 @@ namespace TALTANOR.Common
 					return false;
 
 				//0 = no additional information
-				ModisPresetHeader.dwStamp = 0;
-				ModisPresetHeader.yearIdx = ModisPresetHeader.makerIdx = ModisPresetHeader.testAreaIdx = ModisPresetHeader.testResultIdx = 0;
+				ModisFileHeader.dwStamp = 0;
+				ModisFileHeader.yearIdx = ModisFileHeader.makerIdx = ModisFileHeader.testAreaIdx = ModisFileHeader.testResultIdx = 0;
 
 				//Prepare for any failure
 				string backupFileStr = this.FileInfo.FullName + ".bak";
@@ -348,16 +348,16 @@ namespace TALTANOR.Common
 
 				LSPI_COMMENT.CopyTo(buf, 0); 
 
-				int presetHeaderSize = 0;
+				int iFileHeaderSize = 0;
 
 				if (bIsDataFile)
-					presetHeaderSize = Marshal.SizeOf(ModisPresetHeader);
+					iFileHeaderSize = Marshal.SizeOf(ModisFileHeader);
 				else
-					presetHeaderSize = Marshal.SizeOf(ModisFileHeader); //preset only contain  "preset header" not ordinary data file!!!!!!!!
+					iFileHeaderSize = Marshal.SizeOf(ModisPresetHeader); //preset only contain  "preset header" not ordinary data file!!!!!!!!
 
 				// Only the 3000-byte comment block after the header is overwritten. The header and
 				// all other bytes stay untouched.
-				hFile.Position += presetHeaderSize;
+				hFile.Position += iFileHeaderSize;
 				hFile.Write(buf, 0, 3000);
 				_isDirty = false;	//save is complete
 			}
@@ -413,13 +413,13 @@ namespace TALTANOR.Common
 			{
 				// Scope checks come after this one. The extension lists are disjoint, so at most
 				// one branch runs.
-				hi = (IHeaderInfo)GetModisHeaderInfo();
+				hi = GetModisHeaderInfo();
 			}
 			//LABSCOPE
 			if(ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE) ||
 				ContainsExtension(FileExtension, FILE_EXTENSIONS_SCOPE_PRESET))
 			{
-				hi = (IHeaderInfo)GetScopeHeaderInfo();
+				hi = GetScopeHeaderInfo();
 			}
 
 			// This is null for images, codes and the other scanner extensions.
@@ -493,10 +493,10 @@ namespace TALTANOR.Common
 					throw(new Exception("Unable to open file stream for read"));
 
 				int ilenFileHeader = Marshal.SizeOf(ModisFileHeader);
-				byte[] buf = new byte[20]; //DataFileHeader + Header length
+				byte[] buf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
 				// The five header fields are read as 4-byte little-endian values in this order:
 				// stamp, year, make, test area, test result.
-				int lRet = hFile.Read(buf, 0, 20);
+				int lRet = hFile.Read(buf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 				// If the file is shorter than the header, the catch below returns an empty
 				// ModisHeaderInfo without telling the user.
 				if(lRet != ilenFileHeader)
@@ -621,27 +621,27 @@ namespace TALTANOR.Common
 
 				hFile = this.FileInfo.Open(FileMode.Open, FileAccess.ReadWrite);
 				int ilenFileHeader = Marshal.SizeOf(ModisFileHeader);
-				byte[] writeBuf = new byte[20]; //DataFileHeader + Header length
-				int lRet = hFile.Read(writeBuf, 0, 20);
+				byte[] readBuf = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
+				int lRet = hFile.Read(readBuf, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 				if(lRet != ilenFileHeader)
 					return false;
 
 				int n1, n2, n3, n4;
 
 				n4 = 0;
-				n1 = writeBuf[0];
-				n2 = writeBuf[1] << 8;
-				n3 = writeBuf[2] << 16;
-				n4 = writeBuf[3] << 24;
+				n1 = readBuf[0];
+				n2 = readBuf[1] << 8;
+				n3 = readBuf[2] << 16;
+				n4 = readBuf[3] << 24;
 				ModisFileHeader.dwStamp = Convert.ToUInt32(n1 + n2 + n3 + n4);
 				Debug.Assert(ModisFileHeader.dwStamp == MODISFileInfo.MODIS_LSPI_FILE_STAMP, "Stamp is not empty!");
 
-				byte[] bufNewHeader = new byte[20]; //DataFileHeader + Header length
+				byte[] bufNewHeader = new byte[MODISFileInfo.MODIS_INFO_HEADER_SIZE]; //DataFileHeader + Header length
 				int i;
 				// The existing stamp bytes are copied unchanged, so only the four value fields are
 				// rewritten.
 				for (i=0; i < 4; i++)
-					bufNewHeader[i] = writeBuf[i];
+					bufNewHeader[i] = readBuf[i];
 
 				int pos;
 
@@ -674,10 +674,10 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[9] = bufNewHeader[10] = bufNewHeader[11] = 0;
-					ArrayList	arrList1 = new ArrayList(MODISFileInfo.ListOfMakes);
+					ArrayList	makes = new ArrayList(MODISFileInfo.ListOfMakes);
 					// The stored value is the position of the name in ListOfMakes, written to the
 					// low byte only. Read-back depends on the same list order.
-					pos = arrList1.IndexOf( headerInfo.Make );
+					pos = makes.IndexOf( headerInfo.Make );
 					bufNewHeader[8] = (byte)Convert.ToInt32(pos);
 				}
 
@@ -691,9 +691,9 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[13] = bufNewHeader[14] = bufNewHeader[15] = 0;
-					ArrayList	arrList2 = new ArrayList(MODISFileInfo.ListOfSensors);
+					ArrayList	sensors = new ArrayList(MODISFileInfo.ListOfSensors);
 					// The position in ListOfSensors is used as the test-area index.
-					pos = arrList2.IndexOf( headerInfo.TestSensor );
+					pos = sensors.IndexOf( headerInfo.TestSensor );
 					bufNewHeader[12] = (byte)Convert.ToInt32(pos);
 				}
 
@@ -707,16 +707,16 @@ namespace TALTANOR.Common
 				else
 				{
 					bufNewHeader[17] = bufNewHeader[18] = bufNewHeader[19] = 0;
-					ArrayList	arrList3 = new ArrayList(MODISFileInfo.ListOfConditions);
+					ArrayList	conditions = new ArrayList(MODISFileInfo.ListOfConditions);
 					// The position in ListOfConditions is used as the test-result index.
-					pos = arrList3.IndexOf( headerInfo.TestConditionResult );
+					pos = conditions.IndexOf( headerInfo.TestConditionResult );
 					bufNewHeader[16] = (byte)Convert.ToInt32(pos);
 				}
 
 				// This rewinds over the 20 bytes just read so the new header replaces them in
 				// place. Nothing after the header is touched.
 				hFile.Position = 0;
-				hFile.Write(bufNewHeader, 0, 20);
+				hFile.Write(bufNewHeader, 0, MODISFileInfo.MODIS_INFO_HEADER_SIZE);
 			}
 			catch (Exception ex)
 			{
@@ -751,13 +751,13 @@ namespace TALTANOR.Common
 				byte[] buf = new Byte[hFile.Length];
 				hFile.Read(buf, 0, buf.Length);
 
-				Encoding enc = (Encoding)new ASCIIEncoding();
+				Encoding enc = new ASCIIEncoding();
 				string str = enc.GetString(buf);
 
 				// A scope file is an ASCII XML header followed by "@@" and the data. Only the part
 				// before "@@" is deserialized. If "@@" is missing, the catch below returns an
 				// empty ScopeHeaderInfo.
-				string XmlScopeHeader = str.Substring(0, str.IndexOf("@@")); //remove the "@@" and the leading string
+				string XmlScopeHeader = str.Substring(0, str.IndexOf(ScopeFileInfo.HEADER_SEPERATOR)); //remove the "@@" and the leading string
 
 				retVal.DeSerialize(XmlScopeHeader);
 			}
@@ -786,11 +786,11 @@ namespace TALTANOR.Common
 				byte[] buf = new Byte[hFile.Length];
 				hFile.Read(buf, 0, buf.Length);
 
-				Encoding enc = (Encoding)new ASCIIEncoding();
+				Encoding enc = new ASCIIEncoding();
 
 				string str = enc.GetString(buf);
 				// The "@@" marker and everything after it are kept as the data section.
-				int hdrLen = str.IndexOf("@@");
+				int hdrLen = str.IndexOf(ScopeFileInfo.HEADER_SEPERATOR);
 
 				//serialize header info
 				string stringXmlScopeHeader = scopeHeaderInfo.Serialize();
