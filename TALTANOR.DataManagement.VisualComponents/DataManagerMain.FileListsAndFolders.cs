@@ -150,8 +150,8 @@ namespace TALTANOR.DataManagement.VisualComponents
 			string renamedFileName = string.Empty;
 			bool refreshFileLists = false;
 
-			EditLabscopeFileDialog edLbsCpFrm = new EditLabscopeFileDialog();
-			edLbsCpFrm.Text += " '" + file.FullFileName + "'";
+			EditLabscopeFileDialog editDialog = new EditLabscopeFileDialog();
+			editDialog.Text += " '" + file.FullFileName + "'";
 
 			// Each combo box starts at -1, meaning empty, when the stored value is unset (year 0
 			// or less, or an empty string). A stored value that is not in the list also gives -1,
@@ -159,47 +159,47 @@ namespace TALTANOR.DataManagement.VisualComponents
 			int itemSelectedIndex = 0;
 			if (currentHeaderInfo.Year > 0)
 			{
-				itemSelectedIndex = edLbsCpFrm.m_YearComboBox.FindStringExact(currentHeaderInfo.Year.ToString());
+				itemSelectedIndex = editDialog.m_YearComboBox.FindStringExact(currentHeaderInfo.Year.ToString());
 			}
 			else
 			{
 				itemSelectedIndex = -1;
 			}
-			edLbsCpFrm.m_YearComboBox.SelectedIndex = itemSelectedIndex;
+			editDialog.m_YearComboBox.SelectedIndex = itemSelectedIndex;
 
 			if (currentHeaderInfo.Make != string.Empty)
 			{
-				itemSelectedIndex = edLbsCpFrm.m_MakeComboBox.FindStringExact(currentHeaderInfo.Make);
+				itemSelectedIndex = editDialog.m_MakeComboBox.FindStringExact(currentHeaderInfo.Make);
 			}
 			else
 			{
 				itemSelectedIndex = -1;
 			}
-			edLbsCpFrm.m_MakeComboBox.SelectedIndex = itemSelectedIndex;
+			editDialog.m_MakeComboBox.SelectedIndex = itemSelectedIndex;
 
 			if (currentHeaderInfo.TestSensor != string.Empty)
 			{
-				itemSelectedIndex = edLbsCpFrm.m_ComponentComboBox.FindStringExact(currentHeaderInfo.TestSensor);
+				itemSelectedIndex = editDialog.m_ComponentComboBox.FindStringExact(currentHeaderInfo.TestSensor);
 			}
 			else
 			{
 				itemSelectedIndex = -1;
 			}
-			edLbsCpFrm.m_ComponentComboBox.SelectedIndex = itemSelectedIndex;
+			editDialog.m_ComponentComboBox.SelectedIndex = itemSelectedIndex;
 
 			if (currentHeaderInfo.TestConditionResult != string.Empty)
 			{
-				itemSelectedIndex = edLbsCpFrm.m_Condition_ComboBox.FindStringExact(currentHeaderInfo.TestConditionResult);
+				itemSelectedIndex = editDialog.m_Condition_ComboBox.FindStringExact(currentHeaderInfo.TestConditionResult);
 			}
 			else
 			{
 				itemSelectedIndex = -1;
 			}
-			edLbsCpFrm.m_Condition_ComboBox.SelectedIndex = itemSelectedIndex;
+			editDialog.m_Condition_ComboBox.SelectedIndex = itemSelectedIndex;
 
-			edLbsCpFrm.m_fileNameTextBox.Text = file.Name;
+			editDialog.m_fileNameTextBox.Text = file.Name;
 
-			DialogResult dlgResult = edLbsCpFrm.ShowDialog();
+			DialogResult dlgResult = editDialog.ShowDialog();
 
 			if (dlgResult == DialogResult.Cancel)
 			{
@@ -212,24 +212,24 @@ namespace TALTANOR.DataManagement.VisualComponents
 			string sensor = string.Empty;
 			string condition = string.Empty;
 			
-			if ((edLbsCpFrm.m_YearComboBox.SelectedItem != null) )
+			if ((editDialog.m_YearComboBox.SelectedItem != null) )
 			{
-				year = int.Parse(edLbsCpFrm.m_YearComboBox.SelectedItem.ToString());
+				year = int.Parse(editDialog.m_YearComboBox.SelectedItem.ToString());
 			}
-			if ((edLbsCpFrm.m_MakeComboBox.SelectedItem != null))
+			if ((editDialog.m_MakeComboBox.SelectedItem != null))
 			{
-				make = edLbsCpFrm.m_MakeComboBox.SelectedItem.ToString();
+				make = editDialog.m_MakeComboBox.SelectedItem.ToString();
 			}
-			if ((edLbsCpFrm.m_ComponentComboBox.SelectedItem != null))
+			if ((editDialog.m_ComponentComboBox.SelectedItem != null))
 			{
-				sensor = edLbsCpFrm.m_ComponentComboBox.SelectedItem.ToString();
+				sensor = editDialog.m_ComponentComboBox.SelectedItem.ToString();
 			}
-			if ((edLbsCpFrm.m_Condition_ComboBox.SelectedItem != null))
+			if ((editDialog.m_Condition_ComboBox.SelectedItem != null))
 			{
-				condition = edLbsCpFrm.m_Condition_ComboBox.SelectedItem.ToString();
+				condition = editDialog.m_Condition_ComboBox.SelectedItem.ToString();
 			}
 
-			renamedFileName = edLbsCpFrm.m_fileNameTextBox.Text;
+			renamedFileName = editDialog.m_fileNameTextBox.Text;
 
 			// The header is saved before the rename, so the update is written to the file under
 			// its old name.

@@ -254,23 +254,23 @@ namespace TALTANOR.DataManagement.VisualComponents
         private string GetPCDataFolder(IDevice attachedDevice)
         {
             string taltanorDataFolder = CommonResources.ApplicationDataFolder;
-            string devicePCDataFolder = attachedDevice.Name;
+            string deviceName = attachedDevice.Name;
 
             // Logic below for 'DiskDrive(dir)' device
-            if (devicePCDataFolder.Contains("<") && devicePCDataFolder.Contains(">"))
+            if (deviceName.Contains("<") && deviceName.Contains(">"))
             {
                 // The second argument is a count equal to the index of '>' plus 2. For example,
                 // "<E:> DiskDrive" has '<' at 0 and '>' at 3, so 5 characters "<E:> " are removed,
                 // leaving "DiskDrive".
-                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf('<'), devicePCDataFolder.IndexOf('>') + 2);
+                deviceName = deviceName.Remove(deviceName.IndexOf('<'), deviceName.IndexOf('>') + 2);
             }
 
             // Logic below for 'DVR(TM)' device
-            if (devicePCDataFolder.Contains("(TM)"))
+            if (deviceName.Contains("(TM)"))
             {
                 // Everything from "(TM)" to the end of the name is dropped, so "DVR(TM)" gives
                 // "DVR".
-                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf("(TM)"));
+                deviceName = deviceName.Remove(deviceName.IndexOf("(TM)"));
             }
 
             Device[] devices = DeviceSettings.Settings.Devices;
@@ -279,7 +279,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             // A disk drive uses its own DataFolderPath instead of a folder under the application
             // data folder.
-            if (devicePCDataFolder.Equals("DiskDrive"))
+            if (deviceName.Equals("DiskDrive"))
             {
                 pcDataFolder = attachedDevice.DataFolderPath;
             }
@@ -288,9 +288,9 @@ namespace TALTANOR.DataManagement.VisualComponents
                 foreach (Device device in devices)
                 {
                     // The match ignores case. The first configured device with that name wins.
-                    if (device.name.Equals(devicePCDataFolder, StringComparison.InvariantCultureIgnoreCase))
+                    if (device.name.Equals(deviceName, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        pcDataFolder = Path.Combine(taltanorDataFolder, ucDefaultFolderUserCtrl.GetDeviceFolderPath(devicePCDataFolder));
+                        pcDataFolder = Path.Combine(taltanorDataFolder, ucDefaultFolderUserCtrl.GetDeviceFolderPath(deviceName));
                         break;
                     }
                 }

@@ -535,14 +535,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                     {
                         // After the operation the selection moves to the item just before the
                         // first selected one. Nothing is selected if that item was at index 0.
-                        int index_temp = ActiveFilesList.SelectedIndices[0];
+                        int firstSelectedIndex = ActiveFilesList.SelectedIndices[0];
                         foreach (DortatroFile file in ActiveFilesList.SelectedFiles)
                         {
                             ActiveFilesList.DeSelectFile(file);
                         }
-                        if (index_temp >= 1)
+                        if (firstSelectedIndex >= 1)
                         {
-                            ActiveFilesList.SelectFile(index_temp - 1);
+                            ActiveFilesList.SelectFile(firstSelectedIndex - 1);
                         }
                     }
                 }
@@ -644,14 +644,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                     // Update UI
                     if (!bProgressBarCancelled && ActiveFilesList.SelectedIndices.Length > 0)
                     {
-                        int index_temp = ActiveFilesList.SelectedIndices[0];
+                        int firstSelectedIndex = ActiveFilesList.SelectedIndices[0];
                         foreach (DortatroFile file in ActiveFilesList.SelectedFiles)
                         {
                             ActiveFilesList.DeSelectFile(file);
                         }
-                        if (index_temp >= 1)
+                        if (firstSelectedIndex >= 1)
                         {
-                            ActiveFilesList.SelectFile(index_temp - 1);
+                            ActiveFilesList.SelectFile(firstSelectedIndex - 1);
                         }
                     }
                 }
