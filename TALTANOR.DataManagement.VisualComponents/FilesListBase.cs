@@ -436,14 +436,14 @@ namespace TALTANOR.DataManagement.VisualComponents
         {
             // Copies the files into a read-only snapshot, so the list view can change while a
             // caller enumerates.
-            List<TALTANOR.Common.DortatroFile> _dortatroFiles = new List<TALTANOR.Common.DortatroFile>(this.ucFilesListView.Items.Count);
+            List<TALTANOR.Common.DortatroFile> files = new List<TALTANOR.Common.DortatroFile>(this.ucFilesListView.Items.Count);
             
             foreach(ListViewItem lvItem in this.ucFilesListView.Items)
             {
-                _dortatroFiles.Add(lvItem.Tag as TALTANOR.Common.DortatroFile);
+                files.Add(lvItem.Tag as TALTANOR.Common.DortatroFile);
             }
 
-            return _dortatroFiles.AsReadOnly().GetEnumerator();
+            return files.AsReadOnly().GetEnumerator();
         }
 
         #endregion

@@ -84,9 +84,9 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             // The four header columns are always added, left empty when there is no header info,
             // so later columns keep their positions.
-            ListViewItem.ListViewSubItem yearsubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem yearSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
             ListViewItem.ListViewSubItem makeSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
-            ListViewItem.ListViewSubItem senserSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem sensorSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
             ListViewItem.ListViewSubItem conditionSubItem = new ListViewItem.ListViewSubItem(item, string.Empty);
 
             if (file.ContainsHeaderInfo)
@@ -97,15 +97,15 @@ namespace TALTANOR.DataManagement.VisualComponents
                 TALTANOR.Common.IHeaderInfo headerInfo = file.GetHeaderInfo();
                 // A year of zero or less leaves the cell empty.
                 if (headerInfo.Year > 0)
-                    yearsubitem.Text = headerInfo.Year.ToString();
+                    yearSubitem.Text = headerInfo.Year.ToString();
                 makeSubitem.Text = headerInfo.Make;
-                senserSubitem.Text = headerInfo.TestSensor;
+                sensorSubitem.Text = headerInfo.TestSensor;
                 conditionSubItem.Text = headerInfo.TestConditionResult;
             }
 
-            item.SubItems.Add(yearsubitem);
+            item.SubItems.Add(yearSubitem);
             item.SubItems.Add(makeSubitem);
-            item.SubItems.Add(senserSubitem);
+            item.SubItems.Add(sensorSubitem);
             item.SubItems.Add(conditionSubItem);
             // This eighth sub item has no column, so the list view does not display it.
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FullPathName));
