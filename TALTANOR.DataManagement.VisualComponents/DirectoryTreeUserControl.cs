@@ -336,8 +336,8 @@ namespace TALTANOR.DataManagement.VisualComponents
             }
 
             // sort nodes in array list
-            ComparerClass rcc = new ComparerClass();
-            nodeArray.Sort(rcc);
+            DeviceNodeComparer comparer = new DeviceNodeComparer();
+            nodeArray.Sort(comparer);
 
             // insert sorted array list into tree, one node at a time.
             this.ucTreeView.BeginUpdate();
@@ -1062,7 +1062,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 		/// drive letter. Every top-level node must carry an IDevice in Tag, or this throws
 		/// NullReferenceException.
 		/// </summary>
-		internal class ComparerClass : IComparer
+		internal class DeviceNodeComparer : IComparer
 		{
 			int IComparer.Compare(Object x, Object y)  
 			{
