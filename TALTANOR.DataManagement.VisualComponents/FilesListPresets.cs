@@ -71,8 +71,6 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             ListViewItem item = base.CreateListViewItem(file);
 
-            string extension = file.FileExtension.ToLower(System.Globalization.CultureInfo.CurrentCulture);
-
             // Sub items must be added in column order: modified, size, year, make, component,
             // condition.
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FileInfo.LastWriteTime.ToString()));
@@ -91,9 +89,6 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             if (file.ContainsHeaderInfo)
             {
-                string notAvailStr = string.Empty;
-                string noSelectionStr = TALTANOR.Common.MODISFileInfo.NOTATION_FILED_NO_SELECTION.ToString();
-
                 TALTANOR.Common.IHeaderInfo headerInfo = file.GetHeaderInfo();
                 // A year of zero or less leaves the cell empty.
                 if (headerInfo.Year > 0)
