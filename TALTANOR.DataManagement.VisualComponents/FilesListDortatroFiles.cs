@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace TALTANOR.DataManagement.VisualComponents
 {
     /// <summary>
-    /// Lists every file type except Preset and ApplicationPresets, which FilesListPresets shows.
+    /// Lists every file type except LSPIPreset and LabscopePreset, which FilesListPresets shows.
     /// </summary>
     public class FilesListDortatroFiles : FilesListBase
     {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace TALTANOR.DataManagement.VisualComponents
 {
     /// <summary>
-    /// Lists only Preset and ApplicationPresets files. FilesListDortatroFiles takes every other
+    /// Lists only LSPIPreset and LabscopePreset files. FilesListDortatroFiles takes every other
     /// type.
     /// </summary>
     public class FilesListPresets : FilesListBase
