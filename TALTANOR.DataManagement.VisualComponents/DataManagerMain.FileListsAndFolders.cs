@@ -282,7 +282,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 				return;
 			}
 
-			renamedFileName = renameFrm.m_NewFileName.Text.ToString();
+			renamedFileName = renameFrm.m_NewFileName.Text;
 
 			// An unchanged name is reported and ends the rename, so no file operation runs.
 			if (renamedFileName == file.Name)
@@ -381,7 +381,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 			
 			try
 			{
-				newFolderName = newFolderFrm.m_newFolderName.Text.ToString();
+				newFolderName = newFolderFrm.m_newFolderName.Text;
 
 				// An empty name, as left after cancelling the dialog, creates nothing. The finally
 				// block still clears the highlight.
@@ -418,13 +418,10 @@ namespace TALTANOR.DataManagement.VisualComponents
 				return;
 			}
 			
-			string dirToDeleteName = directory.FullName;
-
 			// A drive root is never deleted.
-			if (dirToDeleteName == directory.Root.FullName)
+			if (directory.FullName == directory.Root.FullName)
 			{
-				string msg = string.Format(Resources.Text_App_CannotDeleteRoot, Application.ProductName);
-				MessageBox.Show(msg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(string.Format(Resources.Text_App_CannotDeleteRoot, Application.ProductName), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 

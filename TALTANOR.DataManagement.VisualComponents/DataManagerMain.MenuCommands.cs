@@ -137,9 +137,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 else if (copyFromDevice != null)
                 {
-                    string pcDataFolder = GetPCDataFolder(this.CurrentlySelectedIDevice);
-
-                    this.CopyToFolder(pcDataFolder, filesToTransfer, false);
+                    this.CopyToFolder(GetPCDataFolder(this.CurrentlySelectedIDevice), filesToTransfer, false);
                 }
                 else
                 {
@@ -203,8 +201,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 else if (moveFromDevice != null)
                 {
-                    string pcDataFolder = GetPCDataFolder(moveFromDevice);
-                    this.MoveToFolder(pcDataFolder, filesToTransfer, false);
+                    this.MoveToFolder(GetPCDataFolder(moveFromDevice), filesToTransfer, false);
                 }
                 else
                 {
@@ -842,13 +839,10 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             if (directory.FullName == directory.Root.FullName)
             {
-                string message = string.Format(Properties.Resources.Text_App_CannotRenameRoot, Application.ProductName);
-
-                MessageBox.Show(message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(string.Format(Properties.Resources.Text_App_CannotRenameRoot, Application.ProductName), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
-            string oldFolderPath = directory.FullName;
             string newFolderName = string.Empty;
 
             NewFolderDialog dlg = new NewFolderDialog();
@@ -856,7 +850,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             dlg.m_newFolderName.Text = directory.Name;
             dlg.ShowDialog();
 
-            newFolderName = dlg.m_newFolderName.Text.ToString();
+            newFolderName = dlg.m_newFolderName.Text;
 
             // An empty name is treated as a cancelled dialog. The dialog result itself is not
             // checked.

@@ -484,8 +484,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         {
             // A device copy is a folder copy into the device's data folder, so it gets the same
             // prompt to create a missing folder.
-            string deviceDataFolder = device.DataFolderPath;
-            return CopyToFolder(deviceDataFolder, sourceFile, bPerformRefresh);
+            return CopyToFolder(device.DataFolderPath, sourceFile, bPerformRefresh);
         }
 
         private void CopyFilesToFolder(List<DortatroFile> files, DirectoryInfo targetDir)
@@ -599,8 +598,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         }
         private bool MoveToDevice(IDevice device, DortatroFile sourceFile, bool bPerformRefresh)
         {
-            string deviceDataFolder = device.DataFolderPath;
-            return MoveToFolder(deviceDataFolder, sourceFile, bPerformRefresh);
+            return MoveToFolder(device.DataFolderPath, sourceFile, bPerformRefresh);
         }
 
         private void MoveFilesToFolder(List<DortatroFile> files, DirectoryInfo targetDir)

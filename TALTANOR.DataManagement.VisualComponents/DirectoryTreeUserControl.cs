@@ -400,8 +400,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 catch
                 {
-                    string msg = "Illegal characters in path: " + node.FullPath;
-                    MessageBox.Show(msg, "ShopStream Connect", MessageBoxButtons.OK);
+                    MessageBox.Show("Illegal characters in path: " + node.FullPath, "ShopStream Connect", MessageBoxButtons.OK);
                 }
             }
             return result;

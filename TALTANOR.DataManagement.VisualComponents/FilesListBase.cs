@@ -185,8 +185,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             }
             catch (Exception)
             {
-                string msg = "Exception at FileListBase:SelectFile() index=" + index + " ItemsCount=" + this.ucFilesListView.Items.Count;
-                Logger.WriteLine(msg);
+                Logger.WriteLine("Exception at FileListBase:SelectFile() index=" + index + " ItemsCount=" + this.ucFilesListView.Items.Count);
             }
         }
 
