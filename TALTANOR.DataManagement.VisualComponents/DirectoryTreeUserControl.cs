@@ -336,8 +336,8 @@ namespace TALTANOR.DataManagement.VisualComponents
             }
 
             // sort nodes in array list
-            ComparerClass rcc = new ComparerClass();
-            nodeArray.Sort(rcc);
+            DeviceNodeComparer comparer = new DeviceNodeComparer();
+            nodeArray.Sort(comparer);
 
             // insert sorted array list into tree, one node at a time.
             this.ucTreeView.BeginUpdate();
@@ -400,8 +400,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 catch
                 {
-                    string msg = "Illegal characters in path: " + node.FullPath;
-                    MessageBox.Show(msg, "ShopStream Connect", MessageBoxButtons.OK);
+                    MessageBox.Show("Illegal characters in path: " + node.FullPath, "ShopStream Connect", MessageBoxButtons.OK);
                 }
             }
             return result;
@@ -1062,7 +1061,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 		/// drive letter. Every top-level node must carry an IDevice in Tag, or this throws
 		/// NullReferenceException.
 		/// </summary>
-		internal class ComparerClass : IComparer
+		internal class DeviceNodeComparer : IComparer
 		{
 			int IComparer.Compare(Object x, Object y)  
 			{

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace TALTANOR.DataManagement.VisualComponents
 {
     /// <summary>
-    /// Lists only Preset and ApplicationPresets files. FilesListDortatroFiles takes every other
+    /// Lists only LSPIPreset and LabscopePreset files. FilesListDortatroFiles takes every other
     /// type.
     /// </summary>
     public class FilesListPresets : FilesListBase
@@ -71,8 +71,6 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             ListViewItem item = base.CreateListViewItem(file);
 
-            string extension = file.FileExtension.ToLower(System.Globalization.CultureInfo.CurrentCulture);
-
             // Sub items must be added in column order: modified, size, year, make, component,
             // condition.
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FileInfo.LastWriteTime.ToString()));
@@ -84,28 +82,25 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             // The four header columns are always added, left empty when there is no header info,
             // so later columns keep their positions.
-            ListViewItem.ListViewSubItem yearsubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem yearSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
             ListViewItem.ListViewSubItem makeSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
-            ListViewItem.ListViewSubItem senserSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
+            ListViewItem.ListViewSubItem sensorSubitem = new ListViewItem.ListViewSubItem(item, string.Empty);
             ListViewItem.ListViewSubItem conditionSubItem = new ListViewItem.ListViewSubItem(item, string.Empty);
 
             if (file.ContainsHeaderInfo)
             {
-                string notAvailStr = string.Empty;
-                string noSelectionStr = TALTANOR.Common.MODISFileInfo.NOTATION_FILED_NO_SELECTION.ToString();
-
                 TALTANOR.Common.IHeaderInfo headerInfo = file.GetHeaderInfo();
                 // A year of zero or less leaves the cell empty.
                 if (headerInfo.Year > 0)
-                    yearsubitem.Text = headerInfo.Year.ToString();
+                    yearSubitem.Text = headerInfo.Year.ToString();
                 makeSubitem.Text = headerInfo.Make;
-                senserSubitem.Text = headerInfo.TestSensor;
+                sensorSubitem.Text = headerInfo.TestSensor;
                 conditionSubItem.Text = headerInfo.TestConditionResult;
             }
 
-            item.SubItems.Add(yearsubitem);
+            item.SubItems.Add(yearSubitem);
             item.SubItems.Add(makeSubitem);
-            item.SubItems.Add(senserSubitem);
+            item.SubItems.Add(sensorSubitem);
             item.SubItems.Add(conditionSubItem);
             // This eighth sub item has no column, so the list view does not display it.
             item.SubItems.Add(new ListViewItem.ListViewSubItem(item, file.FullPathName));

@@ -137,9 +137,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 else if (copyFromDevice != null)
                 {
-                    string pcDataFolder = GetPCDataFolder(this.CurrentlySelectedIDevice);
-
-                    this.CopyToFolder(pcDataFolder, filesToTransfer, false);
+                    this.CopyToFolder(GetPCDataFolder(this.CurrentlySelectedIDevice), filesToTransfer, false);
                 }
                 else
                 {
@@ -203,8 +201,7 @@ namespace TALTANOR.DataManagement.VisualComponents
                 }
                 else if (moveFromDevice != null)
                 {
-                    string pcDataFolder = GetPCDataFolder(moveFromDevice);
-                    this.MoveToFolder(pcDataFolder, filesToTransfer, false);
+                    this.MoveToFolder(GetPCDataFolder(moveFromDevice), filesToTransfer, false);
                 }
                 else
                 {
@@ -254,23 +251,23 @@ namespace TALTANOR.DataManagement.VisualComponents
         private string GetPCDataFolder(IDevice attachedDevice)
         {
             string taltanorDataFolder = CommonResources.ApplicationDataFolder;
-            string devicePCDataFolder = attachedDevice.Name;
+            string deviceName = attachedDevice.Name;
 
             // Logic below for 'DiskDrive(dir)' device
-            if (devicePCDataFolder.Contains("<") && devicePCDataFolder.Contains(">"))
+            if (deviceName.Contains("<") && deviceName.Contains(">"))
             {
                 // The second argument is a count equal to the index of '>' plus 2. For example,
                 // "<E:> DiskDrive" has '<' at 0 and '>' at 3, so 5 characters "<E:> " are removed,
                 // leaving "DiskDrive".
-                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf('<'), devicePCDataFolder.IndexOf('>') + 2);
+                deviceName = deviceName.Remove(deviceName.IndexOf('<'), deviceName.IndexOf('>') + 2);
             }
 
             // Logic below for 'DVR(TM)' device
-            if (devicePCDataFolder.Contains("(TM)"))
+            if (deviceName.Contains("(TM)"))
             {
                 // Everything from "(TM)" to the end of the name is dropped, so "DVR(TM)" gives
                 // "DVR".
-                devicePCDataFolder = devicePCDataFolder.Remove(devicePCDataFolder.IndexOf("(TM)"));
+                deviceName = deviceName.Remove(deviceName.IndexOf("(TM)"));
             }
 
             Device[] devices = DeviceSettings.Settings.Devices;
@@ -279,7 +276,7 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             // A disk drive uses its own DataFolderPath instead of a folder under the application
             // data folder.
-            if (devicePCDataFolder.Equals("DiskDrive"))
+            if (deviceName.Equals("DiskDrive"))
             {
                 pcDataFolder = attachedDevice.DataFolderPath;
             }
@@ -288,9 +285,9 @@ namespace TALTANOR.DataManagement.VisualComponents
                 foreach (Device device in devices)
                 {
                     // The match ignores case. The first configured device with that name wins.
-                    if (device.name.Equals(devicePCDataFolder, StringComparison.InvariantCultureIgnoreCase))
+                    if (device.name.Equals(deviceName, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        pcDataFolder = Path.Combine(taltanorDataFolder, ucDefaultFolderUserCtrl.GetDeviceFolderPath(devicePCDataFolder));
+                        pcDataFolder = Path.Combine(taltanorDataFolder, ucDefaultFolderUserCtrl.GetDeviceFolderPath(deviceName));
                         break;
                     }
                 }
@@ -842,13 +839,10 @@ namespace TALTANOR.DataManagement.VisualComponents
 
             if (directory.FullName == directory.Root.FullName)
             {
-                string message = string.Format(Properties.Resources.Text_App_CannotRenameRoot, Application.ProductName);
-
-                MessageBox.Show(message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(string.Format(Properties.Resources.Text_App_CannotRenameRoot, Application.ProductName), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
-            string oldFolderPath = directory.FullName;
             string newFolderName = string.Empty;
 
             NewFolderDialog dlg = new NewFolderDialog();
@@ -856,7 +850,7 @@ namespace TALTANOR.DataManagement.VisualComponents
             dlg.m_newFolderName.Text = directory.Name;
             dlg.ShowDialog();
 
-            newFolderName = dlg.m_newFolderName.Text.ToString();
+            newFolderName = dlg.m_newFolderName.Text;
 
             // An empty name is treated as a cancelled dialog. The dialog result itself is not
             // checked.

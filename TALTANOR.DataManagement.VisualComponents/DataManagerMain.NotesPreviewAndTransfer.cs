@@ -484,8 +484,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         {
             // A device copy is a folder copy into the device's data folder, so it gets the same
             // prompt to create a missing folder.
-            string deviceDataFolder = device.DataFolderPath;
-            return CopyToFolder(deviceDataFolder, sourceFile, bPerformRefresh);
+            return CopyToFolder(device.DataFolderPath, sourceFile, bPerformRefresh);
         }
 
         private void CopyFilesToFolder(List<DortatroFile> files, DirectoryInfo targetDir)
@@ -535,14 +534,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                     {
                         // After the operation the selection moves to the item just before the
                         // first selected one. Nothing is selected if that item was at index 0.
-                        int index_temp = ActiveFilesList.SelectedIndices[0];
+                        int firstSelectedIndex = ActiveFilesList.SelectedIndices[0];
                         foreach (DortatroFile file in ActiveFilesList.SelectedFiles)
                         {
                             ActiveFilesList.DeSelectFile(file);
                         }
-                        if (index_temp >= 1)
+                        if (firstSelectedIndex >= 1)
                         {
-                            ActiveFilesList.SelectFile(index_temp - 1);
+                            ActiveFilesList.SelectFile(firstSelectedIndex - 1);
                         }
                     }
                 }
@@ -599,8 +598,7 @@ namespace TALTANOR.DataManagement.VisualComponents
         }
         private bool MoveToDevice(IDevice device, DortatroFile sourceFile, bool bPerformRefresh)
         {
-            string deviceDataFolder = device.DataFolderPath;
-            return MoveToFolder(deviceDataFolder, sourceFile, bPerformRefresh);
+            return MoveToFolder(device.DataFolderPath, sourceFile, bPerformRefresh);
         }
 
         private void MoveFilesToFolder(List<DortatroFile> files, DirectoryInfo targetDir)
@@ -644,14 +642,14 @@ namespace TALTANOR.DataManagement.VisualComponents
                     // Update UI
                     if (!bProgressBarCancelled && ActiveFilesList.SelectedIndices.Length > 0)
                     {
-                        int index_temp = ActiveFilesList.SelectedIndices[0];
+                        int firstSelectedIndex = ActiveFilesList.SelectedIndices[0];
                         foreach (DortatroFile file in ActiveFilesList.SelectedFiles)
                         {
                             ActiveFilesList.DeSelectFile(file);
                         }
-                        if (index_temp >= 1)
+                        if (firstSelectedIndex >= 1)
                         {
-                            ActiveFilesList.SelectFile(index_temp - 1);
+                            ActiveFilesList.SelectFile(firstSelectedIndex - 1);
                         }
                     }
                 }
