@@ -59,8 +59,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         {
             get
             {
-                var p = string.Format("{0}", Properties.Resources.Text_MainWindow_MenuItem_About);
-                return p;
+                return string.Format("{0}", Properties.Resources.Text_MainWindow_MenuItem_About);
             }
         }
 
@@ -126,8 +125,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
             get
             {
                 // The year is read from the clock on every read, not fixed at build time.
-                var p = string.Format("© {0} {1}", DateTime.Now.Year, Company);
-                return p;
+                return string.Format("© {0} {1}", DateTime.Now.Year, Company);
             }
         }
 
