@@ -389,10 +389,10 @@ namespace TALTANOR.Viewer.XMLCodesViewer
 
                     // Get the software build number using regular expression.
                     string softwareBuildPattern = @"SoftwareBuildNumber=""\d+.\d+.\d+.\d+ ([A-Za-z][A-Za-z])""";
-                    var regDataTypes = Regex.Matches(xmlFileString, softwareBuildPattern);
+                    var buildNumberMatches = Regex.Matches(xmlFileString, softwareBuildPattern);
                     
                     // Get the software build number 2 character ISO language code.
-                    var langCode = regDataTypes[0].Groups[1].ToString().ToUpper().Trim();
+                    var langCode = buildNumberMatches[0].Groups[1].ToString().ToUpper().Trim();
 
                     // Set file encoding.
                     string originalEncodingStr = "UTF-8";
