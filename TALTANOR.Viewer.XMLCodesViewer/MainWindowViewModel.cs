@@ -24,7 +24,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         private readonly MainWindow _mainWindow;
 
         /// <summary>
-        /// Flow flowDocument.
+        /// Flow document.
         /// </summary>
         private FlowDocument _flowDocument;
 
@@ -91,7 +91,7 @@ namespace TALTANOR.Viewer.XMLCodesViewer
         }
 
         /// <summary>
-        /// Gets or sets the flowDocument.
+        /// Gets or sets the flow document.
         /// </summary>
         public FlowDocument FlowDocument
         {
