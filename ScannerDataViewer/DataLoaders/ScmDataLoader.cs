@@ -120,8 +120,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 
         private bool CheckVersionNumber()
         {
-            bool correctFileVersion = fileVersion <= MAX_FILE_VERSION_SUPPORTED; 
-            return correctFileVersion;
+            return fileVersion <= MAX_FILE_VERSION_SUPPORTED; 
         }
 
         private void ReadVersionFileHeader()
@@ -331,25 +330,25 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
         {
             SortedDictionary<int, string> optionListAsSortedList = new SortedDictionary<int, string>();
 
-            StringBuilder tempStringBuilder = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
-            StringBuilder tempStringBuilder2 = new StringBuilder(NotUsedValue);
+            StringBuilder unitsBuffer = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
+            StringBuilder notUsedBuffer = new StringBuilder(NotUsedValue);
 
             for (int sampleIndex = 0; sampleIndex < samples.Length; sampleIndex++)
             {
-                StringBuilder sb = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
+                StringBuilder valueBuffer = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
                 // Each distinct value gets one option label; later samples with the same value
                 // keep the first label.
                 int sample = Convert.ToInt32(samples[sampleIndex]);
 
                 DataConversion.ConvertValueByParams(sample,
-                                                    sb, sb.Capacity + 1,
-                                                    tempStringBuilder, tempStringBuilder.Capacity + 1,
-                                                    ref conversionData, tempStringBuilder2,
+                                                    valueBuffer, valueBuffer.Capacity + 1,
+                                                    unitsBuffer, unitsBuffer.Capacity + 1,
+                                                    ref conversionData, notUsedBuffer,
                                                     true, 0);
 
                 if (!optionListAsSortedList.ContainsKey(sample))
                 {
-                    optionListAsSortedList.Add(sample, sb.ToString());
+                    optionListAsSortedList.Add(sample, valueBuffer.ToString());
                 }
             }
             
@@ -401,9 +400,9 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
             for (int i = 0; i < hybridPidCount; i++)
             {
                 string hybridParameterName = ReadAsciiStringFieldWith2ByteHeader();
-                int xValue = ReadInt32();
-                int yValue = ReadInt32();
-                dataWrapper.AddHybridPid(hybridParameterName, xValue, yValue);
+                int lowerBound = ReadInt32();
+                int upperBound = ReadInt32();
+                dataWrapper.AddHybridPid(hybridParameterName, lowerBound, upperBound);
             }
             return dataWrapper;
         }
@@ -420,28 +419,28 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
             // through the option list.
             if (!ShouldSkipConversion(evaluatedValue, conversionData.ConversionType & 0xff))
             {
-                StringBuilder buffer = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
-                StringBuilder buffer2 = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
+                StringBuilder valueBuffer = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
+                StringBuilder unitsBuffer = new StringBuilder(STRING_BUILDER_LENGTH); // Length of the string buffer.
 
-                StringBuilder tempStringBuilder = new StringBuilder(NotUsedValue);
+                StringBuilder notUsedBuffer = new StringBuilder(NotUsedValue);
                 try
                 {
                     DataConversion.ConvertValueByParams(evaluatedValue,
-                                                        buffer, buffer.Capacity + 1,
-                                                        buffer2, buffer2.Capacity + 1,
-                                                        ref conversionData, tempStringBuilder,
+                                                        valueBuffer, valueBuffer.Capacity + 1,
+                                                        unitsBuffer, unitsBuffer.Capacity + 1,
+                                                        ref conversionData, notUsedBuffer,
                                                         true, 0);
                 }
                 catch(Exception)
                 {
                     errorOccuredConverting = true;
                 }
-                units = buffer2.ToString();
+                units = unitsBuffer.ToString();
 
                 double tempConvertedValue;
                 // If the converted text is not a number, the graph falls back to the evaluated
                 // integer.
-                if (!Double.TryParse(buffer.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out tempConvertedValue))
+                if (!Double.TryParse(valueBuffer.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture, out tempConvertedValue))
                 {
                     tempConvertedValue = evaluatedValue;
                 }
