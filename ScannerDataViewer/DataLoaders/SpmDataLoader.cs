@@ -36,25 +36,25 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 			// Data platform
 			short dataPlatform = ReadInt16();
 			// Codes outside 1 to 4 leave this null, so no platform attribute is recorded.
-			string unknownDataPlatform = null;
+			string dataPlatformName = null;
 			switch (dataPlatform)
 			{
 				case 1:
-					unknownDataPlatform = "Modis";
+					dataPlatformName = "Modis";
 					break;
 				case 2:
-					unknownDataPlatform = "Solus";
+					dataPlatformName = "Solus";
 					break;
 				case 3:
-					unknownDataPlatform = "Ethos";
+					dataPlatformName = "Ethos";
 					break;
 				case 4:
-					unknownDataPlatform = "ShopStream";
+					dataPlatformName = "ShopStream";
 					break;
 			}
-			if (unknownDataPlatform != null)
+			if (dataPlatformName != null)
 			{
-				SetDataAttribute("Originating Data Platform", unknownDataPlatform);
+				SetDataAttribute("Originating Data Platform", dataPlatformName);
 			}
 
 			// Description
@@ -96,8 +96,8 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 			}
 
 			// Sample point information
-			this.startFrame = (int)ReadByte();
-			this.endFrame = (int)ReadByte();
+			this.startFrame = ReadByte();
+			this.endFrame = ReadByte();
 			// This is the ring-buffer distance from startFrame to endFrame minus one, modulo 230.
 			// For example, start 228 and end 5 give (5+229-228)%230 = 6.
 			this.numberOfFrames = (this.endFrame + MAX_PID_FRAMES - 1 - this.startFrame) % MAX_PID_FRAMES;
@@ -241,11 +241,11 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 			if (((convertedValue[0] < '0') || (convertedValue[0] > '9')) && (convertedValue[0] != '-'))
 			{
 				this.stringValues[rawValue] = convertedValue.TrimEnd();
-				return (double)rawValue;
+				return rawValue;
 			}
 
 			int index = 0;
-			int minus = 0;
+			int divisor = 0;
 			bool negative = convertedValue[0] == '-';
 			if (negative)
 			{
@@ -257,21 +257,21 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 				{
 					value *= 10;
 					value += convertedValue[index] - '0';
-					minus *= 10;
+					divisor *= 10;
 				}
 				else if (convertedValue[index] == '.')
 				{
 					// After a dot each further digit multiplies the divisor by ten. For example,
 					// "12.34" accumulates 1234 with a divisor of 100, giving 12.34.
-					minus = 1;
+					divisor = 1;
 				}
 
 				index++;
 			}
 
-			if (minus != 0)
+			if (divisor != 0)
 			{
-				value /= minus;
+				value /= divisor;
 			}
 			if (negative)
 			{
