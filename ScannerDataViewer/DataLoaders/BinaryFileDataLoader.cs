@@ -226,11 +226,11 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 	    {
 	        StringBuilder sb = new StringBuilder();
             
-            foreach( char b in chars )
+            foreach( char c in chars )
             {
-                if (b == 0)
+                if (c == 0)
                     break;
-                sb.Append(b);
+                sb.Append(c);
             }
 
             return sb.ToString().Trim();

@@ -108,8 +108,7 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 		private void ReadPidNode(XmlNode pidNode)
 		{
 			string name = pidNode.Attributes["name"].Value;
-			string indexstr = pidNode.Attributes["index"].Value;
-			int index = int.Parse(indexstr);
+			int index = int.Parse(pidNode.Attributes["index"].Value);
 			
 			UnitType units = UnitType.None;
 			SortedDictionary<int, string> optionsList = new SortedDictionary<int, string>();
@@ -249,13 +248,13 @@ namespace DortaTro.ScannerDataViewer.DataLoaders
 			{
 				if (node.NodeType == XmlNodeType.Element && node.Name == "option")
 				{
-					foreach (XmlNode node2 in node.ChildNodes)
+					foreach (XmlNode optionChild in node.ChildNodes)
 					{
-                        if (node2.NodeType == XmlNodeType.Text)
+                        if (optionChild.NodeType == XmlNodeType.Text)
                         {
                             // Options are numbered by the order they appear, starting at 0, and
                             // empty options are skipped.
-                            optionsList.Add(index++, node2.Value);
+                            optionsList.Add(index++, optionChild.Value);
                         }
 					}
 				}
