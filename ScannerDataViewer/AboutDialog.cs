@@ -14,10 +14,10 @@ namespace DortaTro.ScannerDataViewer
 
         private void AboutDialog_Load(object sender, EventArgs e)
         {
-            FileVersionInfo viewer = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
+            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
             // Replaces the designer text with the executable's file version, read when the dialog
             // loads. The two newlines leave a blank line before the rights notice.
-            label1.Text = string.Format(Properties.Resources.ShopStreamScannerDataViewerV, viewer.FileVersion) + 
+            label1.Text = string.Format(Properties.Resources.ShopStreamScannerDataViewerV, versionInfo.FileVersion) + 
                 Environment.NewLine + 
                 Environment.NewLine +  
                 Properties.Resources.DortaTroIncorporatedAllRightsReserved;

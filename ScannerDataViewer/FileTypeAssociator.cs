@@ -69,16 +69,16 @@ namespace DortaTro.ScannerDataViewer
 		}
 		private static string ToShortPathName(string longName)
 		{
-			StringBuilder longNameStringBuilder = new StringBuilder(1000);
-			uint longNameLength = (uint)longNameStringBuilder.Capacity;
+			StringBuilder shortPathBuffer = new StringBuilder(1000);
+			uint bufferLength = (uint)shortPathBuffer.Capacity;
 
 			// A failed call returns 0 and leaves the buffer empty, so the long path is used instead.
-			if (FileTypeAssociator.GetShortPathName(longName, longNameStringBuilder, longNameLength) == 0)
+			if (FileTypeAssociator.GetShortPathName(longName, shortPathBuffer, bufferLength) == 0)
 			{
 				return longName;
 			}
 
-			return longNameStringBuilder.ToString();
+			return shortPathBuffer.ToString();
 		}
 
 		[DllImport("Kernel32.dll")]

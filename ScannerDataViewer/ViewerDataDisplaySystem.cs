@@ -72,11 +72,11 @@ namespace DortaTro.ScannerDataViewer
             // moves it on all of them.
             props.AddMarker(triggerFiredPositionMarker);
 
-            foreach (int bad in breakInDataIndexes)
+            foreach (int breakIndex in breakInDataIndexes)
             {
                 props.AddMarker(new SimpleGraphMarker(GraphPropertiesOptions.Marker1,
                                                         MarkerOrientation.Negative,
-                                                        bad,
+                                                        breakIndex,
                                                         SharedGraphProperties as ViewerSharedGraphProperties));
             }
 
