@@ -30,8 +30,7 @@ namespace DortaTro.ScannerDataViewer
             // file name part is kept for the title, so a path ending in run1.dat gives run1.dat.
             if (commandLineArgs.Length > INDEX_OF_FILENAME)
             {
-                string userFilePath = Path.GetFileName(commandLineArgs[INDEX_OF_FILENAME]);
-                Properties.Settings.Default.FileName = userFilePath;
+                Properties.Settings.Default.FileName = Path.GetFileName(commandLineArgs[INDEX_OF_FILENAME]);
                 UpdateTitle();
             }
         }
