@@ -187,8 +187,7 @@ namespace TALTANOR.Update
             if (!m_PromptShown)
             {
                 m_PromptShown = true;
-                DialogResult ret = MessageBox.Show(Messages.No_Update_Check, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                return ret == DialogResult.Yes;
+                return MessageBox.Show(Messages.No_Update_Check, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes;
             }
             return true;
         }
@@ -239,8 +238,7 @@ namespace TALTANOR.Update
                 }
                 else
                 {
-                    bool ret = AskContinueWithoutConnection();
-                    if (ret)
+                    if (AskContinueWithoutConnection())
                     {
                         m_DidConnect = true;
                         return true;
