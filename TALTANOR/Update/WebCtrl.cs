@@ -52,9 +52,9 @@ namespace TALTANOR.Update
             m_Client.UseDefaultCredentials = true;
             m_Client.Timeout = 200000;
 
-            AssemblyName assemblyConf = Assembly.GetExecutingAssembly().GetName();
+            AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
             // Same user agent as the probe requests in WebConnectionCheck.
-            m_Client.Headers.Add(HttpRequestHeader.UserAgent, assemblyConf.Name);
+            m_Client.Headers.Add(HttpRequestHeader.UserAgent, assemblyName.Name);
 
             m_Client.DownloadStringCompleted += new DownloadStringCompletedEventHandler(m_Client_DownloadStringCompleted);
             m_Client.DownloadFileCompleted += new AsyncCompletedEventHandler(m_Client_DownloadFileCompleted);
@@ -203,9 +203,9 @@ namespace TALTANOR.Update
             HttpWebResponse oResponse = null;
             try
             {
-                AssemblyName assemblyConf = Assembly.GetExecutingAssembly().GetName();
+                AssemblyName assemblyName = Assembly.GetExecutingAssembly().GetName();
                 oRequest = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.DortatroUpdateServer);
-                oRequest.UserAgent = assemblyConf.Name;
+                oRequest.UserAgent = assemblyName.Name;
                 oRequest.KeepAlive = false;
                 oRequest.Timeout = 1000;
                 try
@@ -215,7 +215,7 @@ namespace TALTANOR.Update
                 catch
                 {
                     oRequest = (HttpWebRequest)WebRequest.Create(Properties.Settings.Default.DortatroUpdateServer);
-                    oRequest.UserAgent = assemblyConf.Name;
+                    oRequest.UserAgent = assemblyName.Name;
                     oRequest.KeepAlive = false;
                     oRequest.Timeout = 10000;
                 }
