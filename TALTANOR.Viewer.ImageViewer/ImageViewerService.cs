@@ -90,7 +90,7 @@ namespace TALTANOR.Viewer.ImageViewer
                 service = this;
             }
 
-            return service; ;
+            return service;
         }
 
         #endregion
