@@ -53,8 +53,7 @@ namespace TALTANOR.Viewer.ScannerDataViewer
         public void ShowFile(string filePath)
         {
             // A fresh viewer is made per call, so no state is kept between files.
-            ScannerViewer analyzer = new ScannerViewer();
-            analyzer.Show(filePath);
+            new ScannerViewer().Show(filePath);
         }
 
         #endregion
