@@ -25,8 +25,7 @@ namespace TALTANOR.DeviceManagement
         {
             // Drive letters are stored without the separator, as in "E:", so it is put back on to
             // form a root path such as "E:\".
-            DriveInfo driveInfo = new DriveInfo(driveLetter + Path.DirectorySeparatorChar);
-            return CreateDiskDrive(driveInfo);
+            return CreateDiskDrive(new DriveInfo(driveLetter + Path.DirectorySeparatorChar));
         }
 
         public static IDevice CreateDiskDrive(DriveInfo driveInfo)

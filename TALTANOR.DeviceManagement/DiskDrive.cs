@@ -68,11 +68,9 @@ namespace TALTANOR.DeviceManagement
 
                 // This gives, for example, "<E:> Backup", or "<E:> " followed by the default name
                 // when there is no label; an unknown drive type shows only "<E:> ".
-                string lDriveName = m_volumeName != String.Empty ? 
+                return m_volumeName != String.Empty ? 
                                     "<" + m_driveLetter + "> " + m_volumeName :
                                      "<" + m_driveLetter + "> " + GetDefaultName(this);
-                
-                return lDriveName;             
             }
         }
 
@@ -160,8 +158,7 @@ namespace TALTANOR.DeviceManagement
             if (!Directory.Exists(path))
                 throw new DirectoryNotFoundException("ReadDeviceDirectory could not find path: " + path);
 
-            DirectoryInfo di = new DirectoryInfo(path);
-            return di;
+            return new DirectoryInfo(path);
         }
 
 

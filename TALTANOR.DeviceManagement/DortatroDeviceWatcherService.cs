@@ -67,11 +67,10 @@ namespace TALTANOR.DeviceManagement
         {
             get
             {
-                IList<Type> collection = new List<Type>(new Type[]
+                return new ReadOnlyCollection<Type>(new List<Type>(new Type[]
                 {
                     typeof(IDeviceConnectionWatcher)
-                });
-                return new ReadOnlyCollection<Type>(collection);
+                }));
             }
         }
 
