@@ -225,18 +225,18 @@ namespace TALTANOR.DeviceManagement
         {
             List<DriveInfo> removedDrives = new List<DriveInfo>();
             DriveInfoSearcher dis;
-            DriveInfo removedDriveInfo;
+            DriveInfo remainingDriveInfo;
             // This costs one linear search of the new list for each original drive, so it is
             // O(n·m); drive lists are small.
             foreach (DriveInfo driveInfo in originalDriveList)
             {
-                removedDriveInfo = null;
+                remainingDriveInfo = null;
                 dis = new DriveInfoSearcher(driveInfo.Name);
                 // A drive missing from the new list, compared case-insensitively by name, counts
                 // as removed.
-                removedDriveInfo = newDriveList.Find(dis.HasDrive);
+                remainingDriveInfo = newDriveList.Find(dis.HasDrive);
 
-                if (removedDriveInfo == null)
+                if (remainingDriveInfo == null)
                 {
                     removedDrives.Add(driveInfo);
                 }
