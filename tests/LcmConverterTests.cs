@@ -13,7 +13,7 @@ using static Tests.ScannerDataViewerTests;
 namespace Tests
 {
     /// <summary>
-    /// The .lcm converter (008) on small .lcm files of one ECU written here, its SCM image read back
+    /// The .lcm converter (AlmeVel.Converter) on small .lcm files of one ECU written here, its SCM image read back
     /// field by field as the SCM loader reads a version 5 file.
     /// </summary>
     [Collection("ScannerDataViewer")]

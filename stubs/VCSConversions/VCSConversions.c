@@ -1,7 +1,7 @@
 /* Stand-in for VCSConversions.dll, the scanner's native conversion library, which cannot be had
  * and does not exist under Mono. It holds the three entry points that ScannerDataViewer's
- * DataConversion (009, DataLoaders/DataConversion.cs) declares, written from their callers
- * (ScmDataLoader, and the LCM converter 008 that writes version-5 files with all-zero tokens):
+ * DataConversion (DataLoaders/DataConversion.cs) declares, written from their callers
+ * (ScmDataLoader, and AlmeVel.Converter, the LCM converter that writes version-5 files with all-zero tokens):
  * - SetScannerUnitsConfiguration: the file's units setting; non-zero shows the alternate units.
  * - tok_Evaluate: the scanner's token equations are not known here, so it leaves the raw value
  *   unchanged, as an all-zero (empty) token block must.
